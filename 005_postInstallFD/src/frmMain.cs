@@ -465,6 +465,7 @@ namespace postInstallFD
                 execute(ocmd);
 
                 ocmd.CommandText = "UPDATE Emisor SET VersionCFDIN = '1.0';";
+                execute(ocmd);
                 return true;
             }
             catch (Exception ex)
@@ -822,11 +823,10 @@ namespace postInstallFD
                     addDTemplate(p.connection, p.sys_PK, "Inmuebles", "SELECT UCase ('Tipo Inmueble: '  & TipoInmueble &  '. Calle:  '  & Calle & '. No exterior: ' &NoExterior& '. No Interior:' &NoInterior& '. Colonia:'&Colonia& '. Localidad:'&Localidad&'. Referencia:' &Referencia& '. Municipio:' &Municipio& '. Estado:' & EdoProv.Nombre & '. Pais:' & Pais.Nombre & '. Código postal:' &CodigoPostal ) AS Inmueble from (((DOperacion INNER JOIN Pais ON DOperacion.Pais = Pais.Sys_PK) INNER JOIN EdoProv ON DOperacion.Estado = EdoProv.Sys_PK) INNER JOIN (DatosOperacion INNER JOIN Comprobante ON DatosOperacion.Sys_PK = Comprobante.FK_Operacion) ON doperacion.FK_Operacion =DatosOperacion.Sys_PK)  WHERE Comprobante.sys_pk =@pPrimaryKey;");
                     addDTemplate(p.connection, p.sys_PK, "regimen", "Select regimen From Regimenemisor");
                 }
-                // The lookup uses the name "Recibo Notarios con Imp. Locales", while the name
-                // saved below is a different text. The lookup and the saved Nombre must be
-                // identical for a later run to find the row that this run saves.
+                // The lookup and the saved Nombre are identical, so a later run finds the row
+                // that this run saves.
                 p.addNew();
-                exito = p.load("Nombre='Recibo Notarios con Imp. Locales'");
+                exito = p.load("Nombre='Recibo Notarios Con Impuesos Locales'");
                 if (!exito)
                     p.addNew();
                 p.Archivo = "$TemplatePath$\\Recibo.Notarios.ImpLocales.cfdi.tdf";

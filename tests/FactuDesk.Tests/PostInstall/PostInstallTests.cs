@@ -32,9 +32,13 @@ namespace FactuDesk.Tests
                 Assert.Equal(12L, Count(cnn, "SELECT COUNT(*) FROM DPlantilla INNER JOIN Plantilla ON DPlantilla.IPlantilla = Plantilla.Sys_PK WHERE Plantilla.Archivo LIKE '%ImpLocales%'"));
             }
 
+            // On the second run every CREATE and ALTER fails; execute logs each and goes on.
+            using (OleDbConnection cnn = Sample.Open(company))
+                new OleDbCommand("UPDATE Emisor SET VersionCFDIN = NULL", cnn).ExecuteNonQuery();
             Assert.Equal(0, Sample.RunPostInstall(appData));
             using (OleDbConnection cnn = Sample.Open(company))
             {
+                Assert.Equal("1.0", Sample.Scalar(cnn, "SELECT VersionCFDIN FROM Emisor WHERE Sys_PK=1"));
                 Assert.Equal(17L, Count(cnn, "SELECT COUNT(*) FROM Plantilla"));
                 Assert.Equal(107L, Count(cnn, "SELECT COUNT(*) FROM DPlantilla"));
             }

@@ -277,14 +277,14 @@ namespace CFDFunctions
 
                 archivoxml = this.main.getCFDFileName(pkVenta);
                 // A document is treated as already stamped when either the UUID field is filled or
-                // a ".fdi.xml" file exists next to its saved XML. Either condition stops the
+                // a ".cfdi.xml" file exists next to its saved XML. Either condition stops the
                 // process.
                 if (tmpdoc.uf_FolioSAT != null && tmpdoc.uf_FolioSAT != "")
                 {
                     main.showMsg("Imposible continuar. El comprobante seleccionado ya contiene el Timbre Fiscal Digital", System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return 0;
                 }
-                if (File.Exists(archivoxml + ".fdi.xml"))
+                if (File.Exists(archivoxml + ".cfdi.xml"))
                 {
                     main.showMsg("Imposible continuar. El comprobante seleccionado ya contiene el Timbre Fiscal Digital", System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return 0;

@@ -9,7 +9,7 @@ using System.Data.OleDb;
 using System.Xml;
 using geCFD;
 using System.Security.Cryptography;
-using EdoInvoice;
+using EDOInvoice;
 using CFDFunctions;
 
 namespace UIInvoice

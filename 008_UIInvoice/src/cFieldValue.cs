@@ -1,3 +1,7 @@
+using System;
+using System.Collections;
+using System.Data.OleDb;
+
 namespace UIInvoice
 {
     /// <summary>
@@ -31,6 +35,28 @@ namespace UIInvoice
         public override string ToString()
         {
             return value.ToString();
+        }
+
+        /// <summary>
+        /// Fills the items of a combo or list box with one cFieldValue per row of the query: key the
+        /// first column, value the second and tag the third, if there is one.
+        /// </summary>
+        public static void llenar(IList items, OleDbCommand cmd)
+        {
+            items.Clear();
+            using (OleDbDataReader rs = cmd.ExecuteReader())
+            {
+                while (rs.Read())
+                    items.Add(new cFieldValue(rs.GetValue(0), Convert.ToString(rs.GetValue(1)), rs.FieldCount > 2 ? rs.GetValue(2) : null));
+            }
+        }
+
+        /// <summary>The index of the item whose key is the given key, or -1.</summary>
+        public static int indice(IList items, long key)
+        {
+            for (int i = 0; i < items.Count; i++)
+                if (Convert.ToInt64(((cFieldValue)items[i]).key) == key) return i;
+            return -1;
         }
     }
 }

@@ -103,9 +103,10 @@ namespace UIInvoice
             blockD.connection = this.cM.connection;
 
 
-            // A series must be unique per document, but may repeat across documents. The text is
-            // uppercased as save stores it, and quotes are doubled to stay inside the SQL literal.
-            if (blockD.load("Serie='" + this.txtSerie.Text.Trim().ToUpper().Replace("'", "''") + "' AND Documento=" + this.block.Documento) == true)
+            // A series must be unique per document, but may repeat across documents; the block
+            // being edited is not compared with itself. The text is uppercased as save stores it,
+            // and quotes are doubled to stay inside the SQL literal.
+            if (blockD.load("Serie='" + this.txtSerie.Text.Trim().ToUpper().Replace("'", "''") + "' AND Documento=" + this.block.Documento + " AND Sys_PK<>" + this.block.sys_PK) == true)
             {
                 this.cM.showMsg("Serie incorrecta. Ya existe un registo para el documento seleccionado con la misma serie.", System.Windows.Forms.MessageBoxIcon.Asterisk);
                 txtSerie.Focus();

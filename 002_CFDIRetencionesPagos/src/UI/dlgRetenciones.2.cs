@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using CFDIRetencionesPagos.Clases;
-using CFDIRetencionesPagos.Reglas;
 #endregion
 namespace CFDIRetencionesPagos.UI
 {
@@ -60,10 +58,6 @@ namespace CFDIRetencionesPagos.UI
                     // alone does not count as a change.
                     if (Convert.ToDateTime(mainObject.getValue("ut_ConstanciaRP", Sys_PK, "FechaEmision"))
                             .ToString("yyyy/MM/dd") != fechaEmision.Value.ToString("yyyy/MM/dd")) _actualizarFecha = true;
-                    // With no header change, the method returns before the detail lines are
-                    // rewritten and before any commit. The finally block still disposes the
-                    // transaction.
-                    if (_campos.Count == 0 && !_actualizarFecha) return true;
                     string _cmdText = "";
                     if (_actualizarFecha)
                         _cmdText = "UPDATE ut_ConstanciaRP SET Sys_TimeStamp=#" + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using CFDIRetencionesPagos.Entidades;
 using CFDIRetencionesPagos.BL;
-using CFDIRetencionesPagos.UI.Grids;
 using CFDIRetencionesPagos.UI.Complementos;
 
 namespace CFDIRetencionesPagos.UI

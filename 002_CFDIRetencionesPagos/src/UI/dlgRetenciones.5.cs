@@ -45,7 +45,7 @@ namespace CFDIRetencionesPagos.UI
                 #region captura de datos del formulario
                 //Cargar datos del certificado
                 Retenciones comprobante = new Retenciones();
-                comprobante.FolioInt = lstSeries.SelectedText + folioInterno.Text;
+                comprobante.FolioInt = serieBase + folioInterno.Text;
                 comprobante.NumCert = NumeroCertificadoDescriptado;
                 comprobante.Cert = mainObject.doBase64FromFile(PathCerDescriptado); ;
                 comprobante.FechaExp = fechaEmision.Value;
@@ -125,7 +125,7 @@ namespace CFDIRetencionesPagos.UI
                     .Replace("@serie", serieBase);
                 #endregion
                 #region sellar retenciones y timbrarlas
-                mainObject.sellarRetenciones(comprobante, PathLlaveEncriptada, GUIDdelaLlave, true, this.CFDFilePath);
+                if (!mainObject.sellarRetenciones(comprobante, PathLlaveEncriptada, GUIDdelaLlave, true, this.CFDFilePath)) throw new Exception(mainObject.LastError);
                 
                 string mensaje = "";
                 // Stamping happens only after sealing. On success, mensaje holds the path of the
@@ -174,6 +174,7 @@ namespace CFDIRetencionesPagos.UI
                     throw new Exception("Error al actualizar los datos: " + mainObject.LastError);
                 }
                 mainObject.Trans.Commit();
+                mainObject.Trans = null;
                 return true;
                 #endregion
             }
@@ -181,6 +182,7 @@ namespace CFDIRetencionesPagos.UI
             {
                 // Every failure, including validation, sealing, stamping and database errors, ends
                 // here. The caller gets false and reads the message from LastError.
+                mainObject.Trans = null;
                 this.LastError = ex.Message;
                 return false;
             }

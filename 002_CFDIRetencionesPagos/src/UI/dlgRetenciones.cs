@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
-using TXTextControl;
-using CrSysLib;
 using CFDIRetencionesPagos.BL;
 using System.Xml;
-using knetNomina;
 using System.IO;
 using System.Xml.XPath;
-using diCrSysPKINet;
 
 namespace CFDIRetencionesPagos.UI
 {
@@ -50,7 +46,7 @@ namespace CFDIRetencionesPagos.UI
 
                     //Setup de la constancia
                     Retenciones _RP = new Retenciones();
-                    _RP.FolioInt = (lstSeries.SelectedText + folioInterno.Text);
+                    _RP.FolioInt = (serie + folioInterno.Text);
                     _RP.NumCert = nocertificado;
                     _RP.Cert = mainObject.doBase64FromFile(certfile);
                     _RP.FechaExp = fechaEmision.Value;
@@ -129,7 +125,7 @@ namespace CFDIRetencionesPagos.UI
                     CFDFilePath = mainObject.CFDFolder + mainObject.CFDNamePattern.Replace("@receptorrfc", receptorrfc).Replace("@folio", folioInterno.Text).Replace("@serie", serie);
 
                     //Primero se crea un fichero nuevo y se sella
-                    mainObject.sellarRetenciones(_RP, keyfile, keyClav, true, CFDFilePath);
+                    if (!mainObject.sellarRetenciones(_RP, keyfile, keyClav, true, CFDFilePath)) throw new Exception(mainObject.LastError);
 
                     string nombreFichero = "";
                     // Stamping writes its result to the file returned in nombreFichero, and
@@ -186,6 +182,7 @@ namespace CFDIRetencionesPagos.UI
                     }
 
                     mainObject.Trans.Commit();
+                    mainObject.Trans = null;
                 }
 
                 return true;
@@ -194,6 +191,7 @@ namespace CFDIRetencionesPagos.UI
             {
                 // Deletes the file at CFDFilePath on any failure, including failures after
                 // stamping, so a failed run leaves no sealed file at that path.
+                mainObject.Trans = null;
                 if (File.Exists(CFDFilePath)) File.Delete(CFDFilePath);
                 MessageBox.Show(this, ex.Message, "FactuDesk 2014", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;

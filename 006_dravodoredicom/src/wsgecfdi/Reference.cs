@@ -1,6 +1,57 @@
 namespace dravodor.edicom.wsgecfdi {
     using System.Xml.Serialization;
-
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1055.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="svCFDISoapBinding", Namespace="https://cfdi.example/wsgecfdi/")]
+    public partial class svCFDI : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        /// <remarks/>
+        public svCFDI() {
+            string urlSetting = global::System.Configuration.ConfigurationManager.AppSettings["dravodor_edicom_wsgecfdi_svCFDI"];
+            if ((urlSetting != null)) {
+                this.Url = urlSetting;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("https://cfdi.example/wsgecfdi/obtenerCFDI", RequestNamespace="https://cfdi.example/wsgecfdi/", ResponseNamespace="https://cfdi.example/wsgecfdi/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public respuestaTimbrar obtenerCFDI([System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] comprimido, string nic, string password, string referencia, string idSucursal) {
+            object[] results = this.Invoke("obtenerCFDI", new object[] {
+                        comprimido,
+                        nic,
+                        password,
+                        referencia,
+                        idSucursal});
+            return ((respuestaTimbrar)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("https://cfdi.example/wsgecfdi/recuperarCFDI", RequestNamespace="https://cfdi.example/wsgecfdi/", ResponseNamespace="https://cfdi.example/wsgecfdi/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public respuestaTimbrar recuperarCFDI(string nic, string password, string referencia) {
+            object[] results = this.Invoke("recuperarCFDI", new object[] {
+                        nic,
+                        password,
+                        referencia});
+            return ((respuestaTimbrar)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("https://cfdi.example/wsgecfdi/cancelarCFDI", RequestNamespace="https://cfdi.example/wsgecfdi/", ResponseNamespace="https://cfdi.example/wsgecfdi/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public respuestaCancelacion cancelarCFDI(string nic, string password, string rfcEmisor, string[] uuid_idCFDi, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] pfx, string pwdLlavePrivada) {
+            object[] results = this.Invoke("cancelarCFDI", new object[] {
+                        nic,
+                        password,
+                        rfcEmisor,
+                        uuid_idCFDi,
+                        pfx,
+                        pwdLlavePrivada});
+            return ((respuestaCancelacion)(results[0]));
+        }
+    }
+    
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
     [System.SerializableAttribute()]

@@ -187,7 +187,6 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     dbCmd.Parameters.Add(this.ObjMain.createParameter("MontDivAcumNal", Convert.ToDecimal(String.IsNullOrEmpty(this.MontDivAcumNal.Text) ? "0" : this.MontDivAcumNal.Text), OleDbType.Currency, dbCmd));
                     dbCmd.Parameters.Add(this.ObjMain.createParameter("MontDivAcumExt", Convert.ToDecimal(String.IsNullOrEmpty(this.MontDivAcumExt.Text) ? "0" : this.MontDivAcumExt.Text), OleDbType.VarChar, dbCmd));
                     dbCmd.Parameters.Add(this.ObjMain.createParameter("ProporcionRem", Convert.ToDecimal(String.IsNullOrEmpty(this.ProporcionRem.Text) ? "0" : this.ProporcionRem.Text), OleDbType.VarChar, dbCmd));
-                    dbCmd.Parameters.Add(this.ObjMain.createParameter("FK_Constancia_Complemento", this.PKConstancia, OleDbType.Integer, dbCmd));
                 }
                 else
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using diCrSysPKINet.FD.Digital;
 using System.Windows.Forms;
 using CFDIRetencionesPagos.BL.Complementos;
 using System.Data.OleDb;
@@ -222,25 +221,24 @@ namespace CFDIRetencionesPagos.UI.Complementos
                         controls.Add("HuboRetirosAnioInmAntPer", this.HuboRetirosAnioInmAntPer.Checked == true ? "SI" : "NO");
 
 
-                    // Unlike the insert path, an empty textbox here reaches Convert.ToDecimal
-                    // unchanged, which throws; the catch then rolls back and reports the message.
+                    // As on the insert path, an empty textbox (an unchecked section) is stored as 0.
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotAportAnioInmAnterior").ToString().Trim() != this.MontTotAportAnioInmAnterior.Text.Trim())
-                        controls.Add("MontTotAportAnioInmAnterior", Convert.ToDecimal(this.MontTotAportAnioInmAnterior.Text));
+                        controls.Add("MontTotAportAnioInmAnterior", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotAportAnioInmAnterior.Text) ? "0" : this.MontTotAportAnioInmAnterior.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontIntRealesDevengAniooInmAnt").ToString().Trim() != this.MontIntRealesDevengAniooInmAnt.Text.Trim())
-                        controls.Add("MontIntRealesDevengAniooInmAnt", Convert.ToDecimal(this.MontIntRealesDevengAniooInmAnt.Text));
+                        controls.Add("MontIntRealesDevengAniooInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontIntRealesDevengAniooInmAnt.Text) ? "0" : this.MontIntRealesDevengAniooInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotRetiradoAnioInmAntPer").ToString().Trim() != this.MontTotRetiradoAnioInmAntPer.Text.Trim())
-                        controls.Add("MontTotRetiradoAnioInmAntPer", Convert.ToDecimal(this.MontTotRetiradoAnioInmAntPer.Text));
+                        controls.Add("MontTotRetiradoAnioInmAntPer", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAntPer.Text) ? "0" : this.MontTotRetiradoAnioInmAntPer.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotExentRetiradoAnioInmAnt").ToString().Trim() != this.MontTotExentRetiradoAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotExentRetiradoAnioInmAnt", Convert.ToDecimal(this.MontTotExentRetiradoAnioInmAnt.Text));
+                        controls.Add("MontTotExentRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExentRetiradoAnioInmAnt.Text) ? "0" : this.MontTotExentRetiradoAnioInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotExedenteAnioInmAnt").ToString().Trim() != this.MontTotExedenteAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotExedenteAnioInmAnt", Convert.ToDecimal(this.MontTotExedenteAnioInmAnt.Text));
+                        controls.Add("MontTotExedenteAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExedenteAnioInmAnt.Text) ? "0" : this.MontTotExedenteAnioInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotRetiradoAnioInmAnt").ToString().Trim() != this.MontTotRetiradoAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotRetiradoAnioInmAnt", Convert.ToDecimal(this.MontTotRetiradoAnioInmAnt.Text));
+                        controls.Add("MontTotRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAnt.Text) ? "0" : this.MontTotRetiradoAnioInmAnt.Text));
 
 
                     // Nothing changed: returning here skips the commit, and the finally block

@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using UIInvoice;
+using Xunit;
+
+namespace FactuDesk.Tests
+{
+    /// <summary>
+    /// The customer, product, catalog, attribute and notary dialogs, opened through UIInvoice.cMain
+    /// (or as dlgRecibo opens Notario) and filled in code while modal: a timer hands each dialog that
+    /// shows to the handler given for its type, and answers every message box Yes, keeping its text.
+    /// Catalogs are closed as their Cerrar button does, through DialogResult.
+    /// </summary>
+    public class DialogTests : IDisposable
+    {
+        private readonly OleDbConnection cnn;
+        private readonly cMain ui = new cMain();
+        private readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
+        private readonly HashSet<Form> handled = new HashSet<Form>();
+        private readonly List<string> messages = new List<string>();
+        private readonly List<Exception> errors = new List<Exception>();
+        private readonly Timer timer = new Timer { Interval = 30 };
+
+        public DialogTests()
+        {
+            cnn = Sample.Open(Sample.NewCompany());
+            ui.SetObjects(cnn, null, null);
+            timer.Tick += Tick;
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            cnn.Close();
+            Assert.Empty(errors);
+        }
+
+        private void On<T>(Action<T> a) where T : Form { handlers[typeof(T)] = f => a((T)f); }
+
+        /// <summary>A dialog that its handler leaves open (or fails on) is closed, so that the test ends and reports it.</summary>
+        private void Tick(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                Action<Form> a;
+                if (!f.Visible) { handled.Remove(f); continue; }
+                if (handled.Contains(f)) continue;
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    handled.Add(f);
+                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.DialogResult = DialogResult.Yes;
+                }
+                else if (handlers.TryGetValue(f.GetType(), out a))
+                {
+                    handled.Add(f);
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        try { a(f); }
+                        catch (Exception ex) { errors.Add(ex); }
+                        if (f.Visible && !f.IsDisposed && f.DialogResult == DialogResult.None)
+                        {
+                            errors.Add(new Exception(f.Name + " left open; messages: " + string.Join(" / ", messages)));
+                            f.DialogResult = DialogResult.Cancel;
+                        }
+                    }));
+                }
+            }
+        }
+
+        private static T Get<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (fi != null) return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private static void Set(Form f, string textBox, string text) { Get<TextBox>(f, textBox).Text = text; }
+
+        private static void Click(Form f, string handler, object sender = null)
+        {
+            for (Type t = f.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null) { m.Invoke(f, new object[] { sender ?? f, EventArgs.Empty }); return; }
+            }
+            throw new MissingMethodException(handler);
+        }
+
+        private static void Pick(System.Collections.IList items, Action<int> select, string text)
+        {
+            select(items.Cast<object>().ToList().FindIndex(i => i.ToString() == text));
+        }
+
+        private static void Pick(ListView lv, string text)
+        {
+            lv.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
+        }
+
+        private object Value(string sql) { return Sample.Scalar(cnn, sql); }
+        private int Count(string sql) { return Convert.ToInt32(Value("SELECT COUNT(*) FROM " + sql)); }
+
+        [Fact]
+        public void Customer_IsAddedEditedAndDeletedWithItsAddress()
+        {
+            On<dlgCliente>(d =>
+            {
+                Set(d, "txtCodigo", "7");
+                Set(d, "txtNombreFiscal", "CLIENTE DOS SA");
+                Set(d, "txtRFC", "CDO020202AB2");
+                Set(d, "txtEMail", "compras@cdos.mx");
+                Set(d, "txtCalle", "Hidalgo");
+                Set(d, "txtLocalidad", "Centro");
+                ComboBox c = Get<ComboBox>(d, "cmbCiudad");
+                Pick(c.Items, i => c.SelectedIndex = i, "Monterrey");
+                Click(d, "btnAceptar_Click");
+            });
+            long pk = ui.agregarCliente();
+            string w = " FROM Cliente WHERE Sys_PK=" + pk;
+            Assert.Equal("000007", Value("SELECT Codigo" + w));
+            Assert.Equal("compras@cdos.mx", Value("SELECT eMail" + w));
+            long dom = Convert.ToInt64(Value("SELECT Domicilio1" + w));
+            Assert.Equal("Hidalgo", Value("SELECT DirCalle FROM Domicilio WHERE Sys_PK=" + dom));
+            Assert.Equal("Centro", Value("SELECT Localidad FROM Domicilio WHERE Sys_PK=" + dom));
+            Assert.Equal(2L, Convert.ToInt64(Value("SELECT ICiudad FROM Domicilio WHERE Sys_PK=" + dom)));
+
+            string shown = null;
+            On<dlgCliente>(d =>
+            {
+                shown = Get<TextBox>(d, "txtNombreFiscal").Text + "|" + Get<ComboBox>(d, "cmbCiudad").Text;
+                Set(d, "txtNombreFiscal", "CLIENTE DOS SA DE CV");
+                Click(d, "btnAceptar_Click");
+            });
+            Assert.True(ui.modificarCliente(pk));
+            Assert.Equal("CLIENTE DOS SA|Monterrey", shown);
+            Assert.Equal("CLIENTE DOS SA DE CV", Value("SELECT NombreFiscal" + w));
+            Assert.Equal(dom, Convert.ToInt64(Value("SELECT Domicilio1" + w)));
+
+            Assert.True(ui.eliminarCliente(pk));
+            Assert.Equal(0, Count("Cliente WHERE Sys_PK=" + pk));
+            Assert.Equal(0, Count("Domicilio WHERE Sys_PK=" + dom));
+        }
+
+        [Fact]
+        public void Customer_WithoutRfc_IsRefused()
+        {
+            On<dlgCliente>(d =>
+            {
+                Set(d, "txtNombreFiscal", "SIN RFC SA");
+                Click(d, "btnAceptar_Click");
+                Click(d, "btnCancelar_Click");
+            });
+            Assert.Equal(0L, ui.agregarCliente());
+            Assert.Contains(messages, m => m.Contains("RFC"));
+            Assert.Equal(0, Count("Cliente"));
+        }
+
+        [Fact]
+        public void Product_IsAddedWithTheDefaultRate_EditedAndDeleted()
+        {
+            ui.ImpIVA = 11;
+            ui.DecNumero = 2;
+            On<dlgProducto>(d =>
+            {
+                Set(d, "txtDescripcion", "Tornillo");
+                Set(d, "txtUnidad", "Pieza");
+                Set(d, "txtPrecio", "1,234.567");
+                Click(d, "btnAceptar_Click");
+            });
+            long pk = ui.agregarProducto();
+            string w = " FROM Producto WHERE Sys_PK=" + pk;
+            Assert.Equal("000001", Value("SELECT Codigo" + w));
+            Assert.Equal(1234.57, Convert.ToDouble(Value("SELECT Precio" + w)));
+            Assert.Equal(11.0, Convert.ToDouble(Value("SELECT Impuesto1" + w)));
+
+            ui.ImpIVA = 16;
+            On<dlgProducto>(d =>
+            {
+                Set(d, "txtPrecio", "99.5");
+                Click(d, "btnAceptar_Click");
+            });
+            Assert.True(ui.modificarProducto(pk));
+            Assert.Equal(99.5, Convert.ToDouble(Value("SELECT Precio" + w)));
+            Assert.Equal(11.0, Convert.ToDouble(Value("SELECT Impuesto1" + w)));
+
+            Assert.True(ui.eliminarProducto(pk));
+            Assert.Equal(0, Count("Producto WHERE Sys_PK=" + pk));
+        }
+
+        [Fact]
+        public void Block_IsAddedAndEdited_ABlockInUseIsLockedAndNotDeleted()
+        {
+            bool locked = false, enabled = false;
+            On<frmBlockDocumentos>(f =>
+            {
+                ListView lv = Get<ListView>(f, "lvwBlocks");
+                On<dlgBlocks>(d => { Set(d, "txtSerie", "B"); Set(d, "txtFolioUltimo", "5"); Click(d, "btnAceptar_Click"); });
+                Click(f, "btnAgregar_Click");
+                enabled = f.Enabled;
+                Pick(lv, "B");
+                On<dlgBlocks>(d => { Set(d, "txtFolioUltimo", "9"); Click(d, "btnAceptar_Click"); });
+                Click(f, "btnModificar_Click");
+                Pick(lv, "F");
+                On<dlgBlocks>(d => { locked = !Get<Button>(d, "btnAceptar").Enabled; Click(d, "btnCancelar_Click"); });
+                Click(f, "btnModificar_Click");
+                Click(f, "btnEliminar_Click");
+                f.DialogResult = DialogResult.Cancel;
+            });
+            ui.CatalogoBlockDocumentos();
+            Assert.Equal(9L, Convert.ToInt64(Value("SELECT FUltimo FROM BlockDocumentos WHERE Serie='B' AND Documento=1")));
+            Assert.True(locked);
+            Assert.True(enabled);
+            Assert.Equal(1, Count("BlockDocumentos WHERE Serie='F'"));
+            Assert.Equal(new[] { "El block está en uso y no se puede eliminar." }, messages);
+        }
+
+        [Fact]
+        public void City_IsAdded_ACityInUseIsNotDeleted()
+        {
+            On<frmCiudades>(f =>
+            {
+                ListBox[] listas = Get<ListBox[]>(f, "listas");
+                Pick(listas[0].Items, i => listas[0].SelectedIndex = i, "México");
+                Pick(listas[1].Items, i => listas[1].SelectedIndex = i, "Jalisco");
+                Get<TextBox[]>(f, "nombres")[2].Text = "Zapopan";
+                Click(f, "btnAgregar_Click", f.Controls["btnAgregar2"]);
+                Pick(listas[2].Items, i => listas[2].SelectedIndex = i, "Guadalajara");
+                Click(f, "btnEliminar_Click", f.Controls["btnEliminar2"]);
+                f.DialogResult = DialogResult.Cancel;
+            });
+            ui.CatalogoCiudades();
+            Assert.Equal(14L, Convert.ToInt64(Value("SELECT Estado FROM Ciudad WHERE Nombre='Zapopan'")));
+            Assert.Equal(1, Count("Ciudad WHERE Nombre='Guadalajara'"));
+            Assert.Equal(new[] { "El registro está en uso y no se puede eliminar." }, messages);
+        }
+
+        [Fact]
+        public void Currency_IsAdded()
+        {
+            int listed = 0;
+            On<frmDivisas>(f =>
+            {
+                Set(f, "txtCodigo", "EUR");
+                Set(f, "txtNombre", "Euro");
+                Click(f, "btnAgregar_Click");
+                listed = Get<ListView>(f, "lvwDivisas").Items.Count;
+                f.DialogResult = DialogResult.Cancel;
+            });
+            ui.CatalogoDivisas();
+            Assert.Equal("Euro", Value("SELECT Nombre FROM Divisa WHERE Codigo='EUR'"));
+            Assert.Equal(3, listed);
+        }
+
+        [Fact]
+        public void Attributes_AreEditedAndShownReadOnly()
+        {
+            var given = new cMain.structAtributosAdicionales { MetodoDePago = "EFECTIVO", Total = 116m };
+            On<dlgAtributosAdicionales>(d =>
+            {
+                Get<ComboBox>(d, "cmbFormaDePago").Text = "PAGO EN PARCIALIDADES";
+                Set(d, "txtNumeroDeCuenta", "1234");
+                Click(d, "btnAceptar_Click");
+            });
+            cMain.structAtributosAdicionales a = ui.Editar_AtributosAdicionales(given);
+            Assert.True(a.OK);
+            Assert.Equal("PAGO EN PARCIALIDADES", a.FormaDePago);
+            Assert.Equal("1234", a.NumeroDeCuenta);
+            Assert.Equal("EFECTIVO", a.MetodoDePago);
+            Assert.Equal(116m, a.Total);
+
+            bool readOnly = false;
+            On<dlgAtributosAdicionales>(d =>
+            {
+                readOnly = Get<TextBox>(d, "txtMetodoDePago").ReadOnly && !Get<Button>(d, "btnAceptar").Visible;
+                d.DialogResult = DialogResult.Cancel;
+            });
+            ui.Mostrar_AtributosAdicionales(given);
+            Assert.True(readOnly);
+        }
+
+        [Fact]
+        public void NotaryOperation_WithOneProperty_ASellerAndTwoBuyers_IsSaved()
+        {
+            On<Inmueble>(d =>
+            {
+                Get<ComboBox>(d, "cmbTipo").SelectedIndex = 7;
+                Set(d, "txtCalle", "Av. Vallarta");
+                Set(d, "txtNoExt", "10");
+                Set(d, "txtCP", "44100");
+                ComboBox c = Get<ComboBox>(d, "cmbEstado");
+                Pick(c.Items, i => c.SelectedIndex = i, "Jalisco");
+                Set(d, "txtPrecio", "1000");
+                Click(d, "btnAceptar_Click");
+            });
+            On<DatosEnajenante>(d =>
+            {
+                Set(d, "txtNombre", "LUIS");
+                Set(d, "txtApePat", "PEREZ");
+                Set(d, "txtRFC", "PELL800101AAA");
+                Click(d, "btnAceptar_Click");
+            });
+            On<DatosAdquiriente>(d =>
+            {
+                Get<CheckBox>(d, "chkVarios").Checked = true;
+                DataGridView g = Get<DataGridView>(d, "dgvPersonas");
+                g.Rows.Add("ANA", "RUIZ", "", "RUAA800101AAA", "", "50");
+                g.Rows.Add("JUAN", "RUIZ", "", "RUJA800101AAA", "", "50");
+                Click(d, "btnAceptar_Click");
+            });
+            On<Notario>(n =>
+            {
+                Set(n, "txtInstNotarial", "123");
+                Click(n, "bntNuevoConcepto_Click");
+                Click(n, "btnAgregarEnajenante_Click");
+                Click(n, "btnAgregarAdquiriente_Click");
+                Click(n, "btnGuardar_Click");
+            });
+            var notario = new Notario { connection = cnn };
+            notario.ShowDialog();
+
+            long op = notario.datosOperacionPK;
+            Assert.Empty(messages);
+            Assert.Equal(2, Count("OperacionAdquirientes WHERE FK_Operacion=" + op));
+            Assert.Equal(1, Count("OperacionEnajenante WHERE FK_Operacion=" + op));
+            Assert.Equal(1, Count("DatosAdquiriente WHERE Nombre='JUAN' AND Porcentaje=50"));
+            string w = " FROM DOperacion WHERE FK_Operacion=" + op;
+            Assert.Equal("08|Av. Vallarta|10|Guadalajara|14|1", string.Join("|", new[] { "TipoInmueble", "Calle", "NoExterior", "Municipio", "Estado", "Pais" }.Select(c => Convert.ToString(Value("SELECT " + c + w)))));
+            w = " FROM DatosOperacion WHERE Sys_PK=" + op;
+            Assert.Equal(1160.0, Convert.ToDouble(Value("SELECT MontoOperacion" + w)));
+            Assert.Equal(160.0, Convert.ToDouble(Value("SELECT IVA" + w)));
+        }
+    }
+}

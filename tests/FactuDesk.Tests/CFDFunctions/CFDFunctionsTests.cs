@@ -24,20 +24,6 @@ namespace FactuDesk.Tests
             public string Mensajes { get { return string.Join(" | ", mensajes); } }
         }
 
-        /// <summary>
-        /// Under Mono, the first web-service proxy made in the test AppDomain puts the web configuration
-        /// system in place, which hides the appSettings of FactuDesk.Tests.dll.config: one proxy is made here
-        /// and the client configuration system is put back.
-        /// </summary>
-        static CFDFunctionsTests()
-        {
-            new dravodor.edicom.cMain();
-            Type cm = Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            FieldInfo sistema = cm.GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-            if (sistema != null)
-                sistema.SetValue(null, Activator.CreateInstance(cm.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
-        }
-
         private string empresa;
         private OleDbConnection cnn;
         private MainDePrueba main;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Data.OleDb;
 using System.IO;
+using System.Reflection;
 
 namespace FactuDesk.Tests
 {
@@ -13,6 +14,19 @@ namespace FactuDesk.Tests
     {
         public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         private static string installed;
+
+        /// <summary>
+        /// Under Mono, the first web-service proxy made in the test AppDomain puts the web configuration
+        /// system in place, which hides the appSettings of FactuDesk.Tests.dll.config: one proxy is made
+        /// here, before any test makes one, and the client configuration system is put back.
+        /// </summary>
+        static Sample()
+        {
+            new dravodor.edicom.cMain();
+            Type cm = Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+            cm.GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                Activator.CreateInstance(cm.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        }
 
         /// <summary>A new empty folder under the system temp folder.</summary>
         public static string TempFolder()

@@ -24,18 +24,6 @@ namespace FactuDesk.Tests
         private readonly List<string> mensajes = new List<string>();
         private readonly Timer cerrador = new Timer { Interval = 100 };
 
-        /// <summary>
-        /// Under Mono the first web-service proxy puts the web configuration system in place, which hides
-        /// the appSettings of FactuDesk.Tests.dll.config (see CFDFunctionsTests): the client one is put back.
-        /// </summary>
-        static TimbradoTests()
-        {
-            new dravodor.edicom.cMain();
-            Type cm = Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            cm.GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                Activator.CreateInstance(cm.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
-        }
-
         public TimbradoTests()
         {
             cnn = Sample.Open(company);

@@ -17,18 +17,6 @@ namespace FactuDesk.Tests
     /// </summary>
     public class DocumentTests : IDisposable
     {
-        /// <summary>
-        /// Under Mono the first web-service proxy puts the web configuration system in place, which hides
-        /// the appSettings of FactuDesk.Tests.dll.config (see CFDFunctionsTests): the client one is put back.
-        /// </summary>
-        static DocumentTests()
-        {
-            new dravodor.edicom.cMain();
-            Type cm = Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            cm.GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                Activator.CreateInstance(cm.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
-        }
-
         private readonly string empresa = Sample.NewCompany();
         private readonly OleDbConnection cnn;
         private readonly UIInvoice.cMain ui = new UIInvoice.cMain();

@@ -15,84 +15,21 @@ namespace FactuDesk.Tests
     /// shows to the handler given for its type, and answers every message box Yes, keeping its text.
     /// Catalogs are closed as their Cerrar button does, through DialogResult.
     /// </summary>
-    public class DialogTests : IDisposable
+    public class DialogTests : FormTests
     {
         private readonly OleDbConnection cnn;
         private readonly cMain ui = new cMain();
-        private readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
-        private readonly HashSet<Form> handled = new HashSet<Form>();
-        private readonly List<string> messages = new List<string>();
-        private readonly List<Exception> errors = new List<Exception>();
-        private readonly Timer timer = new Timer { Interval = 30 };
 
         public DialogTests()
         {
             cnn = Sample.Open(Sample.NewCompany());
             ui.SetObjects(cnn, null, null);
-            timer.Tick += Tick;
-            timer.Start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            timer.Stop();
             cnn.Close();
-            Assert.Empty(errors);
-        }
-
-        private void On<T>(Action<T> a) where T : Form { handlers[typeof(T)] = f => a((T)f); }
-
-        /// <summary>A dialog that its handler leaves open (or fails on) is closed, so that the test ends and reports it.</summary>
-        private void Tick(object sender, EventArgs e)
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            {
-                Action<Form> a;
-                if (!f.Visible) { handled.Remove(f); continue; }
-                if (handled.Contains(f)) continue;
-                if (f.GetType().Name == "MessageBoxForm")
-                {
-                    handled.Add(f);
-                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.Yes;
-                }
-                else if (handlers.TryGetValue(f.GetType(), out a))
-                {
-                    handled.Add(f);
-                    f.BeginInvoke((Action)(() =>
-                    {
-                        try { a(f); }
-                        catch (Exception ex) { errors.Add(ex); }
-                        if (f.Visible && !f.IsDisposed && f.DialogResult == DialogResult.None)
-                        {
-                            errors.Add(new Exception(f.Name + " left open; messages: " + string.Join(" / ", messages)));
-                            f.DialogResult = DialogResult.Cancel;
-                        }
-                    }));
-                }
-            }
-        }
-
-        private static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                if (fi != null) return (T)fi.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        private static void Set(Form f, string textBox, string text) { Get<TextBox>(f, textBox).Text = text; }
-
-        private static void Click(Form f, string handler, object sender = null)
-        {
-            for (Type t = f.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m != null) { m.Invoke(f, new object[] { sender ?? f, EventArgs.Empty }); return; }
-            }
-            throw new MissingMethodException(handler);
+            base.Dispose();
         }
 
         private static void Pick(System.Collections.IList items, Action<int> select, string text)

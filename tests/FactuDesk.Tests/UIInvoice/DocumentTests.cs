@@ -15,17 +15,12 @@ namespace FactuDesk.Tests
     /// to the handler given for its type, and answers every message box (Yes), keeping its text. The
     /// library objects are made as the example host makes them.
     /// </summary>
-    public class DocumentTests : IDisposable
+    public class DocumentTests : FormTests
     {
         private readonly string empresa = Sample.NewCompany();
         private readonly OleDbConnection cnn;
         private readonly UIInvoice.cMain ui = new UIInvoice.cMain();
         private readonly long cliente, prodA, prodB;
-        private readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
-        private readonly HashSet<Form> handled = new HashSet<Form>();
-        private readonly List<string> messages = new List<string>();
-        private readonly List<Exception> errors = new List<Exception>();
-        private readonly Timer timer = new Timer { Interval = 30 };
 
         public DocumentTests()
         {
@@ -36,15 +31,12 @@ namespace FactuDesk.Tests
             cliente = Insert("INSERT INTO Cliente (NombreFiscal, RFC, Domicilio1) VALUES ('CLIENTE UNO SA', 'CUN010101AB1', 1)", "Cliente");
             prodA = Insert("INSERT INTO Producto (Codigo, Descripcion, Unidad, Precio, Impuesto1) VALUES ('A1', 'Tornillo', 'Pieza', 100, 16)", "Producto");
             prodB = Insert("INSERT INTO Producto (Codigo, Descripcion, Unidad, Precio, Impuesto1) VALUES ('B2', 'Servicio', 'Servicio', 50, 0)", "Producto");
-            timer.Tick += Tick;
-            timer.Start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            timer.Stop();
             cnn.Close();
-            Assert.Empty(errors);
+            base.Dispose();
         }
 
         private long Insert(string sql, string table)
@@ -55,53 +47,6 @@ namespace FactuDesk.Tests
 
         private object Value(string sql) { return Sample.Scalar(cnn, sql); }
         private double Num(string sql) { return Convert.ToDouble(Value(sql)); }
-
-        private void On<T>(Action<T> a) where T : Form { handlers[typeof(T)] = f => a((T)f); }
-
-        private void Tick(object sender, EventArgs e)
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (!f.Visible) { handled.Remove(f); continue; }
-                if (handled.Contains(f)) continue;
-                Action<Form> a;
-                if (f.GetType().Name == "MessageBoxForm")
-                {
-                    handled.Add(f);
-                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.Yes;
-                }
-                else if (handlers.TryGetValue(f.GetType(), out a))
-                {
-                    handled.Add(f);
-                    f.BeginInvoke((Action)(() =>
-                    {
-                        try { a(f); }
-                        catch (Exception ex) { errors.Add(ex); f.Close(); }
-                    }));
-                }
-            }
-        }
-
-        private static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                if (fi != null) return (T)fi.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        private static void Click(object o, string handler)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m != null) { m.Invoke(o, new object[] { o, EventArgs.Empty }); return; }
-            }
-            throw new MissingMethodException(handler);
-        }
 
         /// <summary>Adds a product line through dlgBuscarProducto and sets its quantity.</summary>
         private void AddLine(Form editor, long producto, double cantidad)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using CFDIRetencionesPagos.BL.Complementos;
 
@@ -68,13 +67,6 @@ namespace CFDIRetencionesPagos.UI.Complementos
 
         private bool guardarDatos()
         {
-            ObjMain.Trans = ObjMain.Conexion.BeginTransaction();
-            OleDbCommand Comando = ObjMain.Conexion.CreateCommand();
-            Comando.Transaction = ObjMain.Trans;
-            Comando.CommandType = CommandType.Text;
-            Comando.CommandTimeout = 360;
-            string DateNow = DateTime.Now.ToString("#yyyy/MM/dd HH:mm:ss#");
-
             try
             {
                 Dictionary<string, object> Campos = new Dictionary<string, object>();
@@ -82,55 +74,15 @@ namespace CFDIRetencionesPagos.UI.Complementos
                 Campos.Add("NomFideicom", NomFideicom.Text);
                 Campos.Add("DescripFideicom", DescripFideicom.Text);
 
-                // Las columnas y los parámetros salen de Campos en el mismo orden, como lo pide el
-                // enlace posicional de OleDb.
-                string sCampos = "", sValores = "";
-                if (PKComplemento == 0)
-                {
-                    GUIDComplemento = Guid.NewGuid().ToString().ToUpper().Replace("-", "");
-                    foreach (KeyValuePair<string, object> Campo in Campos)
-                    {
-                        sCampos += ", " + Campo.Key;
-                        sValores += ", @" + Campo.Key;
-                        Comando.Parameters.Add(ObjMain.createParameter(Campo.Key, Campo.Value, OleDbType.VarChar, Comando));
-                    }
-                    Comando.CommandText = string.Format("INSERT INTO ut_crpc_SectorFinanciero (Sys_TimeStamp, Sys_GUID, Sys_DTCreated, Sys_DTExported{3}, FK_Constancia_Complemento) VALUES ({0}, '{2}', {0}, {0}{4}, {1});", DateNow, PKConstancia, GUIDComplemento, sCampos, sValores);
-                }
-                else
-                {
-                    // Solo se escriben las columnas cuyo valor guardado difiere del capturado.
-                    foreach (KeyValuePair<string, object> Campo in Campos)
-                    {
-                        if (Equals((object)ObjMain.getValue("ut_crpc_SectorFinanciero", PKComplemento, Campo.Key), Campo.Value))
-                            continue;
-                        sCampos += ", " + Campo.Key + " = @" + Campo.Key;
-                        Comando.Parameters.Add(ObjMain.createParameter(Campo.Key, Campo.Value, OleDbType.VarChar, Comando));
-                    }
-                    if (sCampos == "")
-                        return true;
-                    Comando.CommandText = "UPDATE ut_crpc_SectorFinanciero SET Sys_TimeStamp = " + DateNow + sCampos + " WHERE Sys_PK = " + PKComplemento + ";";
-                }
-
-                if (Comando.ExecuteNonQuery() != 1)
-                    throw new Exception("Error al guardar los datos del complemento.");
-                if (PKComplemento <= 0)
-                    PKComplemento = ObjMain.getValue("ut_crpc_SectorFinanciero", GUIDComplemento, "Sys_PK");
-
-                ObjMain.Trans.Commit();
+                string GUID = GUIDComplemento;
+                PKComplemento = ObjMain.guardarComplemento("ut_crpc_SectorFinanciero", PKConstancia, Campos, PKComplemento, ref GUID);
+                GUIDComplemento = GUID;
                 return true;
             }
             catch (Exception x)
             {
-                if (ObjMain.Trans != null)
-                    ObjMain.Trans.Rollback();
                 MessageBox.Show(this, x.Message, "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
-            }
-            finally
-            {
-                Comando.Dispose();
-                ObjMain.Trans.Dispose();
-                ObjMain.Trans = null;
             }
         }
 

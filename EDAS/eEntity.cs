@@ -10,10 +10,7 @@ namespace EDAS
     public class eField
     {
         public string name;
-        public OleDbType type;
-        public int size;
         public object value;
-        public bool flag;
     }
 }
 
@@ -64,7 +61,7 @@ namespace EDAS.eMSAccess
 
         public void addField(string name, OleDbType type, int size, object value, bool flag)
         {
-            fields[name] = new EDAS.eField { name = name, type = type, size = size, value = value, flag = flag };
+            fields[name] = new EDAS.eField { name = name, value = value };
         }
 
         /// <summary>Starts a new row: no key, a new GUID (32 upper-case hex digits) and no values.</summary>

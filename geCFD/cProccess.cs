@@ -15,10 +15,6 @@ namespace geCFD
     {
         public string lastError = "";
 
-        public cProccess()
-        {
-        }
-
         /// <summary>Nombre de un archivo temporal nuevo (el archivo queda creado vacío).</summary>
         public string getTempFileName()
         {

@@ -44,18 +44,8 @@ namespace CFDFunctions
             try
             {
                 DataTable tabla = new DataTable();
-                using (OleDbCommand cmd = new OleDbCommand(sql, connection))
-                using (OleDbDataReader dr = cmd.ExecuteReader())
-                {
-                    for (int i = 0; i < dr.FieldCount; i++)
-                        tabla.Columns.Add(dr.GetName(i), typeof(object));
-                    while (dr.Read())
-                    {
-                        object[] valores = new object[dr.FieldCount];
-                        dr.GetValues(valores);
-                        tabla.Rows.Add(valores);
-                    }
-                }
+                using (OleDbDataAdapter adaptador = new OleDbDataAdapter(new OleDbCommand(sql, connection)))
+                    adaptador.Fill(tabla);
                 return tabla;
             }
             catch (Exception ex)

@@ -124,9 +124,7 @@ namespace CFDFunctions
                         case 3: carpeta = "Recibo"; break;
                         default: carpeta = "Factura"; break;
                     }
-                    carpeta = Path.Combine(Path.GetDirectoryName(connection.DataSource), carpeta);
-                    Directory.CreateDirectory(carpeta);
-                    return Path.Combine(carpeta, Convert.ToString(dr["Serie"]).Trim() + Convert.ToString(dr["Folio"]));
+                    return Path.Combine(Path.GetDirectoryName(connection.DataSource), carpeta, Convert.ToString(dr["Serie"]).Trim() + Convert.ToString(dr["Folio"]));
                 }
             }
         }

@@ -14,9 +14,7 @@ namespace CFDFunctions
     /// </summary>
     public class uiCBB
     {
-        public string lastError = "";
-
-        /// <summary>Escribe la imagen del CBB (JPEG) en archivo; false con lastError si falla.</summary>
+        /// <summary>Escribe la imagen del CBB (JPEG) en archivo; false si falla.</summary>
         public bool getImgCBB(string rfcEmisor, string rfcReceptor, string total, string uuid, string archivo)
         {
             try
@@ -33,9 +31,8 @@ namespace CFDFunctions
                 }
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                lastError = ex.Message;
                 return false;
             }
         }

@@ -73,25 +73,21 @@ namespace UIInvoice
         private void Inmueble_Load(object sender, EventArgs e)
         {
             txtIVA.Text = cM.ImpIVA.ToString();
-            cFieldValue.llenar(cmbPais.Items, new OleDbCommand("SELECT Sys_PK, Nombre FROM Pais ORDER BY Nombre", connection));
+            cFieldValue.llenar(cmbPais.Items, connection, "SELECT Sys_PK, Nombre FROM Pais ORDER BY Nombre");
             if (cmbPais.Items.Count > 0) cmbPais.SelectedIndex = 0;
         }
 
         /// <summary>The states of the chosen country, then the cities of the chosen state.</summary>
         private void cmbPais_SelectedIndexChanged(object sender, EventArgs e)
         {
-            OleDbCommand cmd = new OleDbCommand("SELECT Sys_PK, Nombre FROM EdoProv WHERE IPais=? ORDER BY Nombre", connection);
-            cmd.Parameters.AddWithValue("?", ((cFieldValue)cmbPais.SelectedItem).key);
-            cFieldValue.llenar(cmbEstado.Items, cmd);
+            cFieldValue.llenar(cmbEstado.Items, connection, "SELECT Sys_PK, Nombre FROM EdoProv WHERE IPais=? ORDER BY Nombre", ((cFieldValue)cmbPais.SelectedItem).key);
             cmbCiudad.Items.Clear();
             if (cmbEstado.Items.Count > 0) cmbEstado.SelectedIndex = 0;
         }
 
         private void cmbEstado_SelectedIndexChanged(object sender, EventArgs e)
         {
-            OleDbCommand cmd = new OleDbCommand("SELECT Sys_PK, Nombre FROM Ciudad WHERE Estado=? ORDER BY Nombre", connection);
-            cmd.Parameters.AddWithValue("?", ((cFieldValue)cmbEstado.SelectedItem).key);
-            cFieldValue.llenar(cmbCiudad.Items, cmd);
+            cFieldValue.llenar(cmbCiudad.Items, connection, "SELECT Sys_PK, Nombre FROM Ciudad WHERE Estado=? ORDER BY Nombre", ((cFieldValue)cmbEstado.SelectedItem).key);
             if (cmbCiudad.Items.Count > 0) cmbCiudad.SelectedIndex = 0;
         }
 

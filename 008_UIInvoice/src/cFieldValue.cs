@@ -38,16 +38,19 @@ namespace UIInvoice
         }
 
         /// <summary>
-        /// Fills the items of a combo or list box with one cFieldValue per row of the query: key the
-        /// first column, value the second and tag the third, if there is one.
+        /// Fills the items of a combo or list box with one cFieldValue per row of the query, whose
+        /// ? take the given values in order: key the first column, value the second.
         /// </summary>
-        public static void llenar(IList items, OleDbCommand cmd)
+        public static void llenar(IList items, OleDbConnection connection, string sql, params object[] valores)
         {
+            OleDbCommand cmd = new OleDbCommand(sql, connection);
+            foreach (object v in valores)
+                cmd.Parameters.AddWithValue("?", v);
             items.Clear();
             using (OleDbDataReader rs = cmd.ExecuteReader())
             {
                 while (rs.Read())
-                    items.Add(new cFieldValue(rs.GetValue(0), Convert.ToString(rs.GetValue(1)), rs.FieldCount > 2 ? rs.GetValue(2) : null));
+                    items.Add(new cFieldValue(rs.GetValue(0), Convert.ToString(rs.GetValue(1))));
             }
         }
 

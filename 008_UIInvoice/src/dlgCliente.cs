@@ -62,7 +62,7 @@ namespace UIInvoice
         {
             cliente.connection = connection;
             domicilio.connection = connection;
-            cFieldValue.llenar(cmbCiudad.Items, new OleDbCommand("SELECT Sys_PK, Nombre FROM Ciudad ORDER BY Nombre", connection));
+            cFieldValue.llenar(cmbCiudad.Items, connection, "SELECT Sys_PK, Nombre FROM Ciudad ORDER BY Nombre");
             if (cmbCiudad.Items.Count > 0) cmbCiudad.SelectedIndex = 0;
         }
 

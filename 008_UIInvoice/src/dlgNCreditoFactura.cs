@@ -27,8 +27,8 @@ namespace UIInvoice
         public Int64 PKComprobante;
 
         protected EDOInvoice.Comprobante comprobante;
-        protected cOtrosImpuestosLocales impLocales;
-        protected cMain.structAtributosAdicionales atributos;
+        private cOtrosImpuestosLocales impLocales;
+        private cMain.structAtributosAdicionales atributos;
         private double subtotal, iva, ieps, ish, retISR, retIVA, total;
         private bool calculando = false;
         private bool soloLectura = false;
@@ -126,16 +126,8 @@ namespace UIInvoice
             impLocales.connection = connection;
             atributos = new cMain.structAtributosAdicionales();
             dGrid.Rows.Clear();
-            llenar(cboCliente, "SELECT Sys_PK, NombreFiscal FROM Cliente ORDER BY NombreFiscal");
-            llenar(cboBlock, "SELECT Sys_PK, Serie FROM BlockDocumentos WHERE Documento=? ORDER BY Sys_PK", Documento);
-        }
-
-        private void llenar(ComboBox cbo, string sql, params object[] valores)
-        {
-            OleDbCommand cmd = new OleDbCommand(sql, connection);
-            foreach (object v in valores)
-                cmd.Parameters.AddWithValue("?", v);
-            cFieldValue.llenar(cbo.Items, cmd);
+            cFieldValue.llenar(cboCliente.Items, connection, "SELECT Sys_PK, NombreFiscal FROM Cliente ORDER BY NombreFiscal");
+            cFieldValue.llenar(cboBlock.Items, connection, "SELECT Sys_PK, Serie FROM BlockDocumentos WHERE Documento=? ORDER BY Sys_PK", Documento);
         }
 
         private void seleccionar(ComboBox cbo, Int64 key)

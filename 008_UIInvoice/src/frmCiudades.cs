@@ -46,13 +46,10 @@ namespace UIInvoice
         private void cargar(int nivel)
         {
             for (int i = nivel; i < 3; i++) listas[i].Items.Clear();
-            OleDbCommand cmd = new OleDbCommand(consultas[nivel], cM.connection);
-            if (nivel > 0)
-            {
-                if (listas[nivel - 1].SelectedItem == null) return;
-                cmd.Parameters.AddWithValue("?", ((cFieldValue)listas[nivel - 1].SelectedItem).key);
-            }
-            cFieldValue.llenar(listas[nivel].Items, cmd);
+            if (nivel == 0)
+                cFieldValue.llenar(listas[0].Items, cM.connection, consultas[0]);
+            else if (listas[nivel - 1].SelectedItem != null)
+                cFieldValue.llenar(listas[nivel].Items, cM.connection, consultas[nivel], ((cFieldValue)listas[nivel - 1].SelectedItem).key);
         }
 
         private void lista_SelectedIndexChanged(object sender, EventArgs e)

@@ -65,11 +65,11 @@ namespace System.Data.OleDb
             s = Function(s, "ISNULL", a => "((" + a + ") IS NULL)");
             s = Function(s, "MONTH", a => "CAST(strftime('%m'," + a + ") AS INTEGER)");
             s = Function(s, "YEAR", a => "CAST(strftime('%Y'," + a + ") AS INTEGER)");
-            Match top = Regex.Match(s, @"^\s*SELECT\s+(DISTINCT\s+)?TOP\s+(\d+)\s+", RegexOptions.IgnoreCase);
+            Match top = Regex.Match(s, @"^\s*SELECT\s+TOP\s+(\d+)\s+", RegexOptions.IgnoreCase);
             if (top.Success)
             {
-                s = "SELECT " + top.Groups[1].Value + s.Substring(top.Length);
-                s = Regex.Replace(s, @"\s*;?\s*$", "") + " LIMIT " + top.Groups[2].Value;
+                s = "SELECT " + s.Substring(top.Length);
+                s = Regex.Replace(s, @"\s*;?\s*$", "") + " LIMIT " + top.Groups[1].Value;
             }
             return Regex.Replace(s, "\u0001(\\d+)\u0001", m => literals[int.Parse(m.Groups[1].Value)]);
         }
@@ -80,14 +80,14 @@ namespace System.Data.OleDb
             return "\u0001" + (literals.Count - 1) + "\u0001";
         }
 
-        /// <summary>A Jet date literal: #yyyy/MM/dd#, #yyyy/MM/dd HH:mm:ss# or the US #MM/dd/yyyy ...#.</summary>
+        /// <summary>A Jet date literal as the code writes it: #yyyy/MM/dd# or #yyyy/MM/dd HH:mm:ss#.</summary>
         private static bool TryDate(string sql, int start, out int end, out DateTime date)
         {
             date = DateTime.MinValue;
             end = sql.IndexOf('#', start + 1);
             if (end < 0) return false;
             string text = sql.Substring(start + 1, end - start - 1).Trim();
-            string[] formats = { "yyyy/MM/dd", "yyyy/MM/dd HH:mm:ss", "yyyy/M/d", "yyyy/M/d H:m:s", "yyyy-MM-dd", "yyyy-MM-dd HH:mm:ss", "M/d/yyyy", "M/d/yyyy H:m:s" };
+            string[] formats = { "yyyy/MM/dd", "yyyy/MM/dd HH:mm:ss" };
             return DateTime.TryParseExact(text, formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
         }
 

@@ -13,12 +13,7 @@ namespace System.Data.OleDb
 {
     public enum OleDbType
     {
-        Empty = 0, SmallInt = 2, Integer = 3, Single = 4, Double = 5, Currency = 6, Date = 7, BSTR = 8,
-        Error = 10, Boolean = 11, Variant = 12, Decimal = 14, TinyInt = 16, UnsignedTinyInt = 17,
-        UnsignedSmallInt = 18, UnsignedInt = 19, BigInt = 20, UnsignedBigInt = 21, Filetime = 64, Guid = 72,
-        Binary = 128, Char = 129, WChar = 130, Numeric = 131, DBDate = 133, DBTime = 134, DBTimeStamp = 135,
-        VarNumeric = 139, VarChar = 200, LongVarChar = 201, VarWChar = 202, LongVarWChar = 203,
-        VarBinary = 204, LongVarBinary = 205
+        Integer, Currency, Date, Variant, BigInt, DBTimeStamp, VarChar, VarWChar
     }
 
     public sealed class OleDbConnectionStringBuilder : DbConnectionStringBuilder
@@ -60,7 +55,6 @@ namespace System.Data.OleDb
         }
 
         public new OleDbTransaction BeginTransaction() { return (OleDbTransaction)BeginDbTransaction(IsolationLevel.Unspecified); }
-        public new OleDbTransaction BeginTransaction(IsolationLevel level) { return (OleDbTransaction)BeginDbTransaction(level); }
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             return new OleDbTransaction(this, Inner.BeginTransaction());
@@ -96,8 +90,6 @@ namespace System.Data.OleDb
 
         public OleDbParameter() { }
         public OleDbParameter(string name, object value) { ParameterName = name; Value = value; }
-        public OleDbParameter(string name, OleDbType type) { ParameterName = name; OleDbType = type; }
-        public OleDbParameter(string name, OleDbType type, int size) : this(name, type) { Size = size; }
 
         public OleDbType OleDbType { get { return oleDbType; } set { oleDbType = value; } }
         public override DbType DbType { get; set; }
@@ -116,11 +108,8 @@ namespace System.Data.OleDb
         private readonly List<OleDbParameter> items = new List<OleDbParameter>();
 
         public OleDbParameter Add(OleDbParameter p) { items.Add(p); return p; }
-        public OleDbParameter Add(string name, OleDbType type) { return Add(new OleDbParameter(name, type)); }
-        public OleDbParameter Add(string name, OleDbType type, int size) { return Add(new OleDbParameter(name, type, size)); }
         public OleDbParameter AddWithValue(string name, object value) { return Add(new OleDbParameter(name, value)); }
         public new OleDbParameter this[int index] { get { return items[index]; } set { items[index] = value; } }
-        public new OleDbParameter this[string name] { get { return items[IndexOf(name)]; } set { items[IndexOf(name)] = value; } }
 
         public override int Add(object value) { items.Add((OleDbParameter)value); return items.Count - 1; }
         public override void AddRange(Array values) { foreach (object v in values) Add(v); }
@@ -151,7 +140,6 @@ namespace System.Data.OleDb
         private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
 
         public OleDbCommand() { }
-        public OleDbCommand(string cmdText) { CommandText = cmdText; }
         public OleDbCommand(string cmdText, OleDbConnection connection) { CommandText = cmdText; Connection = connection; }
         public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection) { Transaction = transaction; }
 
@@ -272,7 +260,6 @@ namespace System.Data.OleDb
     {
         public OleDbDataAdapter() { }
         public OleDbDataAdapter(OleDbCommand selectCommand) { SelectCommand = selectCommand; }
-        public OleDbDataAdapter(string selectCommandText, OleDbConnection connection) { SelectCommand = new OleDbCommand(selectCommandText, connection); }
         public new OleDbCommand SelectCommand { get { return (OleDbCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
     }
 }

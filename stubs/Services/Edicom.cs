@@ -47,38 +47,26 @@ namespace Services
         {
             lock (this)
             {
-                string cuenta = Cuenta(Program.Parametro(p, "nic"), Program.Parametro(p, "password"));
+                // Cada operación empieza por la cuenta del servicio.
+                if (Program.Parametro(p, "nic") != nic)
+                    return Respuesta(p.LocalName, 1, "NIC inválido.", null);
+                if (Program.Parametro(p, "password") != password)
+                    return Respuesta(p.LocalName, 2, "Contraseña incorrecta.", null);
                 switch (p.LocalName)
                 {
                     case "obtenerCFDI":
-                        if (cuenta != null) return Respuesta(p.LocalName, CodigoCuenta(cuenta), cuenta, null);
-                        return obtenerCFDI(Convert.FromBase64String(Program.Parametro(p, "comprimido") ?? ""), Program.Parametro(p, "referencia") ?? "");
+                        return obtenerCFDI(Convert.FromBase64String(Program.Parametro(p, "comprimido")), Program.Parametro(p, "referencia"));
                     case "recuperarCFDI":
-                        if (cuenta != null) return Respuesta(p.LocalName, CodigoCuenta(cuenta), cuenta, null);
                         byte[] cfdi;
-                        if (!timbrados.TryGetValue(Program.Parametro(p, "referencia") ?? "", out cfdi))
+                        if (!timbrados.TryGetValue(Program.Parametro(p, "referencia"), out cfdi))
                             return Respuesta(p.LocalName, 301, "No se encontró XML", null);
                         return Respuesta(p.LocalName, 0, null, cfdi);
                     case "cancelarCFDI":
-                        if (cuenta != null) return Cancelacion(CodigoCuenta(cuenta), cuenta, null, null);
-                        return cancelarCFDI(Program.Parametro(p, "rfcEmisor") ?? "", Program.ParametroArreglo(p, "uuid_idCFDi"),
-                            Convert.FromBase64String(Program.Parametro(p, "pfx") ?? ""), Program.Parametro(p, "pwdLlavePrivada") ?? "");
+                        return cancelarCFDI(Program.Parametro(p, "rfcEmisor"), Program.ParametroArreglo(p, "uuid_idCFDi"),
+                            Convert.FromBase64String(Program.Parametro(p, "pfx")), Program.Parametro(p, "pwdLlavePrivada"));
                 }
                 throw new InvalidOperationException("Operación desconocida: " + p.LocalName);
             }
-        }
-
-        /// <summary>null si la cuenta es la del servicio; si no, la descripción del error.</summary>
-        private string Cuenta(string nicDado, string passwordDado)
-        {
-            if (nicDado != nic) return "NIC inválido.";
-            if (passwordDado != password) return "Contraseña incorrecta.";
-            return null;
-        }
-
-        private static long CodigoCuenta(string error)
-        {
-            return error.StartsWith("NIC") ? 1 : 2;
         }
 
         private string obtenerCFDI(byte[] comprimido, string referencia)

@@ -48,9 +48,7 @@ namespace Services
             try
             {
                 ServicioSoap servicio;
-                if (ctx.Request.HttpMethod != "POST")
-                    cuerpo = "FactuDesk Services";
-                else if (!servicios.TryGetValue(ctx.Request.Url.AbsolutePath.TrimEnd('/'), out servicio))
+                if (!servicios.TryGetValue(ctx.Request.Url.AbsolutePath.TrimEnd('/'), out servicio))
                 {
                     estado = 404;
                     cuerpo = "Servicio desconocido: " + ctx.Request.Url.AbsolutePath;
@@ -94,12 +92,12 @@ namespace Services
                 + contenido + "</soap:Body></soap:Envelope>";
         }
 
-        /// <summary>Texto del parámetro de la petición (elemento hijo con ese nombre), o null.</summary>
+        /// <summary>Texto del parámetro de la petición (elemento hijo con ese nombre), o "".</summary>
         public static string Parametro(XmlElement peticion, string nombre)
         {
             foreach (XmlNode n in peticion.ChildNodes)
                 if (n is XmlElement && n.LocalName == nombre) return n.InnerText;
-            return null;
+            return "";
         }
 
         /// <summary>Textos de los elementos hijos del parámetro arreglo de la petición.</summary>

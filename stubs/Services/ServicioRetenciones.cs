@@ -38,7 +38,7 @@ namespace Services
         /// <summary>Atiende una operación (el elemento hijo de Body) y devuelve su respuesta.</summary>
         public string Atender(XmlElement operacion)
         {
-            Func<string, string> p = nombre => Program.Parametro(operacion, nombre) ?? "";
+            Func<string, string> p = nombre => Program.Parametro(operacion, nombre);
 
             string[] r;
             lock (candado)

@@ -2,7 +2,6 @@
 // as System.Net.Mail.SmtpClient sends and writes it, as received (MIME, attachments included), to
 // one .eml file per message in its folder. It delivers nothing.
 using System;
-using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -13,16 +12,12 @@ namespace Services
 {
     public static class SumideroSMTP
     {
-        /// <summary>Carpeta de los mensajes: appSetting SMTP.Carpeta, o FactuDesk.Correo en la carpeta temporal.</summary>
-        public static readonly string Carpeta = ConfigurationManager.AppSettings["SMTP.Carpeta"] ?? Path.Combine(Path.GetTempPath(), "FactuDesk.Correo");
-
-        /// <summary>Escucha en 127.0.0.1 en el puerto del appSetting SMTP.Puerto y guarda cada mensaje en Carpeta.</summary>
+        /// <summary>Escucha en 127.0.0.1:8525 y guarda cada mensaje en FactuDesk.Correo, en la carpeta temporal.</summary>
         public static void Iniciar()
         {
-            string carpeta = Carpeta;
-            int puerto = int.Parse(ConfigurationManager.AppSettings["SMTP.Puerto"] ?? "8525");
+            string carpeta = Path.Combine(Path.GetTempPath(), "FactuDesk.Correo");
             Directory.CreateDirectory(carpeta);
-            TcpListener escucha = new TcpListener(IPAddress.Loopback, puerto);
+            TcpListener escucha = new TcpListener(IPAddress.Loopback, 8525);
             escucha.Start();
             new Thread(() =>
             {

@@ -17,12 +17,12 @@ namespace CFDIRetencionesPagos.BL
             Attributes["Version"] = "1.0";
         }
 
-        public virtual string Namespace
+        public string Namespace
         {
             get { return Retenciones.Namespace + "/" + Prefix; }
         }
 
-        public virtual string Esquema
+        public string Esquema
         {
             get { return Namespace + "/" + Prefix + ".xsd"; }
         }

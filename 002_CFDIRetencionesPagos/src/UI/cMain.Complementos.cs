@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Data.OleDb;
 
 namespace CFDIRetencionesPagos.UI
@@ -21,46 +20,43 @@ namespace CFDIRetencionesPagos.UI
         public long guardarComplemento(string Tabla, long PKConstancia, Dictionary<string, object> Campos, long PKComplemento, ref string GUIDComplemento)
         {
             Trans = Conexion.BeginTransaction();
-            OleDbCommand Comando = Conexion.CreateCommand();
-            Comando.Transaction = Trans;
-            Comando.CommandType = CommandType.Text;
-            Comando.CommandTimeout = 360;
-            string DateNow = DateTime.Now.ToString("#yyyy/MM/dd HH:mm:ss#");
-
+            OleDbCommand Comando = crearComando("");
             try
             {
-                // Las columnas y los parámetros salen de Campos en el mismo orden, como lo pide el
-                // enlace posicional de OleDb.
+                // Las columnas de Campos van primero y sus parámetros en el mismo orden, como lo pide el
+                // enlace posicional de OleDb; detrás, los de las columnas Sys_ y la llave.
                 string sCampos = "", sValores = "";
+                foreach (KeyValuePair<string, object> Campo in Campos)
+                {
+                    if (PKComplemento != 0 && Equals((object)getValue(Tabla, PKComplemento, Campo.Key), Campo.Value))
+                        continue;
+                    sCampos += Campo.Key + (PKComplemento == 0 ? ", " : " = ?, ");
+                    sValores += "?, ";
+                    Comando.Parameters.Add(createParameter(Campo.Key, Campo.Value, Campo.Value is decimal ? OleDbType.Currency : OleDbType.VarChar, Comando));
+                }
+
+                DateTime Ahora = DateTime.Now;
+                Comando.Parameters.AddWithValue("@Sys_TimeStamp", Ahora);
                 if (PKComplemento == 0)
                 {
-                    GUIDComplemento = Guid.NewGuid().ToString().ToUpper().Replace("-", "");
-                    foreach (KeyValuePair<string, object> Campo in Campos)
-                    {
-                        sCampos += ", " + Campo.Key;
-                        sValores += ", @" + Campo.Key;
-                        Comando.Parameters.Add(createParameter(Campo.Key, Campo.Value, Campo.Value is decimal ? OleDbType.Currency : OleDbType.VarChar, Comando));
-                    }
-                    Comando.CommandText = string.Format("INSERT INTO {5} (Sys_TimeStamp, Sys_GUID, Sys_DTCreated, Sys_DTExported{3}, FK_Constancia_Complemento) VALUES ({0}, '{2}', {0}, {0}{4}, {1});", DateNow, PKConstancia, GUIDComplemento, sCampos, sValores, Tabla);
+                    GUIDComplemento = Guid.NewGuid().ToString("N").ToUpper();
+                    Comando.CommandText = "INSERT INTO " + Tabla + " (" + sCampos + "Sys_TimeStamp, Sys_GUID, Sys_DTCreated, Sys_DTExported, FK_Constancia_Complemento) VALUES (" + sValores + "?, ?, ?, ?, ?);";
+                    Comando.Parameters.AddWithValue("@Sys_GUID", GUIDComplemento);
+                    Comando.Parameters.AddWithValue("@Sys_DTCreated", Ahora);
+                    Comando.Parameters.AddWithValue("@Sys_DTExported", Ahora);
+                    Comando.Parameters.AddWithValue("@FK_Constancia_Complemento", PKConstancia);
                 }
                 else
                 {
-                    // Solo se escriben las columnas cuyo valor guardado difiere del capturado.
-                    foreach (KeyValuePair<string, object> Campo in Campos)
-                    {
-                        if (Equals((object)getValue(Tabla, PKComplemento, Campo.Key), Campo.Value))
-                            continue;
-                        sCampos += ", " + Campo.Key + " = @" + Campo.Key;
-                        Comando.Parameters.Add(createParameter(Campo.Key, Campo.Value, Campo.Value is decimal ? OleDbType.Currency : OleDbType.VarChar, Comando));
-                    }
                     if (sCampos == "")
                         return PKComplemento;
-                    Comando.CommandText = "UPDATE " + Tabla + " SET Sys_TimeStamp = " + DateNow + sCampos + " WHERE Sys_PK = " + PKComplemento + ";";
+                    Comando.CommandText = "UPDATE " + Tabla + " SET " + sCampos + "Sys_TimeStamp = ? WHERE Sys_PK = ?;";
+                    Comando.Parameters.AddWithValue("@Sys_PK", PKComplemento);
                 }
 
                 if (Comando.ExecuteNonQuery() != 1)
                     throw new Exception("Error al guardar los datos del complemento.");
-                if (PKComplemento <= 0)
+                if (PKComplemento == 0)
                     PKComplemento = getValue(Tabla, GUIDComplemento, "Sys_PK");
 
                 Trans.Commit();
@@ -68,8 +64,7 @@ namespace CFDIRetencionesPagos.UI
             }
             catch
             {
-                if (Trans != null)
-                    Trans.Rollback();
+                Trans.Rollback();
                 throw;
             }
             finally

@@ -52,9 +52,9 @@ namespace CFDIRetencionesPagos.UI
         /// <summary>
         /// Escribe la constancia en XMLPath, la sella con la llave privada (.key) y su contraseña
         /// (oculta con HiddenKey cuando ClaveOculta) y la vuelve a escribir con el Sello. Si falla no
-        /// deja archivo y el error queda en LastError.
+        /// deja archivo y lanza la excepción con el error.
         /// </summary>
-        public bool sellarRetenciones(Retenciones Constancia, string KeyPath, string KeyPassword, bool ClaveOculta, string XMLPath)
+        public void sellarRetenciones(Retenciones Constancia, string KeyPath, string KeyPassword, bool ClaveOculta, string XMLPath)
         {
             try
             {
@@ -69,13 +69,11 @@ namespace CFDIRetencionesPagos.UI
 
                 Constancia.Sello = sello;
                 escribirXML(Constancia, XMLPath);
-                return true;
             }
             catch (Exception ex)
             {
                 if (File.Exists(XMLPath)) File.Delete(XMLPath);
-                LastError = "Error al sellar la constancia: " + ex.Message;
-                return false;
+                throw new Exception("Error al sellar la constancia: " + ex.Message);
             }
         }
 
@@ -147,15 +145,15 @@ namespace CFDIRetencionesPagos.UI
         {
             try
             {
-                object uuid = getValue("SELECT UUID FROM ut_crpc_TimbreFiscalDigital WHERE FK_Constancia_Complemento = " + PKConstancia + ";");
+                object uuid = getValue("SELECT UUID FROM ut_crpc_TimbreFiscalDigital WHERE FK_Constancia_Complemento = ?;", PKConstancia);
                 if (uuid == null || uuid is DBNull)
                     throw new Exception("La constancia no ha sido timbrada.");
 
                 int block = Convert.ToInt32(getValue("ut_ConstanciaRP", (long)PKConstancia, "Block"));
-                string csd = "FROM ut_CFDInfo INNER JOIN BlockDocumentos ON ut_CFDInfo.Sys_PK = BlockDocumentos.uf_CFDI_Info WHERE BlockDocumentos.Sys_PK = " + block + ";";
-                string cer = Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Certificado " + csd));
-                string key = Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Llaveprivada " + csd));
-                string clave = new HiddenKey.cHKey(LlaveOculta).Decrypt(Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Clave " + csd)));
+                string csd = "FROM ut_CFDInfo INNER JOIN BlockDocumentos ON ut_CFDInfo.Sys_PK = BlockDocumentos.uf_CFDI_Info WHERE BlockDocumentos.Sys_PK = ?;";
+                string cer = Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Certificado " + csd, block));
+                string key = Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Llaveprivada " + csd, block));
+                string clave = new HiddenKey.cHKey(LlaveOculta).Decrypt(Convert.ToString(getValue("SELECT ut_CFDInfo.uf_Clave " + csd, block)));
                 string rfc = Convert.ToString(getValue("SELECT TOP 1 RFC FROM Emisor ORDER BY Sys_PK DESC;"));
                 string guid = Convert.ToString(getValue("ut_ConstanciaRP", (long)PKConstancia, "Sys_GUID"));
 
@@ -164,12 +162,8 @@ namespace CFDIRetencionesPagos.UI
                 if (!crp.cancelarRetenciones(uuid.ToString(), guid, rfc, out fecha, cer, key, clave))
                     throw new Exception(crp.ErrDesctiption);
 
-                OleDbCommand cmd = Conexion.CreateCommand();
-                cmd.Transaction = Trans;
-                cmd.CommandText = "UPDATE ut_crpc_TimbreFiscalDigital SET Cancelado = -1, FechaCancelacion = ? WHERE FK_Constancia_Complemento = ?;";
-                cmd.Parameters.Add(createParameter("@FechaCancelacion", Convert.ToDateTime(fecha), OleDbType.Date, cmd));
-                cmd.Parameters.Add(createParameter("@FK_Constancia_Complemento", PKConstancia, OleDbType.Integer, cmd));
-                cmd.ExecuteNonQuery();
+                using (OleDbCommand cmd = crearComando("UPDATE ut_crpc_TimbreFiscalDigital SET Cancelado = -1, FechaCancelacion = ? WHERE FK_Constancia_Complemento = ?;", Convert.ToDateTime(fecha), PKConstancia))
+                    cmd.ExecuteNonQuery();
                 return true;
             }
             catch (Exception ex)
@@ -224,7 +218,7 @@ namespace CFDIRetencionesPagos.UI
                 if (!archivosConstancia(PKConstancia, out xml, out pdf))
                     return false;
 
-                string para = Convert.ToString(getValue("SELECT Cliente.eMail FROM ut_ConstanciaRP INNER JOIN Cliente ON ut_ConstanciaRP.Receptor = Cliente.Sys_PK WHERE ut_ConstanciaRP.Sys_PK = " + PKConstancia + ";"));
+                string para = Convert.ToString(getValue("SELECT Cliente.eMail FROM ut_ConstanciaRP INNER JOIN Cliente ON ut_ConstanciaRP.Receptor = Cliente.Sys_PK WHERE ut_ConstanciaRP.Sys_PK = ?;", PKConstancia));
                 string de = Convert.ToString(getValue("SELECT TOP 1 eMail FROM Emisor ORDER BY Sys_PK DESC;"));
                 if (de == "") de = ConfigurationManager.AppSettings["SMTPRemitente"];
                 if (para == "")

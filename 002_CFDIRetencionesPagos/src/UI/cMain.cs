@@ -54,23 +54,26 @@ namespace CFDIRetencionesPagos.UI
 
         #region Acceso a datos
         /// <summary>
-        /// Un comando sobre Conexion, dentro de Trans si hay una abierta.
+        /// Un comando sobre Conexion, dentro de Trans si hay una abierta, con los Valores como
+        /// parámetros de sus "?" en el mismo orden.
         /// </summary>
-        private OleDbCommand crearComando(string SQL)
+        private OleDbCommand crearComando(string SQL, params object[] Valores)
         {
             OleDbCommand Comando = Conexion.CreateCommand();
             Comando.CommandText = SQL;
             if (Trans != null)
                 Comando.Transaction = Trans;
+            foreach (object Valor in Valores)
+                Comando.Parameters.AddWithValue("@" + Comando.Parameters.Count, Valor);
             return Comando;
         }
 
         /// <summary>
         /// Primera columna del primer renglón de la consulta; null si no devuelve renglones.
         /// </summary>
-        public dynamic getValue(string SQL)
+        public dynamic getValue(string SQL, params object[] Valores)
         {
-            using (OleDbCommand Comando = crearComando(SQL))
+            using (OleDbCommand Comando = crearComando(SQL, Valores))
                 return Comando.ExecuteScalar();
         }
 
@@ -79,7 +82,7 @@ namespace CFDIRetencionesPagos.UI
         /// </summary>
         public dynamic getValue(string Tabla, long Sys_PK, string Campo)
         {
-            return getValue("SELECT " + Campo + " FROM " + Tabla + " WHERE Sys_PK = " + Sys_PK + ";") ?? DBNull.Value;
+            return getValue("SELECT " + Campo + " FROM " + Tabla + " WHERE Sys_PK = ?;", Sys_PK) ?? DBNull.Value;
         }
 
         /// <summary>
@@ -87,17 +90,13 @@ namespace CFDIRetencionesPagos.UI
         /// </summary>
         public dynamic getValue(string Tabla, string Sys_GUID, string Campo)
         {
-            using (OleDbCommand Comando = crearComando("SELECT " + Campo + " FROM " + Tabla + " WHERE Sys_GUID = ?;"))
-            {
-                Comando.Parameters.Add(createParameter("Sys_GUID", Sys_GUID, OleDbType.VarChar, Comando));
-                return Comando.ExecuteScalar() ?? DBNull.Value;
-            }
+            return getValue("SELECT " + Campo + " FROM " + Tabla + " WHERE Sys_GUID = ?;", Sys_GUID) ?? DBNull.Value;
         }
 
-        public DataTable getDataTable(string SQL)
+        public DataTable getDataTable(string SQL, params object[] Valores)
         {
             DataTable Tabla = new DataTable();
-            using (OleDbCommand Comando = crearComando(SQL))
+            using (OleDbCommand Comando = crearComando(SQL, Valores))
             using (OleDbDataAdapter Adaptador = new OleDbDataAdapter(Comando))
                 Adaptador.Fill(Tabla);
             return Tabla;

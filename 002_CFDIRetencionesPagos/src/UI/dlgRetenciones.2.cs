@@ -179,8 +179,8 @@ namespace CFDIRetencionesPagos.UI
             }
             finally
             {
-                // The transaction is cleared even on the early return, so the next save can begin
-                // a new one on the shared connection.
+                // The transaction is cleared on every path, so the next save can begin a new one
+                // on the shared connection.
                 cmdInsert.Dispose();
                 mainObject.Trans.Dispose();
                 cmdInsert = null;

@@ -125,7 +125,7 @@ namespace CFDIRetencionesPagos.UI
                     .Replace("@serie", serieBase);
                 #endregion
                 #region sellar retenciones y timbrarlas
-                if (!mainObject.sellarRetenciones(comprobante, PathLlaveEncriptada, GUIDdelaLlave, true, this.CFDFilePath)) throw new Exception(mainObject.LastError);
+                mainObject.sellarRetenciones(comprobante, PathLlaveEncriptada, GUIDdelaLlave, true, this.CFDFilePath);
                 
                 string mensaje = "";
                 // Stamping happens only after sealing. On success, mensaje holds the path of the

@@ -61,7 +61,7 @@ namespace CFDIRetencionesPagos.UI
         {
             lstSeries.DisplayMember = "Serie";
             lstSeries.ValueMember = "Sys_PK";
-            lstSeries.DataSource = mainObject.getDataTable("SELECT Sys_PK, Serie, FUltimo FROM BlockDocumentos WHERE Documento = " + DocumentoConstancia + " ORDER BY Serie;");
+            lstSeries.DataSource = mainObject.getDataTable("SELECT Sys_PK, Serie, FUltimo FROM BlockDocumentos WHERE Documento = ? ORDER BY Serie;", DocumentoConstancia);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace CFDIRetencionesPagos.UI
                 return;
             }
 
-            DataRow Constancia = mainObject.getDataTable("SELECT * FROM ut_ConstanciaRP WHERE Sys_PK = " + Sys_PK + ";").Rows[0];
+            DataRow Constancia = mainObject.getDataTable("SELECT * FROM ut_ConstanciaRP WHERE Sys_PK = ?;", Sys_PK).Rows[0];
             GUIDConstancia = Constancia["Sys_GUID"].ToString();
             lstSeries.SelectedValue = Constancia["Block"];
             folioInterno.Text = Constancia["Folio"].ToString();
@@ -107,14 +107,14 @@ namespace CFDIRetencionesPagos.UI
             periodoMesFinal.SelectedValue = Convert.ToInt32(Constancia["MesFin"]);
             periodoEjercicioFiscal.SelectedValue = Convert.ToInt32(Constancia["Ejercicio"]);
 
-            foreach (DataRow Detalle in mainObject.getDataTable("SELECT BaseRet, Impuesto, montoRet, TipoPagoRet FROM ut_DConstanciaRP WHERE FK_ConstanciaRP_Detalle = " + Sys_PK + " ORDER BY Sys_PK;").Rows)
+            foreach (DataRow Detalle in mainObject.getDataTable("SELECT BaseRet, Impuesto, montoRet, TipoPagoRet FROM ut_DConstanciaRP WHERE FK_ConstanciaRP_Detalle = ? ORDER BY Sys_PK;", Sys_PK).Rows)
                 detalleRetenciones.Rows.Add(Detalle["BaseRet"], Detalle["Impuesto"], Detalle["montoRet"], Detalle["TipoPagoRet"]);
         }
 
         private void seleccionarReceptor(long PKCliente)
         {
             PKReceptor = PKCliente;
-            txtReceptor.Text = Convert.ToString(mainObject.getValue("SELECT IIF(ISNULL(NombreFiscal), NombreComercial, NombreFiscal) AS Receptor FROM Cliente WHERE Sys_PK = " + PKCliente + ";"));
+            txtReceptor.Text = Convert.ToString(mainObject.getValue("SELECT IIF(ISNULL(NombreFiscal), NombreComercial, NombreFiscal) AS Receptor FROM Cliente WHERE Sys_PK = ?;", PKCliente));
         }
 
         /// <summary>

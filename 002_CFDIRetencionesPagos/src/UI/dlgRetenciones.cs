@@ -125,7 +125,7 @@ namespace CFDIRetencionesPagos.UI
                     CFDFilePath = mainObject.CFDFolder + mainObject.CFDNamePattern.Replace("@receptorrfc", receptorrfc).Replace("@folio", folioInterno.Text).Replace("@serie", serie);
 
                     //Primero se crea un fichero nuevo y se sella
-                    if (!mainObject.sellarRetenciones(_RP, keyfile, keyClav, true, CFDFilePath)) throw new Exception(mainObject.LastError);
+                    mainObject.sellarRetenciones(_RP, keyfile, keyClav, true, CFDFilePath);
 
                     string nombreFichero = "";
                     // Stamping writes its result to the file returned in nombreFichero, and

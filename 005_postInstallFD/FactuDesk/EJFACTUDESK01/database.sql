@@ -60,7 +60,7 @@ INSERT INTO Emisor (Sys_PK, RFC, NombreFiscal, NombreComercial, DomicilioFiscal,
 CREATE TABLE Comprobante (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_Info TEXT(255), Documento INTEGER, Block INTEGER, Folio INTEGER, FechaHora DATETIME, Cliente INTEGER, Subtotal DOUBLE, Descuentos DOUBLE, Impuesto1 DOUBLE, Impuesto2 DOUBLE, IEPS DOUBLE, ISH DOUBLE, RetencionISR DOUBLE, RetencionIVA DOUBLE, Notas LONGTEXT, Status INTEGER, XMLFormaPago TEXT(255), XMLMetodoPago TEXT(255), XMLCondicionesPago TEXT(255), XMLNumeroCuentaPago TEXT(255), NumeroCuentaPredial TEXT(255), TipoCambio DOUBLE, IDivisa INTEGER, FechaCancelacion DATETIME);
 
 -- Invoicing (001 cGenCFDI, 008 UIInvoice, the 005 print templates; issue 4).
-CREATE TABLE Cliente (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, NombreFiscal TEXT(255), NombreComercial TEXT(255), RFC TEXT(20), CURP TEXT(20), Domicilio1 INTEGER);
+CREATE TABLE Cliente (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, NombreFiscal TEXT(255), NombreComercial TEXT(255), RFC TEXT(20), CURP TEXT(20), Domicilio1 INTEGER, Codigo TEXT(20), eMail TEXT(100));
 CREATE TABLE Producto (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Codigo TEXT(50), Descripcion TEXT(255), Unidad TEXT(50), Precio DOUBLE, Impuesto1 DOUBLE, Impuesto2 DOUBLE);
 CREATE TABLE DComprobante (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, FKComprobante INTEGER, IProducto INTEGER, Cantidad DOUBLE, Unidad TEXT(50), Precio DOUBLE, Impuesto1 DOUBLE, RetencionISR DOUBLE, RetencionIVA DOUBLE, Notas LONGTEXT);
 
@@ -120,10 +120,6 @@ INSERT INTO Configuracion (Sys_GUID, Nombre, Valor) VALUES ('9F3A1C2E5B7D4E6F8A0
   ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A69', 'PAC.NIC', 'FACTUDESK01'),
   ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A6A', 'PAC.Sucursal', '1'),
   ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A6B', 'PAC.Password', 'pruebas01');
-
--- UIInvoice customer dialog (008 dlgCliente; issue 6): the customer's code and e-mail.
-ALTER TABLE Cliente ADD COLUMN Codigo TEXT(20);
-ALTER TABLE Cliente ADD COLUMN eMail TEXT(100);
 
 -- 002 Retenciones, the certificates (issue 8). ut_ConstanciaRP is a certificate (Block -> BlockDocumentos,
 -- Receptor -> Cliente; Sys_Deleted -1 hides it), ut_DConstanciaRP its withheld taxes, and

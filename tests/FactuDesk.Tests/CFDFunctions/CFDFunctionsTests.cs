@@ -218,5 +218,25 @@ namespace FactuDesk.Tests
             Assert.Contains("Contraseña incorrecta", main.Mensajes);
             Assert.True(Convert.IsDBNull(Campo("SELECT uf_FolioSAT FROM ut_CFD WHERE uf_IVenta=1")));
         }
+
+        [Fact]
+        public void UnaVentaConOperacionNotarialLlevaElComplementoDeNotarios()
+        {
+            Sql("INSERT INTO DatosOperacion (Sys_PK, NumeroInstrumentoNotarial, FechaInstNotarial, MontoOperacion, Subtotal, IVA) VALUES (1, 7, '2024-05-01 00:00:00', 290, 250, 40)");
+            Sql("INSERT INTO DatosEnajenante (Sys_PK, Nombre, ApellidoPaterno, RFC, CURP) VALUES (1, 'ANA', 'PEREZ', 'XAXX010101000', 'PEXA800101MDFRXN09')");
+            Sql("INSERT INTO OperacionEnajenante (FK_Operacion, FK_Enajenante) VALUES (1, 1)");
+            Sql("INSERT INTO DatosAdquiriente (Sys_PK, Nombre, ApellidoPaterno, RFC, CURP) VALUES (1, 'LUIS', 'DIAZ', 'XAXX010101000', 'DILU800101HDFZXS09')");
+            Sql("INSERT INTO OperacionAdquirientes (FK_Operacion, FK_Adquiriente) VALUES (1, 1)");
+            Sql("INSERT INTO DOperacion (TipoInmueble, Calle, Municipio, Estado, Pais, CodigoPostal, FK_Operacion) VALUES ('01', 'Calle 5', 'Benito Juárez', 1, 1, '03100', 1)");
+            Sql("UPDATE Comprobante SET FK_Operacion=1");
+            cfdi.obtenerFacturaElectronica(1);
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(main.getCFDFileName(1) + ".xml");
+            XmlNamespaceManager ns = Espacios(doc);
+            ns.AddNamespace("np", "http://www.sat.gob.mx/notariospublicos");
+            Assert.Equal("ANA", doc.SelectSingleNode("//np:DatosEnajenante/np:DatosUnEnajenante/@Nombre", ns).Value);
+            Assert.Equal("LUIS", doc.SelectSingleNode("//np:DatosAdquiriente/np:DatosUnAdquiriente/@Nombre", ns).Value);
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -12,7 +11,7 @@ using Xunit;
 
 namespace FactuDesk.Tests
 {
-    public class GeCFDTests
+    public class GeCFDTests : FormTests
     {
         private static readonly string Xslt = Path.Combine(Sample.Bin, "FactuDesk", "CFDI", "xslt");
         private static readonly string Cer = Path.Combine(Sample.Bin, "FactuDesk", "EJFACTUDESK01", "cer_digital_ejemplo_SAT", "aaa010101aaa_CSD_01");
@@ -54,11 +53,6 @@ namespace FactuDesk.Tests
             return file;
         }
 
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         [Fact]
         public void ViewerOpensACFDIAndShowsItsDetails()
         {
@@ -68,21 +62,15 @@ namespace FactuDesk.Tests
 
             string[][] rows = null;
             string labels = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            On<dlgDetalles>(dlg =>
             {
-                dlgDetalles dlg = Application.OpenForms.OfType<dlgDetalles>().FirstOrDefault();
-                if (dlg == null || !dlg.Visible) return;
-                timer.Stop();
-                rows = Field<ListView>(dlg, "lvwD").Items.Cast<ListViewItem>()
+                rows = Get<ListView>(dlg, "lvwD").Items.Cast<ListViewItem>()
                     .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text).ToArray()).ToArray();
                 labels = string.Join("|", new[] { "lblEmisor", "lblCliente", "lblFecha", "lblFolio", "lblSubtotal", "lblDescuento", "lblIVA", "lblRetISR", "lblRetIVA", "lblTotal" }
-                    .Select(n => Field<Label>(dlg, n).Text));
-                dlg.Close();
-            };
-            timer.Start();
-            typeof(frmMain).GetMethod("btnDetalles_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-            timer.Dispose();
+                    .Select(n => Get<Label>(dlg, n).Text));
+                Click(dlg, "tbnCancel_Click");
+            });
+            Click(form, "btnDetalles_Click");
             form.Dispose();
 
             Func<double, string> c = v => v.ToString(form.currencyFormat);

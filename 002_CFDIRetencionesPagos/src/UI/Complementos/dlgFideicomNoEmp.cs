@@ -43,7 +43,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             {
                 if (PKConstancia > 0)
                 {
-                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, ing_MontTotEntradasPeriodo, ing_PartPropAcumDelFideicom, ing_PropDelMontTot, ing_Concepto, ded_MontTotEgresPeriodo, ded_PartPropDelFideicom, ded_PropDelMontTot, ded_ConceptoS, ret_MontRetRelPagFideic, ret_DescRetRelPagFideic FROM ut_crpc_FideicomNoEmp WHERE FK_Constancia_Complemento = " + PKConstancia + ";");
+                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, ing_MontTotEntradasPeriodo, ing_PartPropAcumDelFideicom, ing_PropDelMontTot, ing_Concepto, ded_MontTotEgresPeriodo, ded_PartPropDelFideicom, ded_PropDelMontTot, ded_ConceptoS, ret_MontRetRelPagFideic, ret_DescRetRelPagFideic FROM ut_crpc_FideicomNoEmp WHERE FK_Constancia_Complemento = ?;", PKConstancia);
                     if (dt.Rows.Count >= 1)
                     {
                         Complemento = new Fideicomisonoempresarial();

@@ -43,7 +43,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             {
                 if (PKConstancia > 0)
                 {
-                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, MontGanAcum, MontPerdDed FROM ut_crpc_OperConDerivados WHERE FK_Constancia_Complemento = " + PKConstancia + ";");
+                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, MontGanAcum, MontPerdDed FROM ut_crpc_OperConDerivados WHERE FK_Constancia_Complemento = ?;", PKConstancia);
                     if (dt.Rows.Count >= 1)
                     {
                         Complemento = new Operacionesconderivados();

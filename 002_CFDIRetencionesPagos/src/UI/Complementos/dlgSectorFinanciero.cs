@@ -38,7 +38,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             {
                 if (PKConstancia > 0)
                 {
-                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, IdFideicom, NomFideicom, DescripFideicom FROM ut_crpc_SectorFinanciero WHERE FK_Constancia_Complemento = " + PKConstancia + ";");
+                    DataTable dt = ObjMain.getDataTable("SELECT Sys_PK, Sys_GUID, IdFideicom, NomFideicom, DescripFideicom FROM ut_crpc_SectorFinanciero WHERE FK_Constancia_Complemento = ?;", PKConstancia);
                     if (dt.Rows.Count >= 1)
                     {
                         Complemento = new SectorFinanciero();

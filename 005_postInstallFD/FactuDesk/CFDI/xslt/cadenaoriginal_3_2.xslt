@@ -34,10 +34,6 @@
     <xsl:call-template name="Requerido"><xsl:with-param name="valor" select="@metodoDePago"/></xsl:call-template>
     <xsl:call-template name="Requerido"><xsl:with-param name="valor" select="@LugarExpedicion"/></xsl:call-template>
     <xsl:call-template name="Opcional"><xsl:with-param name="valor" select="@NumCtaPago"/></xsl:call-template>
-    <xsl:call-template name="Opcional"><xsl:with-param name="valor" select="@FolioFiscalOrig"/></xsl:call-template>
-    <xsl:call-template name="Opcional"><xsl:with-param name="valor" select="@SerieFolioFiscalOrig"/></xsl:call-template>
-    <xsl:call-template name="Opcional"><xsl:with-param name="valor" select="@FechaFolioFiscalOrig"/></xsl:call-template>
-    <xsl:call-template name="Opcional"><xsl:with-param name="valor" select="@MontoFolioFiscalOrig"/></xsl:call-template>
     <xsl:apply-templates select="cfdi:Emisor"/>
     <xsl:apply-templates select="cfdi:Receptor"/>
     <xsl:for-each select="cfdi:Conceptos/cfdi:Concepto"><xsl:apply-templates select="."/></xsl:for-each>

@@ -99,7 +99,7 @@ namespace UIInvoice
 
         private void importe_TextChanged(object sender, EventArgs e)
         {
-            lblTotal.Text = "Total: " + Math.Round(numero(txtPrecio.Text) * (1 + numero(txtIVA.Text) / 100), 2).ToString("#,0.00");
+            lblTotal.Text = "Total: " + Math.Round(Math.Max(0, numero(txtPrecio.Text)) * (1 + Math.Max(0, numero(txtIVA.Text)) / 100), 2).ToString("#,0.00");
         }
 
         /// <summary>

@@ -156,6 +156,7 @@ namespace UIInvoice
             dlgBuscarProducto dlg = new dlgBuscarProducto();
             dlg.connection = connection;
             dlg.ShowDialog(this);
+            this.Enabled = true;    // dlgBuscarProducto ends with Hide(), which under Mono leaves this form disabled
             long pk = dlg.PKProducto;
             dlg.Dispose();
             if (pk == 0)
@@ -239,6 +240,7 @@ namespace UIInvoice
             if (soloLectura)
                 dlg.disableForm();
             dlg.ShowDialog(this);
+            this.Enabled = true;    // the same with dlgOtrosImpuestosLocales
             if (dlg.ButtonOK)
             {
                 impLocales = dlg.otrosImpuestosLocales;

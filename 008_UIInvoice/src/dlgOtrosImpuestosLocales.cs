@@ -200,12 +200,15 @@ namespace UIInvoice
                     {
                         // Keeps only digits, dot, space and the dollar sign, dropping everything
                         // else, then stores the value rounded to 2 decimals. Assigning Value
-                        // raises this event again with an already-clean number.
+                        // raises this event again (under Mono even for an equal value), so only
+                        // a changed value is assigned.
                         string val = "$ 0123456789.";
                         if (val.Contains(strVal[i].ToString()))
                             numClean += strVal[i].ToString();
                     }
-                    dGrid.CurrentCell.Value = Math.Round(Convert.ToDouble(numClean), 2);
+                    double limpio = Math.Round(Convert.ToDouble(numClean), 2);
+                    if (!limpio.Equals(dGrid.CurrentCell.Value))
+                        dGrid.CurrentCell.Value = limpio;
                 }
             }
             catch (Exception)

@@ -86,7 +86,9 @@ namespace UIInvoice
             Notario frm = new Notario();
             frm.connection = connection;
             frm.cM = uimain;
-            if (frm.ShowDialog(this) == DialogResult.OK && frm.datosOperacionPK > 0)
+            DialogResult r = frm.ShowDialog(this);
+            this.Enabled = true;    // Notario's Cancelar ends with Dispose(), which under Mono leaves this form disabled
+            if (r == DialogResult.OK && frm.datosOperacionPK > 0)
                 pkOperacion = frm.datosOperacionPK;
         }
 

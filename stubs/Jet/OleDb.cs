@@ -76,6 +76,8 @@ namespace System.Data.OleDb
         public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
         public override void Commit() { Inner.Commit(); }
         public override void Rollback() { Inner.Rollback(); }
+        // As in Jet, disposing a transaction that was neither committed nor rolled back rolls it back.
+        protected override void Dispose(bool disposing) { if (disposing) Inner.Dispose(); base.Dispose(disposing); }
     }
 
     public sealed class OleDbException : DbException

@@ -172,6 +172,35 @@ namespace FactuDesk.Tests.Retenciones
         /// dialog is closed without saving stops before anything is written; captured and saved, the
         /// certificate is marked and the complement comes back for its XML.
         /// </summary>
+        /// <summary>
+        /// A saved complement accepted again unchanged leaves no transaction open: what is written and
+        /// committed after it (the stamp of Save-and-stamp) is kept.
+        /// </summary>
+        [Fact]
+        public void Complemento_AceptadoSinCambiosNoDejaTransaccionAbierta()
+        {
+            string empresa = Sample.NewCompany();
+            using (OleDbConnection cnn = Sample.Open(empresa))
+            {
+                cMain main = NuevoMain(cnn);
+                using (Form dlg = Dialogo("dlgDividendos", main, 7))
+                {
+                    Poner(dlg, "MontISRAcredRetMexico", "300.25");
+                    Poner(dlg, "MontISRAcredRetExtranjero", "0");
+                    Assert.Empty(Vigilar(() => Aceptar(dlg)));
+                }
+                using (Form dlg = Dialogo("dlgDividendos", main, 7))
+                    Assert.Empty(Vigilar(() => Aceptar(dlg)));
+
+                main.Trans = cnn.BeginTransaction();
+                main.executeCommand("UPDATE ut_crpc_Dividendos SET MontDivAcumNal = 20;");
+                main.Trans.Commit();
+                main.Trans = null;
+            }
+            using (OleDbConnection otra = Sample.Open(empresa))
+                Assert.Equal(20m, Convert.ToDecimal(Sample.Scalar(otra, "SELECT MontDivAcumNal FROM ut_crpc_Dividendos")));
+        }
+
         [Fact]
         public void CapturaComplemento_ObligatorioSinCapturarDetieneElTimbrado()
         {

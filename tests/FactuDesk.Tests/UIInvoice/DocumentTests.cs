@@ -62,14 +62,14 @@ namespace FactuDesk.Tests
             g.Rows[g.Rows.Count - 1].Cells["Cantidad"].Value = cantidad;
         }
 
-        /// <summary>Captures local taxes (name, rate, amount, "1. Retención" or "2. Traslado") through dlgOtrosImpuestosLocales.</summary>
+        /// <summary>Captures local taxes (name, rate, amount, "1. Retención" or "2. Traslado") through dlgOtrosImpuestosLocales, cell by cell as typed.</summary>
         private void LocalTaxes(Form editor, params object[][] filas)
         {
             On<UIInvoice.dlgOtrosImpuestosLocales>(d =>
             {
                 DataGridView g = Get<DataGridView>(d, "dGrid");
                 for (int i = 0; i < filas.Length; i++)
-                    for (int c = 0; c < 4; c++) g.Rows[i].Cells[c].Value = filas[i][c];
+                    for (int c = 0; c < 4; c++) { g.CurrentCell = g.Rows[i].Cells[c]; g.CurrentCell.Value = filas[i][c]; }
                 Click(d, "btnAceptar_Click");
             });
             Click(editor, "btnImpLocales_Click");
@@ -86,10 +86,12 @@ namespace FactuDesk.Tests
         public void Invoice_IsSavedWithLinesLocalTaxAttributesAndTheBlocksNextFolio()
         {
             new OleDbCommand("UPDATE BlockDocumentos SET FUltimo=41 WHERE Sys_PK=1", cnn).ExecuteNonQuery();
+            bool enabled = false;
             On<UIInvoice.dlgNCreditoFactura>(f =>
             {
                 Fill(f);
                 LocalTaxes(f, new object[] { "Impuesto cedular", 2.0, 5.0, "2. Traslado" });
+                enabled = f.Enabled;
                 On<UIInvoice.dlgAtributosAdicionales>(d =>
                 {
                     Get<TextBox>(d, "txtMetodoDePago").Text = "Transferencia";
@@ -101,6 +103,7 @@ namespace FactuDesk.Tests
             long pk = ui.crearFactura();
 
             Assert.True(pk > 0, string.Join("; ", messages));
+            Assert.True(enabled);
             string w = " FROM Comprobante WHERE Sys_PK=" + pk;
             Assert.Equal(1L, Convert.ToInt64(Value("SELECT Documento" + w)));
             Assert.Equal(42L, Convert.ToInt64(Value("SELECT Folio" + w)));
@@ -146,7 +149,8 @@ namespace FactuDesk.Tests
         [Fact]
         public void FeesReceipt_WithholdsAndLinksTheNotaryOperation()
         {
-            On<UIInvoice.Notario>(n =>
+            bool enabled = false;
+            Action<UIInvoice.Notario> guardar = n =>
             {
                 n.nombreAdquiriente = "ANA"; n.RFCAdquiriente = "XAXX010101000";
                 n.nombreEnajenante = "LUIS"; n.RFCEnajenante = "XEXX010101000";
@@ -156,14 +160,20 @@ namespace FactuDesk.Tests
                 Get<TextBox>(n, "txtEnajenante").Text = "LUIS";
                 Get<DataGridView>(n, "dtgProducto").Rows.Add();
                 Click(n, "btnGuardar_Click");
-            });
+            };
             On<UIInvoice.dlgRecibo>(f =>
             {
                 Fill(f);
+                On<UIInvoice.Notario>(n => Click(n, "button1_Click_1"));    // Cancelar first
+                Click(f, "btnNotario_Click");
+                enabled = f.Enabled;
+                On(guardar);
                 Click(f, "btnNotario_Click");
                 Click(f, "btnAceptar_Click");
             });
             long pk = ui.crearRecibo(3, UIInvoice.cMain.tipoRecibo.Honorarios);
+
+            Assert.True(enabled);
 
             string w = " FROM Comprobante WHERE Sys_PK=" + pk;
             Assert.Equal(3L, Convert.ToInt64(Value("SELECT Documento" + w)));

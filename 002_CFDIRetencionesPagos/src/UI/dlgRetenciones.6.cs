@@ -36,6 +36,33 @@ namespace CFDIRetencionesPagos.UI
 
             this.mainObject = MainObject;
             loadSilent(PKConstancia);
+            detalleRetenciones.CellValueChanged += detalleRetenciones_CellValueChanged;
+            detalleRetenciones.EditingControlShowing += detalleRetenciones_EditingControlShowing;
+        }
+
+        /// <summary>
+        /// La celda combo de Mono guarda el texto mostrado (ISR, IVA...) en lugar del valor: se cambia
+        /// por su Clave del catálogo de impuestos.
+        /// </summary>
+        private void detalleRetenciones_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex != Impuesto.Index)
+                return;
+
+            DataGridViewCell Celda = detalleRetenciones.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            foreach (DataRow Fila in ((DataTable)Impuesto.DataSource).Rows)
+                if (Fila["TipoImpuesto"].Equals(Celda.Value))
+                    Celda.Value = Fila["Clave"];
+        }
+
+        /// <summary>
+        /// El combo de edición de Mono no busca la Clave de la celda y muestra el primer impuesto: se
+        /// selecciona el de la celda.
+        /// </summary>
+        private void detalleRetenciones_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            if (detalleRetenciones.CurrentCell.ColumnIndex == Impuesto.Index && detalleRetenciones.CurrentCell.Value != null)
+                ((ComboBox)e.Control).SelectedValue = detalleRetenciones.CurrentCell.Value;
         }
 
         private void loadDataPeriodo()

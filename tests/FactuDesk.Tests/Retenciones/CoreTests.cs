@@ -96,7 +96,16 @@ namespace FactuDesk.Tests.Retenciones
             }
         }
 
-        /// <summary>A new certificate for the customer, captured in the dialog with two withheld taxes and saved.</summary>
+        /// <summary>Edits the tax of row <paramref name="fila"/> in the grid's combo as a user does, picking item <paramref name="impuesto"/> if given.</summary>
+        private static void Editar(DataGridView grid, int fila, int? impuesto)
+        {
+            grid.CurrentCell = grid.Rows[fila].Cells["Impuesto"];
+            grid.BeginEdit(true);
+            if (impuesto != null) ((ComboBox)grid.EditingControl).SelectedIndex = impuesto.Value;
+            grid.EndEdit();
+        }
+
+        /// <summary>A new certificate for the customer, captured in the dialog with two withheld taxes (the second picked in the grid) and saved.</summary>
         private static long Capturar(cMain main, long cliente, out string guid)
         {
             var dlg = new dlgRetenciones(main, null, 0);
@@ -110,7 +119,8 @@ namespace FactuDesk.Tests.Retenciones
             ((TextBox)Campo(dlg, "montoTotRet")).Text = "150.5";
             var grid = (DataGridView)Campo(dlg, "detalleRetenciones");
             grid.Rows.Add("1000", "01", "100", "Pago definitivo");
-            grid.Rows.Add("1000", "02", "50.5", "Pago provisional");
+            grid.Rows.Add("1000", null, "50.5", "Pago provisional");
+            Editar(grid, 1, 1);
             guid = dlg.GUIDConstancia;
             Clic(dlg, "btnGuardar_Click");
             Assert.True(dlg.IsDisposed, dlg.LastError);
@@ -184,6 +194,7 @@ namespace FactuDesk.Tests.Retenciones
                 Assert.Equal("150.5", ((TextBox)Campo(dlg, "montoTotRet")).Text);
                 Assert.Equal(2, ((DataGridView)Campo(dlg, "detalleRetenciones")).Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 ((TextBox)Campo(dlg, "montoTotRet")).Text = "160";
+                Editar((DataGridView)Campo(dlg, "detalleRetenciones"), 1, null);
                 Clic(dlg, "btnGuardar_Click");
                 Assert.True(dlg.IsDisposed, dlg.LastError);
                 Assert.Equal(antes.Replace("montoTotRet=150.5", "montoTotRet=160"), Encabezado(cnn, pk));

@@ -109,6 +109,14 @@ namespace Ejemplo
             a.MetodoDePago = ui.stringFieldValue(c, "XMLMetodoPago");
             a.NumeroDeCuenta = ui.stringFieldValue(c, "XMLNumeroCuentaPago");
             a.Total = (decimal)(c.Subtotal - c.Descuentos + c.Impuesto1 + c.Impuesto2 + c.IEPS + c.ISH - c.RetencionISR - c.RetencionIVA);
+            // Los impuestos locales se guardan con signo: traslados positivos, retenciones negativas.
+            using (OleDbCommand locales = new OleDbCommand("SELECT SUM(Importe) FROM OtrosImpuestosLocales WHERE FK_Comprobante = ?", ui.connection))
+            {
+                locales.Parameters.AddWithValue("FK_Comprobante", pkComprobante);
+                object suma = locales.ExecuteScalar();
+                if (suma != null && suma != DBNull.Value)
+                    a.Total += Convert.ToDecimal(suma);
+            }
             if (!editar)
             {
                 ui.Mostrar_AtributosAdicionales(a);

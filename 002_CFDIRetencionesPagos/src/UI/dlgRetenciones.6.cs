@@ -107,7 +107,7 @@ namespace CFDIRetencionesPagos.UI
 
         /// <summary>
         /// Sys_PK 0 deja el formulario listo para una constancia nueva; si no, carga el encabezado,
-        /// el receptor y los impuestos retenidos guardados.
+        /// el receptor y los impuestos retenidos guardados, en lugar de los que ya tenga la rejilla.
         /// </summary>
         private void cargarConstancia()
         {
@@ -134,6 +134,7 @@ namespace CFDIRetencionesPagos.UI
             periodoMesFinal.SelectedValue = Convert.ToInt32(Constancia["MesFin"]);
             periodoEjercicioFiscal.SelectedValue = Convert.ToInt32(Constancia["Ejercicio"]);
 
+            detalleRetenciones.Rows.Clear();
             foreach (DataRow Detalle in mainObject.getDataTable("SELECT BaseRet, Impuesto, montoRet, TipoPagoRet FROM ut_DConstanciaRP WHERE FK_ConstanciaRP_Detalle = ? ORDER BY Sys_PK;", Sys_PK).Rows)
                 detalleRetenciones.Rows.Add(Detalle["BaseRet"], Detalle["Impuesto"], Detalle["montoRet"], Detalle["TipoPagoRet"]);
         }

@@ -151,7 +151,9 @@ namespace FactuDesk.Tests
             using (var brw = Barra(pk, "timbrarConstancia_Click"))
             {
                 Assert.Equal(1, Timbres(pk));
-                Assert.True(File.Exists(CFDPath(pk)));
+                var xml = new System.Xml.XmlDocument();
+                xml.Load(CFDPath(pk));
+                Assert.Equal(Convert.ToInt32(Valor("SELECT COUNT(*) FROM ut_DConstanciaRP WHERE FK_ConstanciaRP_Detalle = " + pk)), xml.GetElementsByTagName("ImpRetenidos", CFDIRetencionesPagos.BL.Retenciones.Namespace).Count);
                 brw.Close();
             }
             using (var brw = Barra(pk, "timbrarConstancia_Click")) brw.Close();

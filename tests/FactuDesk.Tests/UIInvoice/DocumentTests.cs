@@ -144,6 +144,10 @@ namespace FactuDesk.Tests
             Assert.Equal(-2.5, Num("SELECT SUM(Importe) FROM OtrosImpuestosLocales WHERE Importe<0 AND FK_Comprobante=" + pk));
             // 250 + 34.56 + 20 + 7.5 + 5 - 2.5 - 25 - 10
             Assert.Contains((279.56).ToString(ui.FormatoCurrency), total);
+            // The example's attributes job shows the same total.
+            On<UIInvoice.dlgAtributosAdicionales>(d => { total = Get<Label>(d, "lblTotal").Text; d.DialogResult = DialogResult.Cancel; });
+            Assert.True(Ejemplo.Program.atributosAdicionales(ui, pk, false));
+            Assert.Equal("Total: " + (279.56m).ToString("#,0.00"), total);
         }
 
         [Fact]

@@ -109,14 +109,14 @@ namespace Ejemplo
             a.MetodoDePago = ui.stringFieldValue(c, "XMLMetodoPago");
             a.NumeroDeCuenta = ui.stringFieldValue(c, "XMLNumeroCuentaPago");
             a.Total = (decimal)(c.Subtotal - c.Descuentos + c.Impuesto1 + c.Impuesto2 + c.IEPS + c.ISH - c.RetencionISR - c.RetencionIVA);
-            // Los impuestos locales se guardan con signo: traslados positivos, retenciones negativas.
-            using (OleDbCommand locales = new OleDbCommand("SELECT SUM(Importe) FROM OtrosImpuestosLocales WHERE FK_Comprobante = ?", ui.connection))
+            CFDFunctions.cOtrosImpuestosLocales locales = new CFDFunctions.cOtrosImpuestosLocales();
+            locales.connection = ui.connection;
+            if (!locales.load(pkComprobante))
             {
-                locales.Parameters.AddWithValue("FK_Comprobante", pkComprobante);
-                object suma = locales.ExecuteScalar();
-                if (suma != null && suma != DBNull.Value)
-                    a.Total += Convert.ToDecimal(suma);
+                ui.showMsg("No se leyeron los impuestos locales del comprobante. " + locales.lastErr, MessageBoxIcon.Exclamation);
+                return false;
             }
+            a.Total += (decimal)(locales.TotaldeTraslados - locales.TotaldeRetenciones);
             if (!editar)
             {
                 ui.Mostrar_AtributosAdicionales(a);

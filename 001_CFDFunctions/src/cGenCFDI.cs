@@ -114,6 +114,8 @@ namespace CFDFunctions
                     guidtemp = cCFD.getXML(xmlFileName, true);
                     if (this.ogCFD.esInvalido(guidtemp, "Error al generar xml. " + cCFD.lastError, false, true))
                     {
+                        this.ogCFD.DeleteFile(tmpxmlFileName);
+                        this.ogCFD.DeleteFile(xmlFileName);
                         return 0;
                     } 
 
@@ -152,6 +154,8 @@ namespace CFDFunctions
                     if (this.ogCFD.esInvalido(xmlFile, "", false, true))
                     {
                         Log("Error al leer archivo xml generado.");
+                        this.ogCFD.DeleteFile(tmpxmlFileName);
+                        this.ogCFD.DeleteFile(xmlFileName);
                         return 0;
                     }
 
@@ -337,6 +341,7 @@ namespace CFDFunctions
             int res = 0;
             ut_CFD tmpdoc = null;
             string guidoriginal, archivocbb;
+            bool copiado;
             cTimbreFDInfo timbrefd;
             try
             {
@@ -425,7 +430,7 @@ namespace CFDFunctions
                 {
                     // The stamped XML is copied to the CFDI folder before the database update, so
                     // the file exists even when the update fails and 2 is returned.
-                    guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
+                    copiado = guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
 
                     string archivocbbjpg = proccess.getTempFileName();
                     // The two-dimensional barcode is built from the emitter RFC, receiver RFC,
@@ -461,14 +466,17 @@ namespace CFDFunctions
                 }
                 else
                 {
-                    guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
+                    copiado = guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
                     res = 2;
                     Log("Se guardó únicamente el XML timbrado...Error al recuperar información del archivo.");
                 }
 
-                // The provider's stamped file is a temporary file. Its content has already been
-                // copied by guardarXMLCFDI in both branches above.
-                ogCFD.DeleteFile(archivocbb);
+                // The provider's stamped file is a temporary file, deleted once guardarXMLCFDI has
+                // copied it in either branch above; when the copy failed it is kept where it is.
+                if (copiado)
+                    ogCFD.DeleteFile(archivocbb);
+                else
+                    Log("No se pudo guardar el XML timbrado en la carpeta del CFDI; se conserva en " + archivocbb);
 
                 return res;
             }
@@ -998,10 +1006,11 @@ namespace CFDFunctions
                 rCFD.Impuestos.totalImpuestosRetenidos = this.ogCFD.roundValue(infoVenta.Comprobante.RetencionIVA +
                                                                                infoVenta.Comprobante.RetencionISR);
 
+                // ISH is a local tax: it goes only to the local-tax complement, not to this
+                // federal total.
                 rCFD.Impuestos.totalImpuestosTrasladados = this.ogCFD.roundValue(infoVenta.Comprobante.Impuesto1 +
                                                                                  infoVenta.Comprobante.Impuesto2 +
-                                                                                 infoVenta.Comprobante.IEPS +
-                                                                                 infoVenta.Comprobante.ISH);
+                                                                                 infoVenta.Comprobante.IEPS);
 
                 // 13-02-2011 Inclusión de retención de impuestos. renglón actual.
                 double dCalcRetISR = 0.0; double dCalcRetIVA = 0.0;
@@ -1121,9 +1130,9 @@ namespace CFDFunctions
 
 				isIncludedEntry = false;                
                 
-                // Flush of the last open group. Only when it creates a new node, and the sale has
-                // IEPS, the IVA on the IEPS is added: 16 + 8 * 16 / 100 = 17.28 for rate 16 and
-                // IEPS 8.
+                // Flush of the last open group. When the sale has IEPS, the IVA on the IEPS is
+                // added to the node of this rate, new or existing: 16 + 8 * 16 / 100 = 17.28 for
+                // rate 16 and IEPS 8.
                 if (taxIncluded)
                 {
                     oTraslado = null;
@@ -1133,6 +1142,8 @@ namespace CFDFunctions
                         if (itema.impuesto == tipoimpuesto && itema.tasa == tasaimpuesto)
                         {
                             itema.importe = itema.importe + valimpuesto;
+                            if (infoVenta.Comprobante.IEPS > 0)
+                                itema.importe = itema.importe + infoVenta.Comprobante.IEPS * tasaimpuesto / 100;
                             isIncludedEntry = true;
                             break;
                         }

@@ -52,10 +52,12 @@ namespace postInstallFD
             // ment: checar si el archivo appcfg existe
             Boolean fi = File.Exists(Path.Combine(rootResourcePath, "appcfg.sys"));
             // The bundled appcfg.sys is copied only when none exists, so companies already
-            // registered on this machine are kept. If this copy fails, the ReadAllText in
+            // registered on this machine are kept. The data folder is created first, since on a
+            // first install it does not exist yet. If this copy fails, the ReadAllText in
             // fillAppCfg throws; that exception is caught and logged there, and the run continues.
             if (!fi)
             {  // existe?
+                makeFolder(rootResourcePath);
                 copyFile(Path.Combine(copyFolder, "appcfg.sys"), Path.Combine(rootResourcePath, "appcfg.sys"));
             }
             // Registration scans only the folders that exist at this moment. The sample company
@@ -144,13 +146,16 @@ namespace postInstallFD
             // update?
             if (arg_update)
             {
-                // The return value is not checked. Failures inside are only logged to slog, and
+                // The return value is not checked. Failures inside are logged to slog, and
                 // progress still reaches 100.
                 updateSystem();
             }
 
             pb.Value = 100;
             Application.DoEvents();
+            // The log of the run is kept beside appcfg.sys when anything was logged.
+            if (slog != "")
+                File.WriteAllText(Path.Combine(rootResourcePath, "postInstallFD.log"), slog);
             // Closing the form raises FormClosed, which calls Application.Exit, so the program
             // ends as soon as the work is done.
             this.Close();
@@ -179,10 +184,9 @@ namespace postInstallFD
                     // as a company.
                     if (sFtmp.ToLower() != "cfd" && sFtmp.ToLower() != "templates" && sFtmp.ToLower() != "cfdi")
                     {  // ment: es este folder un psc?
-                        // The check is a plain case-insensitive substring test over the whole
-                        // file, not a per-line match. A folder named "EJ" counts as registered
-                        // when "EJFACTUDESK01|" is present, so it is not added.
-                        if (!scontent.ToUpper().Contains(sFtmp.ToUpper()))
+                        // The check is a case-insensitive match of a whole entry "NAME|" at the
+                        // start of a line, so a folder named "EJ" is not taken for "EJFACTUDESK01|".
+                        if (!("\n" + scontent.ToUpper()).Contains("\n" + sFtmp.ToUpper() + "|"))
                         {
                             // The entry is appended with a leading CRLF and a trailing '|'.
                             // updateSystem relies on this shape, splitting on '\r', dropping '\n'

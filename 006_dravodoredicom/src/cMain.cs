@@ -301,8 +301,10 @@ namespace dravodor.edicom
         {
             try
             {
-                // ErrCode is set to 6 before any check and stays 6 on success, so ErrCode alone
-                // does not mark a failure here.
+                // The status fields are reset as in timbrarCFDI. ErrCode is set to 6 before any
+                // check and stays 6 on success, so ErrCode alone does not mark a failure here.
+                cfdiStatus = 0;
+                ErrDesc = "";
                 ErrCode = 6;
                 //debe establecer credenciales ejecutando metodo credenciales
                 if (!credencialesAsignadas())
@@ -372,6 +374,8 @@ namespace dravodor.edicom
         {
             try
             {
+                cfdiStatus = 0;
+                ErrDesc = "";
                 ErrCode = 6;
                 //debe establecer credenciales ejecutando metodo credenciales
                 if (!credencialesAsignadas())
@@ -489,6 +493,7 @@ namespace dravodor.edicom
         { //Retorna la ruta del archivo
             string tmpZip = "";
             string filename = "";
+            string rutaEntrada = "";
             try
             {
                 // This changes the current directory of the whole process, not only of this call.
@@ -528,6 +533,7 @@ namespace dravodor.edicom
 
                         if (filename != String.Empty)
                         {
+                            rutaEntrada = entry.Name;
                             using (FileStream streamWriter = File.Create(destino))
                             {
                                 int size = 2048;
@@ -548,10 +554,10 @@ namespace dravodor.edicom
                         }
                     }
                 }
-                // Only the name of the last entry with a file name is kept, so for a multi-entry
-                // zip the returned path points at that last file; an archive with no file entries
-                // returns the temp folder itself.
-                string rutaCFDI = Path.Combine(Path.GetDirectoryName(tmpZip), filename);
+                // Only the path of the last entry with a file name, with its sub-folder, is kept,
+                // so for a multi-entry zip the returned path points at that last file; an archive
+                // with no file entries returns the temp folder itself.
+                string rutaCFDI = Path.Combine(Path.GetDirectoryName(tmpZip), rutaEntrada);
                 borrarArchivo(tmpZip);
                 return rutaCFDI;
             }

@@ -243,10 +243,9 @@ namespace RetencionesTimbrado
                 }
 
                 //Crear elementos extras para la generación de RI rápida
-                XmlElement AIP = xd.CreateElement("AditionalInfoNode");
-                // Setting Prefix on an element created without a namespace only changes the
-                // written name; the added nodes come out as retenciones:AditionalInfoNode under
-                // the root's declared prefix.
+                // The added nodes are created in the root's namespace, so they come out as
+                // retenciones:AditionalInfoNode under the root's declared prefix.
+                XmlElement AIP = xd.CreateElement("AditionalInfoNode", xd.DocumentElement.NamespaceURI);
                 AIP.Prefix = "retenciones";
                 //Atributos de AditionalInfoNode
                 XmlAttribute MesInic = xd.CreateAttribute("MesInicial");
@@ -275,7 +274,7 @@ namespace RetencionesTimbrado
                     TipoImpu.Value = cTot.Attributes["Impuesto"] == null ? "" : getImpuesto(cTot.Attributes["Impuesto"].Value);
                     ImporRet.Value = cTot.Attributes["montoRet"].Value;
 
-                    XmlElement AIPDetail = xd.CreateElement("AditionalInfoDetail");
+                    XmlElement AIPDetail = xd.CreateElement("AditionalInfoDetail", xd.DocumentElement.NamespaceURI);
                     AIPDetail.Prefix = "retenciones";
                     AIPDetail.Attributes.Append(TipoPago);
                     AIPDetail.Attributes.Append(BasePago);

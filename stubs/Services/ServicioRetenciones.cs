@@ -156,7 +156,8 @@ namespace Services
                 "Retencion: " + r.GetAttribute("CveRetenc") + " " + r.GetAttribute("DescRetenc"),
                 "Emisor: " + e("Emisor").GetAttribute("RFCEmisor") + " " + e("Emisor").GetAttribute("NomDenRazSocE"),
                 "Receptor: " + (nacional ? receptor.GetAttribute("RFCRecep") : receptor.GetAttribute("NumRegIdTrib")) + " " + receptor.GetAttribute("NomDenRazSocR"),
-                "Periodo: " + e("Periodo").GetAttribute("MesIni") + " a " + e("Periodo").GetAttribute("MesFin") + " de " + e("Periodo").GetAttribute("Ejerc"),
+                // The client adds the month names in retenciones:AditionalInfoNode for the printout.
+                "Periodo: " + e("AditionalInfoNode").GetAttribute("MesInicial") + " a " + e("AditionalInfoNode").GetAttribute("MesFinal") + " de " + e("Periodo").GetAttribute("Ejerc"),
                 "Monto total de la operacion: " + e("Totales").GetAttribute("montoTotOperacion") + "    Gravado: " + e("Totales").GetAttribute("montoTotGrav") + "    Exento: " + e("Totales").GetAttribute("montoTotExent"),
                 "Monto total retenido: " + e("Totales").GetAttribute("montoTotRet"),
                 "",

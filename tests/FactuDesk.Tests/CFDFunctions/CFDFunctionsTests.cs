@@ -149,9 +149,17 @@ namespace FactuDesk.Tests
         {
             cfdi.obtenerFacturaElectronica(1);
             cfdi.timbrarSeleccionado(1);
+            // A failed call first: the status of the later successful ones is their own.
+            Assert.Equal("", main.PAC_edicom.recuperarCFDI("AAA", "XAXX010101000", "x"));
             string archivo = Ejemplo.Program.recuperarCFDI(main, 1);
             Assert.NotNull(archivo);
             Assert.Equal(File.ReadAllText(main.getCFDFileName(1) + ".cfdi.xml"), File.ReadAllText(archivo));
+            Assert.Equal(0, main.PAC_edicom.cfdiStatus);
+            Assert.Equal("", main.PAC_edicom.ErrDesc);
+
+            main.PAC_edicom.recuperarCFDI("AAA", "XAXX010101000", "");
+            Assert.NotNull(main.PAC_edicom.recuperarCFDI2("AAA010101AAA", "XAXX010101000", (string)Campo("SELECT Sys_GUID FROM ut_CFD WHERE uf_IVenta=1")));
+            Assert.Equal(0, main.PAC_edicom.cfdiStatus);
         }
 
         [Fact]
@@ -195,6 +203,28 @@ namespace FactuDesk.Tests
             Assert.Equal("Cedular", local.SelectSingleNode("implocal:RetencionesLocales/@ImpLocRetenido", ns).Value);
             Assert.Equal("20.00", local.SelectSingleNode("implocal:RetencionesLocales/@Importe", ns).Value);
             Assert.Equal("3.00", local.SelectSingleNode("implocal:TrasladosLocales/@TasadeTraslado", ns).Value);
+        }
+
+        [Fact]
+        public void ElIVADelIEPSNoDependeDelOrdenDeLasTasasYElISHSoloVaEnLosImpuestosLocales()
+        {
+            // Lines at 16%, 11% and 16% again, with IEPS 80 (IVA 12.80 on it) and ISH 30.
+            Sql("INSERT INTO Producto (Sys_PK, Codigo, Descripcion, Unidad, Precio, Impuesto1) VALUES (3, 'P3', 'Producto tres', 'PZA', 100, 11)");
+            Sql("UPDATE Comprobante SET Subtotal=1100, Impuesto1=183.8, IEPS=80, ISH=30 WHERE Sys_PK=1");
+            Sql("UPDATE DComprobante SET Cantidad=2, Precio=300, Impuesto1=96 WHERE IProducto=1");
+            Sql("UPDATE DComprobante SET IProducto=3, Cantidad=1, Precio=100, Impuesto1=11 WHERE IProducto=2");
+            Sql("INSERT INTO DComprobante (FKComprobante, IProducto, Cantidad, Unidad, Precio, Impuesto1, RetencionISR, RetencionIVA) VALUES (1, 2, 1, 'PZA', 400, 64, 0, 0)");
+            cfdi.obtenerFacturaElectronica(1);
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(main.getCFDFileName(1) + ".xml");
+            XmlNamespaceManager ns = Espacios(doc);
+            XmlElement c = doc.DocumentElement;
+            Assert.Equal(172.8, Num(c, "cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IVA' and @tasa=16]/@importe", ns));
+            double nodos = 0;
+            foreach (XmlNode t in c.SelectNodes("cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado/@importe", ns)) nodos += double.Parse(t.Value, CultureInfo.InvariantCulture);
+            Assert.Equal(Math.Round(nodos, 2), Num(c, "cfdi:Impuestos/@totalImpuestosTrasladados", ns));
+            Assert.Equal("30.00", c.SelectSingleNode("cfdi:Complemento/implocal:ImpuestosLocales/implocal:TrasladosLocales[@ImpLocTrasladado='ISH']/@Importe", ns).Value);
         }
 
         [Fact]

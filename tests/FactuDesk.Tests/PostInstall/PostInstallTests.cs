@@ -12,8 +12,8 @@ namespace FactuDesk.Tests
         [Fact]
         public void LaysOutTheSampleCompanyAndUpgradesItsDatabaseOnce()
         {
+            // A first install: the FactuDesk data folder does not exist yet.
             string appData = Sample.TempFolder();
-            Directory.CreateDirectory(Path.Combine(appData, "FactuDesk"));
             Assert.Equal(0, Sample.RunPostInstall(appData));
 
             string root = Path.Combine(appData, "FactuDesk"), company = Path.Combine(root, "EJFACTUDESK01");

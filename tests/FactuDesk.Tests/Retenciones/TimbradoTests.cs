@@ -193,6 +193,7 @@ namespace FactuDesk.Tests
             string pdf = Path.ChangeExtension(CFDPath(pk), "pdf");
             Assert.True(File.Exists(pdf), main.LastError);
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+            Assert.Contains("(Periodo: Enero a ", File.ReadAllText(pdf));
         }
 
         [Fact]

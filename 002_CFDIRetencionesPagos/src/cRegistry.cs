@@ -13,26 +13,28 @@ namespace CFDIRetencionesPagos
         {
             Microsoft.Win32.RegistryKey key1 = Registry.CurrentUser.OpenSubKey("Software", true);
             if (!cRegistry.ExistKeyIn(key1, "Valretra"))
-                key1.CreateSubKey("Valretra");
+                key1.CreateSubKey("Valretra").Close();
             Microsoft.Win32.RegistryKey key2 = key1.OpenSubKey("Valretra", true);
             if (!cRegistry.ExistKeyIn(key2, "FactuDesk"))
-                key2.CreateSubKey("FactuDesk");
+                key2.CreateSubKey("FactuDesk").Close();
             Microsoft.Win32.RegistryKey key3 = key2.OpenSubKey("FactuDesk", true);
             if (!cRegistry.ExistKeyIn(key3, Key))
-                key3.CreateSubKey(Key);
+                key3.CreateSubKey(Key).Close();
             Microsoft.Win32.RegistryKey key4 = key3.OpenSubKey(Key, true);
             // Key names the subkey and the value name is always "ConstanciaRP", so each setting
             // lives in its own subkey.
             key4.SetValue("ConstanciaRP", (object)Value);
+            key4.Close(); key3.Close(); key2.Close(); key1.Close();
         }
 
         internal static string getvalue(string Key, string ErrorValue)
         {
             try
             {
-                // A missing key or value makes OpenSubKey or GetValue return null, so the chain
-                // throws and the catch hands back ErrorValue.
-                return Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("Valretra").OpenSubKey("FactuDesk").OpenSubKey(Key).GetValue("ConstanciaRP").ToString();
+                // A missing key or value makes OpenSubKey or GetValue return null, so the call
+                // throws and the catch hands back ErrorValue; the opened key is closed on return.
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Valretra\\FactuDesk\\" + Key))
+                    return key.GetValue("ConstanciaRP").ToString();
             }
             catch
             {

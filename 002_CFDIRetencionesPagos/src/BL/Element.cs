@@ -78,7 +78,8 @@ namespace CFDIRetencionesPagos.BL
         {
             foreach(KeyValuePair<string, Element> oElement in Childs)
             {
-                if (oElement.Value.IsValid())
+                // A child counts when it has attributes of its own or valid descendants.
+                if (oElement.Value.IsValid() || oElement.Value.ValidChilds())
                     return true;
             }
             return false;
@@ -134,8 +135,11 @@ namespace CFDIRetencionesPagos.BL
                         foreach (KeyValuePair<string, Element> oChild in oChilds)
                         {
                             // Each child adds one tab of indentation; children that render as
-                            // empty contribute nothing.
-                            oXML.Append(string.Format("{0}", oChild.Value.XML(Identation + "\t")));
+                            // empty contribute nothing, and a child that fails passes its error up.
+                            string stChild = oChild.Value.XML(Identation + "\t");
+                            if (stChild == null)
+                                throw (new Exception(oChild.Value.ValidateError));
+                            oXML.Append(string.Format("{0}", stChild));
                         }
 
                         oXML.AppendLine(string.Format(Identation + "</{0}>", (((Prefix != null && !string.IsNullOrEmpty(Prefix.Trim())) ? Prefix.Trim() + ":" : "") + Id.Trim())));
@@ -177,9 +181,10 @@ namespace CFDIRetencionesPagos.BL
                 //El xsi_schemalocation es la forma en que .NET Framework indica cuales son los XSDs a utilizar para la validación, en el orden de aparición de los namespaces.
 
                 List<string> oschemaLocations = xsi_schemalocation.Split(' ').ToList();
-                // If XML() fails it returns null, WriteAllText writes an empty file, and the
-                // reader then throws, so the original error is replaced by the parse error.
+                // If XML() fails it returns null with its error already in ValidateError.
                 string stXML = XML();
+                if (stXML == null)
+                    return false;
 
                 File.WriteAllText(stFile, stXML);
 

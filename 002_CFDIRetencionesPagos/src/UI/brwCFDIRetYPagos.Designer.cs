@@ -203,8 +203,10 @@ namespace CFDIRetencionesPagos.UI
             // 
             // MesIni
             // 
+            this.MesIni.DataPropertyName = "MesIni";
             this.MesIni.HeaderText = "Mes Inicial";
             this.MesIni.Name = "MesIni";
+            this.MesIni.ReadOnly = true;
             this.MesIni.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             this.MesIni.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 

@@ -31,6 +31,7 @@ namespace CFDIRetencionesPagos.UI
                 // current filter after the dialog closes, whatever its result.
                 dlgRetenciones f = new dlgRetenciones(this.mainObject, this, 0);
                 f.ShowDialog(this);
+                f.Dispose();
 
                 this.loadConstancias(Convert.ToInt32(this.lstMes.ComboBox.SelectedValue), Convert.ToInt32(this.lstAnio.ComboBox.SelectedValue));
             }
@@ -112,7 +113,7 @@ namespace CFDIRetencionesPagos.UI
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(this, "Error: " + ex.Message, "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -177,7 +178,7 @@ namespace CFDIRetencionesPagos.UI
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(this, "Error: " + ex.Message, "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -199,7 +200,7 @@ namespace CFDIRetencionesPagos.UI
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(this, "Error: " + ex.Message, "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -213,6 +214,7 @@ namespace CFDIRetencionesPagos.UI
             {
                 dlgRetenciones f = new dlgRetenciones(this.mainObject, this, nPK);
                 f.ShowDialog(this);
+                f.Dispose();
 
                 this.loadConstancias(Convert.ToInt32(this.lstMes.ComboBox.SelectedValue), Convert.ToInt32(this.lstAnio.ComboBox.SelectedValue));
             }
@@ -318,9 +320,8 @@ namespace CFDIRetencionesPagos.UI
                     else
                     {
                         MessageBox.Show(this, "La constancia fue timbrada de manera correcta.", "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        // Called without arguments, so after a successful stamp the grid lists
-                        // every month and year, not the selected filter.
-                        this.loadConstancias();
+                        // The grid reloads with the selected month and year, as the other actions do.
+                        this.loadConstancias(Convert.ToInt32(this.lstMes.ComboBox.SelectedValue), Convert.ToInt32(this.lstAnio.ComboBox.SelectedValue));
                     }
                 }
             }

@@ -172,8 +172,10 @@ namespace CFDIRetencionesPagos.UI
             catch (Exception ex)
             {
                 // Rollback undoes the header, the detail lines and the series update together. The
-                // message is kept in LastError for the caller.
+                // message is kept in LastError for the caller. A failed first save forgets the
+                // rolled-back key, so the next save inserts again.
                 mainObject.Trans.Rollback();
+                if (_actualizaBlock) Sys_PK = 0;
                 LastError = ex.Message;
                 return false;
             }

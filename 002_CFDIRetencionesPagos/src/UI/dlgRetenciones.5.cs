@@ -101,9 +101,8 @@ namespace CFDIRetencionesPagos.UI
                         ImpRetenidos impRetenidos = new ImpRetenidos();
                         impRetenidos.Impuesto = dr.Cells["Impuesto"].Value == null ? "" : dr.Cells["Impuesto"].Value.ToString();
                         impRetenidos.TipoPagoRet = dr.Cells["TipoPagoRet"].Value == null? "": dr.Cells["TipoPagoRet"].Value.ToString();
-                        impRetenidos.montoRet = Convert.ToDecimal(dr.Cells["montoRet"].Value == null ? "0" : dr.Cells["montoRet"].Value.ToString());
-                        // BaseRet also treats an empty string as zero. montoRet only treats null
-                        // that way, so an empty montoRet cell throws.
+                        // An empty or null montoRet or BaseRet cell counts as zero.
+                        impRetenidos.montoRet = Convert.ToDecimal(dr.Cells["montoRet"].Value == null || string.IsNullOrEmpty(dr.Cells["montoRet"].Value.ToString()) ? "0" : dr.Cells["montoRet"].Value.ToString());
                         impRetenidos.BaseRet = Convert.ToDecimal(dr.Cells["BaseRet"].Value == null || string.IsNullOrEmpty(dr.Cells["BaseRet"].Value.ToString()) ? "0" : dr.Cells["BaseRet"].Value.ToString());
                         comprobante.Totales.AgregarImpuestoRetenido(impRetenidos);
                     }

@@ -16,6 +16,8 @@ namespace CFDIRetencionesPagos.UI
         /// </summary>
         private bool generarConstancia(bool Timbrar = false)
         {
+            // Sealed file not yet stamped: the only file a failure may delete.
+            string sinTimbre = "";
             try
             {
                 // Saving runs first and always, so a failed save stops both the plain save and the
@@ -105,9 +107,8 @@ namespace CFDIRetencionesPagos.UI
 
                             cRow.Impuesto = (row.Cells["Impuesto"].Value == null ? "" : row.Cells["Impuesto"].Value.ToString());
                             cRow.TipoPagoRet = (row.Cells["TipoPagoRet"].Value == null ? "" : row.Cells["TipoPagoRet"].Value.ToString());
-                            cRow.montoRet = Convert.ToDecimal(row.Cells["montoRet"].Value == null ? "0" : row.Cells["montoRet"].Value.ToString());
-                            // BaseRet also treats an empty string as zero, whereas montoRet only
-                            // guards against null, so an empty montoRet cell throws.
+                            // An empty or null montoRet or BaseRet cell counts as zero.
+                            cRow.montoRet = Convert.ToDecimal((row.Cells["montoRet"].Value == null || string.IsNullOrEmpty(row.Cells["montoRet"].Value.ToString()) ? "0" : row.Cells["montoRet"].Value.ToString()));
                             cRow.BaseRet = Convert.ToDecimal((row.Cells["BaseRet"].Value == null || string.IsNullOrEmpty(row.Cells["BaseRet"].Value.ToString()) ? "0" : row.Cells["BaseRet"].Value.ToString()));
 
                             _RP.Totales.AgregarImpuestoRetenido(cRow);
@@ -125,12 +126,15 @@ namespace CFDIRetencionesPagos.UI
                     CFDFilePath = mainObject.CFDFolder + mainObject.CFDNamePattern.Replace("@receptorrfc", receptorrfc).Replace("@folio", folioInterno.Text).Replace("@serie", serie);
 
                     //Primero se crea un fichero nuevo y se sella
+                    sinTimbre = CFDFilePath;
                     mainObject.sellarRetenciones(_RP, keyfile, keyClav, true, CFDFilePath);
 
                     string nombreFichero = "";
                     // Stamping writes its result to the file returned in nombreFichero, and
                     // everything read afterwards comes from that file, not from CFDFilePath.
                     if (!mainObject.timbrarRetenciones(CFDFilePath, _RP, keyfile, keyClav, GUIDConstancia, out nombreFichero)) throw new Exception(mainObject.LastError);
+                    // Once stamped the file is the issued certificate and is kept whatever fails next.
+                    sinTimbre = "";
 
                     //Ahora se extraen datos del comprobante timbrado y se guardan en la tabla de timbres fiscales
                     XmlDocument xmlR = new XmlDocument();
@@ -189,10 +193,10 @@ namespace CFDIRetencionesPagos.UI
             }
             catch (Exception ex)
             {
-                // Deletes the file at CFDFilePath on any failure, including failures after
-                // stamping, so a failed run leaves no sealed file at that path.
+                // Deletes only a sealed file that was not stamped, so a failed run leaves no
+                // unstamped file behind and never deletes a stamped one.
                 mainObject.Trans = null;
-                if (File.Exists(CFDFilePath)) File.Delete(CFDFilePath);
+                if (File.Exists(sinTimbre)) File.Delete(sinTimbre);
                 MessageBox.Show(this, ex.Message, "FactuDesk 2014", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }

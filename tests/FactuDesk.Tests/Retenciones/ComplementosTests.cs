@@ -202,6 +202,36 @@ namespace FactuDesk.Tests.Retenciones
         }
 
         [Fact]
+        public void Dividendos_SinTipoElegidoPideLosCamposObligatorios()
+        {
+            using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))
+            using (Form dlg = Dialogo("dlgDividendos", NuevoMain(cnn), 7))
+            {
+                Poner(dlg, "MontISRAcredRetMexico", "1");
+                Poner(dlg, "MontISRAcredRetExtranjero", "0");
+                Poner(dlg, "CveTipDivOUtil", "#-1");
+                Assert.Single(Vigilar(() => Aceptar(dlg)));
+                Assert.Equal(0L, Convert.ToInt64(Sample.Scalar(cnn, "SELECT COUNT(*) FROM ut_crpc_Dividendos")));
+            }
+        }
+
+        [Fact]
+        public void PagosExtranjeros_ElNombreTecleadoDelBeneficiarioNoSeCorta()
+        {
+            const string nombre = "COMERCIALIZADORA INTERNACIONAL DEL NORTE SA";
+            using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))
+            using (Form dlg = Dialogo("dlgPagosExtranjeros", NuevoMain(cnn), 7))
+            {
+                dlg.Show();
+                var caja = (TextBox)dlg.Controls.Find("NomDenRazSocB", true).Single();
+                MethodInfo wndProc = typeof(TextBoxBase).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (char c in nombre)
+                    wndProc.Invoke(caja, new object[] { Message.Create(caja.Handle, 0x0102 /* WM_CHAR */, (IntPtr)c, IntPtr.Zero) });
+                Assert.Equal(nombre, caja.Text);
+            }
+        }
+
+        [Fact]
         public void CapturaComplemento_ObligatorioSinCapturarDetieneElTimbrado()
         {
             using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))

@@ -218,6 +218,41 @@ namespace FactuDesk.Tests.Retenciones
         }
 
         [Fact]
+        public void UnListadoQueNoSePuedeCargarSeAvisa()
+        {
+            using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))
+            {
+                new OleDbCommand("DROP TABLE ut_crpc_TimbreFiscalDigital", cnn).ExecuteNonQuery();
+                using (var brw = new brwCFDIRetYPagos(new cMain { Conexion = cnn }))
+                    Assert.Contains(ComplementosTests.Vigilar(brw.Show), a => a.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        [Fact]
+        public void UnPrimerGuardadoFallidoSeGuardaAlReintentarConSuFolio()
+        {
+            using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))
+            using (var dlg = new dlgRetenciones(new cMain { Conexion = cnn }, null, 0))
+            {
+                long cliente = NuevoCliente(cnn);
+                new OleDbCommand("CREATE TRIGGER falla BEFORE INSERT ON ut_DConstanciaRP BEGIN SELECT RAISE(ABORT, 'sin detalle'); END;", cnn).ExecuteNonQuery();
+                dlg.Show();
+                ((ComboBox)Campo(dlg, "lstTipoRetencion")).SelectedValue = "01";
+                Llamar(dlg, "seleccionarReceptor", cliente);
+                foreach (string caja in new[] { "montoTotOperacion", "montoTotGrav", "montoTotExent", "montoTotRet" })
+                    ((TextBox)Campo(dlg, caja)).Text = "1";
+                ((DataGridView)Campo(dlg, "detalleRetenciones")).Rows.Add("1", "01", "1", "Pago definitivo");
+
+                Assert.False((bool)Llamar(dlg, "guardarDatos"));
+                new OleDbCommand("DROP TRIGGER falla", cnn).ExecuteNonQuery();
+                Assert.True((bool)Llamar(dlg, "guardarDatos"), dlg.LastError);
+                Assert.Equal(1L, Convert.ToInt64(Sample.Scalar(cnn, "SELECT COUNT(*) FROM ut_ConstanciaRP")));
+                Assert.Equal(1L, Convert.ToInt64(Sample.Scalar(cnn, "SELECT COUNT(*) FROM ut_DConstanciaRP")));
+                Assert.Equal(1L, Convert.ToInt64(Sample.Scalar(cnn, "SELECT FUltimo FROM BlockDocumentos WHERE Documento = 4")));
+            }
+        }
+
+        [Fact]
         public void ValidarRechazaSinReceptorOtroTipoSinTextoYUnDetalleIncompleto()
         {
             using (OleDbConnection cnn = Sample.Open(Sample.NewCompany()))
@@ -292,6 +327,26 @@ namespace FactuDesk.Tests.Retenciones
             Assert.Equal("Complemento", dividendos.ParentNode.LocalName);
             Assert.EndsWith(ns + "/dividendos " + ns + "/dividendos/dividendos.xsd", raiz.GetAttribute("xsi:schemaLocation"));
             Assert.Null(rp.getElement(raiz, "dividendos", false));
+        }
+
+        [Fact]
+        public void ElModeloEscribeLosNietosYReportaElHijoQueFalla()
+        {
+            var raiz = new BL.Element { Id = "Raiz" };
+            var hijo = new BL.Element { Id = "Hijo" };
+            var nieto = new BL.Element { Id = "Nieto" };
+            nieto.Attributes["Valor"] = "1";
+            hijo.Childs.Add(nieto.Id, nieto);
+            raiz.Childs.Add(hijo.Id, hijo);
+            var xml = new XmlDocument();
+            xml.LoadXml(raiz.XML());
+            Assert.Equal("1", ((XmlElement)xml.SelectSingleNode("/Raiz/Hijo/Nieto")).GetAttribute("Valor"));
+
+            var sinId = new BL.Element();
+            sinId.Attributes["Valor"] = "2";
+            hijo.Childs.Add("SinId", sinId);
+            Assert.Null(raiz.XML());
+            Assert.Contains("El ID del elemento no puede ser nulo.", raiz.ValidateError);
         }
     }
 }

@@ -76,8 +76,8 @@ namespace FactuDesk.Tests
             return o.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
         }
 
-        /// <summary>A certificate of key 01 for the sample client, captured in dlgRetenciones and saved (and stamped).</summary>
-        private int Constancia(bool timbrar, out bool resultado)
+        /// <summary>A certificate of key 01 for the sample client, captured in dlgRetenciones and saved (and stamped); <paramref name="despues"/> may work the dialog after.</summary>
+        private int Constancia(bool timbrar, out bool resultado, Action<dlgRetenciones> despues = null)
         {
             using (dlgRetenciones dlg = new dlgRetenciones(main, null, 0))
             {
@@ -99,6 +99,7 @@ namespace FactuDesk.Tests
                 grid.Rows[0].Cells["montoRet"].Value = "100.00";
                 grid.Rows[0].Cells["TipoPagoRet"].Value = tipoPago.Items.Count > 0 ? tipoPago.Items[0] : "Pago definitivo";
                 resultado = (bool)Llamar(dlg, "generarConstancia", timbrar);
+                if (despues != null) despues(dlg);
                 return Convert.ToInt32(Campo<long>(dlg, "Sys_PK"));
             }
         }
@@ -139,6 +140,23 @@ namespace FactuDesk.Tests
             Assert.Contains("UUID=\"" + uuid + "\"", File.ReadAllText(CFDPath(pk)));
             Assert.Equal(2, Convert.ToInt32(Valor("SELECT (HasTFD * -1) + (HasCFD * -1) FROM ut_ConstanciaRP WHERE Sys_PK = " + pk)));
             Assert.StartsWith("||1.0|", Valor("SELECT CadenaOriginal FROM ut_ConstanciaRP WHERE Sys_PK = " + pk).ToString());
+        }
+
+        [Fact]
+        public void Un_timbre_que_no_se_registra_y_un_guardado_fallido_conservan_el_XML_timbrado()
+        {
+            Exec("CREATE TRIGGER sinRegistro BEFORE INSERT ON ut_crpc_TimbreFiscalDigital BEGIN SELECT RAISE(ABORT, 'sin registro'); END;");
+            bool ok;
+            string xml = null;
+            Constancia(true, out ok, dlg =>
+            {
+                xml = Campo<string>(dlg, "CFDFilePath").Replace('\\', Path.DirectorySeparatorChar);
+                Campo<TextBox>(dlg, "montoTotRet").Text = "";
+                Assert.False((bool)Llamar(dlg, "generarConstancia", false));
+            });
+
+            Assert.False(ok);
+            Assert.Contains("TimbreFiscalDigital", File.ReadAllText(xml));
         }
 
         [Fact]

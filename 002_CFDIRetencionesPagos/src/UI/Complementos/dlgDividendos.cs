@@ -260,11 +260,11 @@ namespace CFDIRetencionesPagos.UI.Complementos
         /// </summary>
         private Boolean Validar()
         {
-            // SelectedValue is null when nothing is selected, and ToString() would then throw
-            // instead of showing the message.
-            if (String.IsNullOrEmpty(this.CveTipDivOUtil.SelectedValue.ToString()) ||
+            // SelectedValue is null when nothing is selected; Convert.ToString turns it into an
+            // empty string, so the message is shown.
+            if (String.IsNullOrEmpty(Convert.ToString(this.CveTipDivOUtil.SelectedValue)) ||
                 String.IsNullOrEmpty(this.MontISRAcredRetMexico.Text) || String.IsNullOrEmpty(MontISRAcredRetExtranjero.Text) ||
-                String.IsNullOrEmpty(this.TipoSocDistrDiv.SelectedValue.ToString()))
+                String.IsNullOrEmpty(Convert.ToString(this.TipoSocDistrDiv.SelectedValue)))
             {
                 MessageBox.Show(this, "Debe capturar los valores de los campos obligatorios.", "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;

@@ -138,13 +138,22 @@ namespace UIInvoice
 
         private void btnEditarEnajenante_Click(object sender, EventArgs e)
         {
-            // Editing works only after an Add in this session. Saving clears flagEdit, so after a
-            // save these buttons do nothing.
+            // Editing works only after an Add in this session. A successful save clears flagEdit,
+            // so after a save these buttons do nothing.
             if (this.flagEdit && de != null)
             {
                 de.ShowDialog(this);
                 if (de.DialogResult == DialogResult.OK)
+                {
+                    // The edited seller replaces what the save inserts, as Agregar sets it.
+                    nombreEnajenante = de.nombres;
+                    apePatEnajenante = de.apePat;
+                    apeMatEnajenante = string.IsNullOrEmpty(de.apeMat) ? " " : de.apeMat;
+                    RFCEnajenante = de.RFC;
+                    CURPEnajenante = de.CURP;
+                    enajenantes = de.flagEnajenantes ? de.enajenantes : null;
                     this.txtEnajenante.Text = de.nombres + " " + de.apePat + " " + de.apeMat;
+                }
             }
         }
 
@@ -157,6 +166,13 @@ namespace UIInvoice
                 {
                     if (adquiriente != null)
                     {
+                        // The edited buyer replaces what the save inserts, as Agregar sets it.
+                        nombreAdquiriente = adquiriente.nombre;
+                        apePatAdquiriente = string.IsNullOrEmpty(adquiriente.apePat) ? " " : adquiriente.apePat;
+                        apeMatAdquiriente = string.IsNullOrEmpty(adquiriente.apeMat) ? " " : adquiriente.apeMat;
+                        RFCAdquiriente = adquiriente.rfc;
+                        CURPAdquiriente = string.IsNullOrEmpty(adquiriente.curp) ? " " : adquiriente.curp;
+                        this.adquirientes = adquiriente.flagAdquirientes ? adquiriente.adquirientes : null;
                         this.txtAdquiriente.Text = adquiriente.nombre + " " + adquiriente.apePat + " " + adquiriente.apeMat;
                     }
                 }
@@ -227,7 +243,6 @@ namespace UIInvoice
         /// </summary>
         private void btnGuardar_Click(object sender, EventArgs e)
         {
-            this.flagEdit = false;
             object PKEnajenante = null, PKAdquiriente = null;
             bool Benajenantes = false;
             bool Badquirientes = false;
@@ -240,10 +255,14 @@ namespace UIInvoice
                 txtInstNotarial.Focus();
                 return;
             }
-            // Convert.ToInt32 throws on text it cannot parse. The KeyPress filter, MaxLength of 6
-            // and the Leave check are what keep this text to digits only, so a value of at most
-            // 999999 fits in an int.
-            this.numInstrumentoNotarial = Convert.ToInt32(this.txtInstNotarial.Text.Trim());
+            // The KeyPress filter does not cover pasted text, so text that is not a number gets the
+            // message of the Leave check. MaxLength of 6 keeps a number to at most 999999.
+            if (!int.TryParse(this.txtInstNotarial.Text.Trim(), out this.numInstrumentoNotarial))
+            {
+                MessageBox.Show("El instrumento notarial requerido por el SAT es [1-999999]");
+                txtInstNotarial.Focus();
+                return;
+            }
             if (this.dtgProducto.RowCount <= 0 || string.IsNullOrEmpty(txtAdquiriente.Text) || string.IsNullOrEmpty(txtEnajenante.Text))
             {
                 MessageBox.Show("Falta rellenar datos.");
@@ -387,6 +406,7 @@ namespace UIInvoice
                 {
                     MessageBox.Show("Hubo un error al cargar los SYS_PK");
                     tran.Rollback();
+                    return;
                 }
                 foreach (DataRow row in dtAdquirientes.Rows)
                 {
@@ -416,6 +436,7 @@ namespace UIInvoice
                 {
                     MessageBox.Show("Hubo un error al cargar los SYS_PK");
                     tran.Rollback();
+                    return;
                 }
                 foreach (DataRow row in dtEnajenantes.Rows)
                 {
@@ -499,9 +520,11 @@ namespace UIInvoice
             {
                 MessageBox.Show("E:" + ex);
                 tran.Rollback();
+                // Nothing was saved: the form stays open, to save again or to cancel.
+                return;
             }
-            // Both success and a caught exception reach this point. In either case the form
-            // reports OK and disposes itself.
+            // Only a committed save reaches this point; the form reports OK and disposes itself.
+            this.flagEdit = false;
             this.DialogResult = DialogResult.OK;
             this.Dispose();
         }

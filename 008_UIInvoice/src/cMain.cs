@@ -768,6 +768,8 @@ namespace UIInvoice
                 rs.Read();
                 tipoFactura = Convert.ToString(rs.GetValue(0));
                 tipoDoc = Convert.ToInt64(rs.GetValue(1));
+                // Closed before the edit dialog runs its loads and saves on the same connection.
+                rs.Close();
 
                 switch (tipoDoc)
                 {
@@ -788,19 +790,19 @@ namespace UIInvoice
                         flag = this.modificarRecibo(PKComprobante);
                         break;
                     default:
-                        // Returns false for a Documento other than 1, 2 or 3; the reader stays
-                        // open on this path.
+                        // Returns false for a Documento other than 1, 2 or 3.
                         return false;
                 }
             }
             else
             {
-                // No row for this key; the reader is left open here too.
+                // No row for this key.
+                rs.Close();
                 return false;
             }
 
-            // Closed before returning; an open reader blocks further commands on the same OleDb
-            // connection.
+            // An open reader blocks further commands on the same OleDb connection. It was closed
+            // above, so closing it again here does nothing.
             rs.Close();
             rs.Dispose();
             rs = null;

@@ -90,9 +90,10 @@ namespace UIInvoice
                 return false;
             }
 
-            // The empty check above must come first, or Convert.ToInt64 would throw on blank text.
-            // Zero is accepted; only values below zero are rejected.
-            if (Convert.ToInt64(txtFolioUltimo.Text) < 0)
+            // The KeyPress filter lets only digits through, but not pasted text or a number beyond
+            // the Int64 range; those get the same message as a negative folio. Zero is accepted.
+            long folio;
+            if (!long.TryParse(txtFolioUltimo.Text, out folio) || folio < 0)
             {
                 cM.showMsg("Folio incorrecto. Debe indicar un número mayor o igual a cero", System.Windows.Forms.MessageBoxIcon.Asterisk);
                 txtFolioUltimo.Focus();

@@ -96,6 +96,8 @@ namespace UIInvoice
                     }
 
                 }
+                // Closed here, or the reader would stay open on the caller's shared connection.
+                result.Close();
             }
         }
 
@@ -106,10 +108,21 @@ namespace UIInvoice
             Buscar(Producto);
         }
 
+        /// <summary>
+        /// Enter in the search box is an input key, so it reaches KeyPress and runs the search
+        /// instead of the form's AcceptButton (Aceptar).
+        /// </summary>
+        private void txtBuscar_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+                e.IsInputKey = true;
+        }
+
         private void txtBuscar_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == 13)
             {
+                e.Handled = true;   // no beep of the single-line box on Windows
                 Producto = txtBuscar.Text.Trim();
                 Buscar(Producto);
             }
@@ -118,8 +131,9 @@ namespace UIInvoice
         private void dlgBuscarProducto_Load(object sender, EventArgs e)
         {
             txtBuscar.Text = Producto.Trim();
-            // An empty preset lists all products when the dialog opens.
-            Buscar(Producto);
+            // An empty preset lists all products when the dialog opens. The search takes the
+            // trimmed text that the box shows, as Buscar and Enter do.
+            Buscar(txtBuscar.Text);
         }
 
         private void btnAceptar_Click(object sender, EventArgs e)
@@ -255,6 +269,7 @@ namespace UIInvoice
             this.txtBuscar.TabIndex = 5;
             this.txtBuscar.TextChanged += new EventHandler(this.txtBuscar_TextChanged);
             this.txtBuscar.KeyPress += new KeyPressEventHandler(this.txtBuscar_KeyPress);
+            this.txtBuscar.PreviewKeyDown += new PreviewKeyDownEventHandler(this.txtBuscar_PreviewKeyDown);
             // 
             // dlgBuscarProducto
             // 

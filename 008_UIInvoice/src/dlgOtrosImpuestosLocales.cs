@@ -198,11 +198,12 @@ namespace UIInvoice
                 {
                     for (int i = 0; i < strVal.Length; i++)
                     {
-                        // Keeps only digits, dot, space and the dollar sign, dropping everything
-                        // else, then stores the value rounded to 2 decimals. Assigning Value
-                        // raises this event again (under Mono even for an equal value), so only
-                        // a changed value is assigned.
-                        string val = "$ 0123456789.";
+                        // Keeps only digits, dot and the minus sign, dropping everything else
+                        // (a currency sign, spaces, thousands separators), so that a negative
+                        // value stays negative for the checks of Aceptar, then stores the value
+                        // rounded to 2 decimals. Assigning Value raises this event again (under
+                        // Mono even for an equal value), so only a changed value is assigned.
+                        string val = "-0123456789.";
                         if (val.Contains(strVal[i].ToString()))
                             numClean += strVal[i].ToString();
                     }

@@ -10,7 +10,8 @@ namespace FactuDesk.Tests
     /// <summary>
     /// Drives modal dialogs in code: a timer hands each dialog that shows to the handler given for its
     /// type with On, and answers every message box Yes, keeping its text in messages. A dialog that its
-    /// handler leaves open (or fails on) is closed, so that the test ends and reports it.
+    /// handler leaves open (or fails on) is closed, so that the test ends and reports it. A dialog that
+    /// is only hidden is handed over again when it shows again.
     /// </summary>
     public abstract class FormTests : IDisposable
     {
@@ -50,6 +51,9 @@ namespace FactuDesk.Tests
                 else if (handlers.TryGetValue(f.GetType(), out a))
                 {
                     handled.Add(f);
+                    EventHandler hidden = null;
+                    hidden = (s, ev) => { if (!f.Visible) { handled.Remove(f); f.VisibleChanged -= hidden; } };
+                    f.VisibleChanged += hidden;
                     f.BeginInvoke((Action)(() =>
                     {
                         try { a(f); }
@@ -75,6 +79,19 @@ namespace FactuDesk.Tests
         }
 
         protected static void Set(Form f, string textBox, string text) { Get<TextBox>(f, textBox).Text = text; }
+
+        /// <summary>
+        /// Presses a key on a control as the keyboard does under Mono: its key-down message goes through
+        /// the message loop that is running (pre-processing and dialog keys, then the control, its
+        /// KeyDown and the KeyPress of the character it makes); then runs after in that loop.
+        /// </summary>
+        protected static void Press(Control c, Keys key, Action after)
+        {
+            Type x = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI"), msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+            x.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x100 /* WM_KEYDOWN */), (IntPtr)(int)key, IntPtr.Zero });
+            c.BeginInvoke((Action)(() => c.BeginInvoke(after)));
+        }
 
         protected static void Click(object o, string handler, object sender = null)
         {

@@ -139,7 +139,14 @@ namespace FactuDesk.Tests
             On<frmBlockDocumentos>(f =>
             {
                 ListView lv = Get<ListView>(f, "lvwBlocks");
-                On<dlgBlocks>(d => { Set(d, "txtSerie", "B"); Set(d, "txtFolioUltimo", "5"); Click(d, "btnAceptar_Click"); });
+                On<dlgBlocks>(d =>
+                {
+                    Set(d, "txtSerie", "B");
+                    Set(d, "txtFolioUltimo", "99999999999999999999");   // beyond Int64
+                    Click(d, "btnAceptar_Click");
+                    Set(d, "txtFolioUltimo", "5");
+                    Click(d, "btnAceptar_Click");
+                });
                 Click(f, "btnAgregar_Click");
                 enabled = f.Enabled;
                 Pick(lv, "B");
@@ -156,7 +163,7 @@ namespace FactuDesk.Tests
             Assert.True(locked);
             Assert.True(enabled);
             Assert.Equal(1, Count("BlockDocumentos WHERE Serie='F'"));
-            Assert.Equal(new[] { "El block está en uso y no se puede eliminar." }, messages);
+            Assert.Equal(new[] { "Folio incorrecto. Debe indicar un número mayor o igual a cero", "El block está en uso y no se puede eliminar." }, messages);
         }
 
         [Fact]
@@ -223,27 +230,40 @@ namespace FactuDesk.Tests
             Assert.True(readOnly);
         }
 
+        private static void Propiedad(Inmueble d)
+        {
+            Get<ComboBox>(d, "cmbTipo").SelectedIndex = 7;
+            Set(d, "txtCalle", "Av. Vallarta");
+            Set(d, "txtNoExt", "10");
+            Set(d, "txtCP", "44100");
+            ComboBox c = Get<ComboBox>(d, "cmbEstado");
+            Pick(c.Items, i => c.SelectedIndex = i, "Jalisco");
+            Set(d, "txtPrecio", "1000");
+            Click(d, "btnAceptar_Click");
+        }
+
+        private static void Persona(DatosPersona d, string nombre, string rfc)
+        {
+            Set(d, "txtNombre", nombre);
+            Set(d, "txtApePat", "PEREZ");
+            Set(d, "txtRFC", rfc);
+            Click(d, "btnAceptar_Click");
+        }
+
+        /// <summary>The instrument, the property, the seller and the buyer, through Notario's buttons.</summary>
+        private static void Capturar(Notario n)
+        {
+            Set(n, "txtInstNotarial", "123");
+            Click(n, "bntNuevoConcepto_Click");
+            Click(n, "btnAgregarEnajenante_Click");
+            Click(n, "btnAgregarAdquiriente_Click");
+        }
+
         [Fact]
         public void NotaryOperation_WithOneProperty_ASellerAndTwoBuyers_IsSaved()
         {
-            On<Inmueble>(d =>
-            {
-                Get<ComboBox>(d, "cmbTipo").SelectedIndex = 7;
-                Set(d, "txtCalle", "Av. Vallarta");
-                Set(d, "txtNoExt", "10");
-                Set(d, "txtCP", "44100");
-                ComboBox c = Get<ComboBox>(d, "cmbEstado");
-                Pick(c.Items, i => c.SelectedIndex = i, "Jalisco");
-                Set(d, "txtPrecio", "1000");
-                Click(d, "btnAceptar_Click");
-            });
-            On<DatosEnajenante>(d =>
-            {
-                Set(d, "txtNombre", "LUIS");
-                Set(d, "txtApePat", "PEREZ");
-                Set(d, "txtRFC", "PELL800101AAA");
-                Click(d, "btnAceptar_Click");
-            });
+            On<Inmueble>(Propiedad);
+            On<DatosEnajenante>(d => Persona(d, "LUIS", "PELL800101AAA"));
             On<DatosAdquiriente>(d =>
             {
                 Get<CheckBox>(d, "chkVarios").Checked = true;
@@ -254,10 +274,7 @@ namespace FactuDesk.Tests
             });
             On<Notario>(n =>
             {
-                Set(n, "txtInstNotarial", "123");
-                Click(n, "bntNuevoConcepto_Click");
-                Click(n, "btnAgregarEnajenante_Click");
-                Click(n, "btnAgregarAdquiriente_Click");
+                Capturar(n);
                 Click(n, "btnGuardar_Click");
             });
             var notario = new Notario { connection = cnn };
@@ -273,6 +290,52 @@ namespace FactuDesk.Tests
             w = " FROM DatosOperacion WHERE Sys_PK=" + op;
             Assert.Equal(1160.0, Convert.ToDouble(Value("SELECT MontoOperacion" + w)));
             Assert.Equal(160.0, Convert.ToDouble(Value("SELECT IVA" + w)));
+        }
+
+        [Fact]
+        public void NotaryOperation_SavesTheSellerAndBuyerAsEdited()
+        {
+            On<Inmueble>(Propiedad);
+            On<DatosEnajenante>(d => Persona(d, "LUIS", "PELL800101AAA"));
+            On<DatosAdquiriente>(d => Persona(d, "ANA", "RUAA800101AAA"));
+            On<Notario>(n =>
+            {
+                Capturar(n);
+                On<DatosEnajenante>(d => Persona(d, "LUISA", "PELL800101AAB"));
+                On<DatosAdquiriente>(d => Persona(d, "ANABEL", "RUAA800101AAB"));
+                Click(n, "btnEditarEnajenante_Click");
+                Click(n, "btnEditarAdquiriente_Click");
+                Click(n, "btnGuardar_Click");
+            });
+            var notario = new Notario { connection = cnn };
+            notario.ShowDialog();
+
+            long op = notario.datosOperacionPK;
+            Assert.Equal(1, Count("DatosEnajenante p, OperacionEnajenante o WHERE o.FK_Enajenante=p.Sys_PK AND p.Nombre='LUISA' AND p.RFC='PELL800101AAB' AND o.FK_Operacion=" + op));
+            Assert.Equal(1, Count("DatosAdquiriente p, OperacionAdquirientes o WHERE o.FK_Adquiriente=p.Sys_PK AND p.Nombre='ANABEL' AND p.RFC='RUAA800101AAB' AND o.FK_Operacion=" + op));
+        }
+
+        [Fact]
+        public void NotaryOperation_ThatFailsToSave_StaysOpenAndIsNotReturned()
+        {
+            new OleDbCommand("DROP TABLE OperacionEnajenante", cnn).ExecuteNonQuery();   // a database error on the last inserts
+            On<Inmueble>(Propiedad);
+            On<DatosEnajenante>(d => Persona(d, "LUIS", "PELL800101AAA"));
+            On<DatosAdquiriente>(d => Persona(d, "ANA", "RUAA800101AAA"));
+            bool open = false;
+            On<Notario>(n =>
+            {
+                Capturar(n);
+                Click(n, "btnGuardar_Click");
+                open = !n.IsDisposed && n.DialogResult == DialogResult.None;
+                Click(n, "button1_Click_1");
+            });
+            DialogResult r = new Notario { connection = cnn }.ShowDialog();
+
+            Assert.True(open);
+            Assert.NotEqual(DialogResult.OK, r);
+            Assert.Contains(messages, m => m.StartsWith("E:"));
+            Assert.Equal(0, Count("DatosOperacion"));
         }
     }
 }

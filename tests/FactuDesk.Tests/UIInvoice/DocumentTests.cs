@@ -83,6 +83,22 @@ namespace FactuDesk.Tests
         }
 
         [Fact]
+        public void ProductSearch_EnterInTheSearchBoxRunsTheSearch()
+        {
+            var d = new UIInvoice.dlgBuscarProducto { connection = cnn };
+            int listed = -1;
+            d.Shown += (s, e) =>
+            {
+                TextBox t = Get<TextBox>(d, "txtBuscar");
+                t.Text = "Serv";
+                Press(t, Keys.Enter, () => { listed = Get<ListView>(d, "lvwProducto").Items.Count; Click(d, "btnCancelar_Click"); });
+            };
+            d.ShowDialog();
+            Assert.Empty(messages);
+            Assert.Equal(1, listed);
+        }
+
+        [Fact]
         public void Invoice_IsSavedWithLinesLocalTaxAttributesAndTheBlocksNextFolio()
         {
             new OleDbCommand("UPDATE BlockDocumentos SET FUltimo=41 WHERE Sys_PK=1", cnn).ExecuteNonQuery();
@@ -221,13 +237,21 @@ namespace FactuDesk.Tests
             long pk = Insert("INSERT INTO Comprobante (Documento, Sys_Info, Block, Folio, FechaHora, Cliente, Status) VALUES ("
                 + documento + ", '" + info + "', " + documento + ", 7, '2024-03-01 10:00:00', " + cliente + ", 2)", "Comprobante");
             new OleDbCommand("INSERT INTO DComprobante (FKComprobante, IProducto, Cantidad, Unidad, Precio) VALUES (" + pk + ", " + prodB + ", 1, 'Servicio', 50)", cnn).ExecuteNonQuery();
-            string opened = null;
-            Action<Form> accept = f => { opened = f.GetType().Name; Click(f, "btnAceptar_Click"); };
+            string opened = null, blocked = null;
+            Action<Form> accept = f =>
+            {
+                opened = f.GetType().Name;
+                // Another workstation writes meanwhile: no reader of ModificarComprobante is left open.
+                using (OleDbConnection otra = Sample.Open(empresa))
+                    try { new OleDbCommand("UPDATE Cliente SET RFC=RFC", otra).ExecuteNonQuery(); } catch (OleDbException ex) { blocked = ex.Message; }
+                Click(f, "btnAceptar_Click");
+            };
             On<UIInvoice.dlgNCreditoFactura>(f => accept(f));
             On<UIInvoice.dlgRecibo>(f => accept(f));
 
             Assert.True(ui.ModificarComprobante(pk), string.Join("; ", messages));
             Assert.Equal(editor, opened);
+            Assert.Null(blocked);
             Assert.Equal((long)documento, Convert.ToInt64(Value("SELECT Documento FROM Comprobante WHERE Sys_PK=" + pk)));
             Assert.Equal(7L, Convert.ToInt64(Value("SELECT Folio FROM Comprobante WHERE Sys_PK=" + pk)));
         }

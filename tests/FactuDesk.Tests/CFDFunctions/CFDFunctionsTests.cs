@@ -68,6 +68,15 @@ namespace FactuDesk.Tests
 
         private object Campo(string sql) { return Sample.Scalar(cnn, sql); }
 
+        /// <summary>Generates the CFDI of sale 1 and reads its sealed XML.</summary>
+        private XmlDocument Generado()
+        {
+            cfdi.obtenerFacturaElectronica(1);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(main.getCFDFileName(1) + ".xml");
+            return doc;
+        }
+
         private static XmlNamespaceManager Espacios(XmlDocument doc)
         {
             XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
@@ -182,10 +191,7 @@ namespace FactuDesk.Tests
             Sql("UPDATE DComprobante SET Cantidad=2, Precio=300, Impuesto1=96, RetencionISR=60, RetencionIVA=64 WHERE IProducto=1");
             Sql("UPDATE DComprobante SET Cantidad=1, Precio=400, Impuesto1=64, RetencionISR=40, RetencionIVA=42.67 WHERE IProducto=2");
             Sql("INSERT INTO OtrosImpuestosLocales (FK_Comprobante, Nombre, Tasa, Importe) VALUES (1, 'Cedular', 2, -20), (1, 'Hospedaje', 3, 30)");
-            cfdi.obtenerFacturaElectronica(1);
-
-            XmlDocument doc = new XmlDocument();
-            doc.Load(main.getCFDFileName(1) + ".xml");
+            XmlDocument doc = Generado();
             XmlNamespaceManager ns = Espacios(doc);
             XmlElement c = doc.DocumentElement;
             Assert.Equal(1056.13, Num(c, "@total", ns));
@@ -214,10 +220,7 @@ namespace FactuDesk.Tests
             Sql("UPDATE DComprobante SET Cantidad=2, Precio=300, Impuesto1=96 WHERE IProducto=1");
             Sql("UPDATE DComprobante SET IProducto=3, Cantidad=1, Precio=100, Impuesto1=11 WHERE IProducto=2");
             Sql("INSERT INTO DComprobante (FKComprobante, IProducto, Cantidad, Unidad, Precio, Impuesto1, RetencionISR, RetencionIVA) VALUES (1, 2, 1, 'PZA', 400, 64, 0, 0)");
-            cfdi.obtenerFacturaElectronica(1);
-
-            XmlDocument doc = new XmlDocument();
-            doc.Load(main.getCFDFileName(1) + ".xml");
+            XmlDocument doc = Generado();
             XmlNamespaceManager ns = Espacios(doc);
             XmlElement c = doc.DocumentElement;
             Assert.Equal(172.8, Num(c, "cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IVA' and @tasa=16]/@importe", ns));
@@ -259,10 +262,7 @@ namespace FactuDesk.Tests
             Sql("INSERT INTO OperacionAdquirientes (FK_Operacion, FK_Adquiriente) VALUES (1, 1)");
             Sql("INSERT INTO DOperacion (TipoInmueble, Calle, Municipio, Estado, Pais, CodigoPostal, FK_Operacion) VALUES ('01', 'Calle 5', 'Benito Juárez', 1, 1, '03100', 1)");
             Sql("UPDATE Comprobante SET FK_Operacion=1");
-            cfdi.obtenerFacturaElectronica(1);
-
-            XmlDocument doc = new XmlDocument();
-            doc.Load(main.getCFDFileName(1) + ".xml");
+            XmlDocument doc = Generado();
             XmlNamespaceManager ns = Espacios(doc);
             ns.AddNamespace("np", "http://www.sat.gob.mx/notariospublicos");
             Assert.Equal("ANA", doc.SelectSingleNode("//np:DatosEnajenante/np:DatosUnEnajenante/@Nombre", ns).Value);

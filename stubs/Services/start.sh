@@ -10,7 +10,7 @@ answers && exit 0
 if [ ! -f "$exe" ]; then
   dotnet build "$dir/Services.csproj" -nologo -clp:ErrorsOnly >&2 || exit 1
 fi
-MONO_IOMAP=all nohup mono "$exe" "$port" "$dir/../../005_postInstallFD/FactuDesk/CFDI/xslt" >"${TMPDIR:-/tmp}/factudesk-services-$port.log" 2>&1 &
+MONO_IOMAP=all nohup mono "$exe" "$port" "$dir/../../postInstallFD/FactuDesk/CFDI/xslt" >"${TMPDIR:-/tmp}/factudesk-services-$port.log" 2>&1 &
 pid=$!
 for i in $(seq 1 60); do
   if answers; then echo "$pid"; exit 0; fi

@@ -1,4 +1,4 @@
-// Stand-in (stubs/Services) of the EDICOM stamping service (PAC) that 006 dravodor.edicom calls through its
+// Stand-in (stubs/Services) of the EDICOM stamping service (PAC) that dravodor.edicom calls through its
 // svCFDI proxy (path /edicom): obtenerCFDI stamps a zipped, sealed CFDI 3.2 after checking the account, the
 // XML and its seal (original string by the CFDI XSLT, verified with the certificate in the document) and
 // answers the zipped CFDI with a new TimbreFiscalDigital signed with this service's own key (made at start);

@@ -17,7 +17,7 @@ namespace FactuDesk.Tests
         private static readonly string Cer = Path.Combine(Sample.Bin, "FactuDesk", "EJFACTUDESK01", "cer_digital_ejemplo_SAT", "aaa010101aaa_CSD_01");
 
         // A stamped CFDI 3.2 as a user would have it: two concepts, IVA transferred, ISR and IVA
-        // withheld, the implocal and notariospublicos complements of 001 and the stamp.
+        // withheld, the implocal and notariospublicos complements of CFDFunctions and the stamp.
         private const string Factura = @"<?xml version=""1.0"" encoding=""UTF-8""?>
 <cfdi:Comprobante xmlns:cfdi=""http://www.sat.gob.mx/cfd/3"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:implocal=""http://www.sat.gob.mx/implocal"" xmlns:notariospublicos=""http://www.sat.gob.mx/notariospublicos"" xmlns:tfd=""http://www.sat.gob.mx/TimbreFiscalDigital"" version=""3.2"" serie=""A"" folio=""17"" fecha=""2014-03-05T10:20:30"" sello="""" formaDePago=""PAGO EN UNA SOLA EXHIBICION"" noCertificado=""30001000000500003416"" certificado="""" subTotal=""1500.00"" descuento=""100.00"" total=""1475.00"" tipoDeComprobante=""ingreso"" metodoDePago=""EFECTIVO"" LugarExpedicion=""Monterrey, Nuevo León"">
   <cfdi:Emisor rfc=""AAA010101AAA"" nombre=""EMPRESA DE EJEMPLO SA DE CV"">
@@ -136,7 +136,7 @@ namespace FactuDesk.Tests
         [Fact]
         public void SealMadeWithTheSampleKeyVerifiesWithItsCertificate()
         {
-            // As 001 does it: unsealed write, seal, sealed write, then read back.
+            // As CFDFunctions does it: unsealed write, seal, sealed write, then read back.
             cCFDI cfd = new cCFDI();
             Assert.True(cfd.loadByXMLFile(Write(Factura)));
             string file = Path.Combine(Sample.TempFolder(), "sellado.xml"), xslt = Path.Combine(Xslt, "cadenaoriginal_3_2.xslt");

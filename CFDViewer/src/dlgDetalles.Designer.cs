@@ -16,8 +16,8 @@ namespace CFDViewer
         #region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            this.lvwD = new System.Windows.Forms.ListView();
-            this.tbnCancel = new System.Windows.Forms.Button();
+            this.lvwConceptos = new System.Windows.Forms.ListView();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.lblEmisor = new System.Windows.Forms.Label();
             this.lblCliente = new System.Windows.Forms.Label();
             this.lblSubtotal = new System.Windows.Forms.Label();
@@ -31,28 +31,28 @@ namespace CFDViewer
             this.lblFecha = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // lvwD
+            // lvwConceptos
             // 
-            this.lvwD.FullRowSelect = true;
-            this.lvwD.GridLines = true;
-            this.lvwD.Location = new System.Drawing.Point(15, 89);
-            this.lvwD.MultiSelect = false;
-            this.lvwD.Name = "lvwD";
-            this.lvwD.Size = new System.Drawing.Size(571, 193);
-            this.lvwD.TabIndex = 0;
-            this.lvwD.UseCompatibleStateImageBehavior = false;
-            this.lvwD.View = System.Windows.Forms.View.Details;
+            this.lvwConceptos.FullRowSelect = true;
+            this.lvwConceptos.GridLines = true;
+            this.lvwConceptos.Location = new System.Drawing.Point(15, 89);
+            this.lvwConceptos.MultiSelect = false;
+            this.lvwConceptos.Name = "lvwConceptos";
+            this.lvwConceptos.Size = new System.Drawing.Size(571, 193);
+            this.lvwConceptos.TabIndex = 0;
+            this.lvwConceptos.UseCompatibleStateImageBehavior = false;
+            this.lvwConceptos.View = System.Windows.Forms.View.Details;
             // 
-            // tbnCancel
+            // btnCancel
             //
-            this.tbnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.tbnCancel.Location = new System.Drawing.Point(221, 392);
-            this.tbnCancel.Name = "tbnCancel";
-            this.tbnCancel.Size = new System.Drawing.Size(156, 27);
-            this.tbnCancel.TabIndex = 1;
-            this.tbnCancel.Text = "&Cerrar";
-            this.tbnCancel.UseVisualStyleBackColor = true;
-            this.tbnCancel.Click += new System.EventHandler(this.tbnCancel_Click);
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(221, 392);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(156, 27);
+            this.btnCancel.TabIndex = 1;
+            this.btnCancel.Text = "&Cerrar";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // lblEmisor
             //
@@ -170,8 +170,8 @@ namespace CFDViewer
             this.Controls.Add(this.lblFecha);
             this.Controls.Add(this.lblCliente);
             this.Controls.Add(this.lblEmisor);
-            this.Controls.Add(this.tbnCancel);
-            this.Controls.Add(this.lvwD);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.lvwConceptos);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "dlgDetalles";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -182,8 +182,8 @@ namespace CFDViewer
         }
         #endregion
 
-        private System.Windows.Forms.ListView lvwD;
-        private System.Windows.Forms.Button tbnCancel;
+        private System.Windows.Forms.ListView lvwConceptos;
+        private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Label lblEmisor;
         private System.Windows.Forms.Label lblCliente;
         private System.Windows.Forms.Label lblSubtotal;

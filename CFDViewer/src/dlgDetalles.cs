@@ -31,26 +31,26 @@ namespace CFDViewer
                 }
 
                 // Clearing both lets a reload avoid duplicate columns or rows.
-                lvwD.Items.Clear();
-                lvwD.Columns.Clear();
+                lvwConceptos.Items.Clear();
+                lvwConceptos.Columns.Clear();
 
-                lvwD.Columns.Add("Cantidad", 60);
-                lvwD.Columns.Add("Unidad", 50);
-                lvwD.Columns.Add("No Identificación", 95);
-                lvwD.Columns.Add("Descripción", 200);
-                lvwD.Columns.Add("Valor unitario", 80);
-                lvwD.Columns.Add("Importe", 80);
+                lvwConceptos.Columns.Add("Cantidad", 60);
+                lvwConceptos.Columns.Add("Unidad", 50);
+                lvwConceptos.Columns.Add("No Identificación", 95);
+                lvwConceptos.Columns.Add("Descripción", 200);
+                lvwConceptos.Columns.Add("Valor unitario", 80);
+                lvwConceptos.Columns.Add("Importe", 80);
 
-                foreach (cConcepto temp in cfd.Conceptos)
+                foreach (cConcepto concepto in cfd.Conceptos)
                 {
                     // The item text fills the first column; the sub-items must follow in the order
                     // the columns were added.
-                    System.Windows.Forms.ListViewItem item = lvwD.Items.Add(temp.cantidad.ToString());
-                    item.SubItems.Add(temp.unidad);
-                    item.SubItems.Add(temp.noIdentificacion);
-                    item.SubItems.Add(temp.descripcion);
-                    item.SubItems.Add(temp.valorUnitario.ToString(parent.currencyFormat));
-                    item.SubItems.Add(temp.importe.ToString(parent.currencyFormat));
+                    ListViewItem item = lvwConceptos.Items.Add(concepto.cantidad.ToString());
+                    item.SubItems.Add(concepto.unidad);
+                    item.SubItems.Add(concepto.noIdentificacion);
+                    item.SubItems.Add(concepto.descripcion);
+                    item.SubItems.Add(concepto.valorUnitario.ToString(parent.currencyFormat));
+                    item.SubItems.Add(concepto.importe.ToString(parent.currencyFormat));
                 }
 
                 lblEmisor.Text = "Emisor: " + cfd.Emisor.nombre;
@@ -66,10 +66,10 @@ namespace CFDViewer
 
                 // Withholdings are summed per tax by exact, case-sensitive name; any other tax is
                 // ignored, and the sums stay 0 when there are none.
-                foreach (cRetencion temp in cfd.Impuestos.Retenciones)
+                foreach (cRetencion retencion in cfd.Impuestos.Retenciones)
                 {
-                    if (temp.impuesto == "ISR") retISR += temp.importe;
-                    if (temp.impuesto == "IVA") retIVA += temp.importe;
+                    if (retencion.impuesto == "ISR") retISR += retencion.importe;
+                    if (retencion.impuesto == "IVA") retIVA += retencion.importe;
                 }
 
                 lblRetISR.Text = "Retención ISR: " + retISR.ToString(parent.currencyFormat);
@@ -85,7 +85,7 @@ namespace CFDViewer
             }
         }
 
-        private void tbnCancel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             Close();
         }

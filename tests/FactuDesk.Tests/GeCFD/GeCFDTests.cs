@@ -64,11 +64,11 @@ namespace FactuDesk.Tests
             string labels = null;
             On<dlgDetalles>(dlg =>
             {
-                rows = Get<ListView>(dlg, "lvwD").Items.Cast<ListViewItem>()
+                rows = Get<ListView>(dlg, "lvwConceptos").Items.Cast<ListViewItem>()
                     .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text).ToArray()).ToArray();
                 labels = string.Join("|", new[] { "lblEmisor", "lblCliente", "lblFecha", "lblFolio", "lblSubtotal", "lblDescuento", "lblIVA", "lblRetISR", "lblRetIVA", "lblTotal" }
                     .Select(n => Get<Label>(dlg, n).Text));
-                Click(dlg, "tbnCancel_Click");
+                Click(dlg, "btnCancel_Click");
             });
             Click(form, "btnDetalles_Click");
             form.Dispose();

@@ -274,7 +274,7 @@ namespace UIInvoice
             // matched later in quoted SQL literals without any escaping.
             string guid = Guid.NewGuid().ToString().ToUpper().Replace("-", "");
 
-            tran = (OleDbTransaction)connection.BeginTransaction();
+            tran = connection.BeginTransaction();
 
             /**********   Guardar en la base   ***********/
             try

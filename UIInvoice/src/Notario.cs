@@ -285,8 +285,8 @@ namespace UIInvoice
                 cmd.Connection = this.connection;
                 cmd.Transaction = tran;
                 //--------------
-                int aux = 0;
-                int auxEn = 0;
+                int filasAdquirientes = 0;
+                int filasEnajenantes = 0;
                 // adquirientes is set only when the buyer dialog returned a grid of several
                 // buyers. When it is null, the single-buyer fields are used, and that insert has
                 // no Porcentaje column.
@@ -319,7 +319,7 @@ namespace UIInvoice
                         AddParameter(cmd, row.Cells[5].Value);
                         AddParameter(cmd, guid);
                         cmd.ExecuteNonQuery();
-                        aux++;
+                        filasAdquirientes++;
                     }
                 }
 
@@ -352,7 +352,7 @@ namespace UIInvoice
                         AddParameter(cmd, row.Cells[5].Value);
                         AddParameter(cmd, guid);
                         cmd.ExecuteNonQuery();
-                        auxEn++;
+                        filasEnajenantes++;
                     }
                 }
                 cmd.Parameters.Clear();
@@ -395,9 +395,9 @@ namespace UIInvoice
             List<int> pksAdquinentes = new List<int>();
             List<int> pksEnajenantes = new List<int>();
 
-            // aux counts the grid rows inserted for buyers. When it is zero, exactly one buyer
+            // filasAdquirientes counts the grid rows inserted for buyers. When it is zero, exactly one buyer
             // came from the single-person fields, and ExecuteScalar is enough to read its key.
-            if (aux > 0)
+            if (filasAdquirientes > 0)
             {
                 // This lookup returns one Sys_PK for every buyer row inserted in the loop above.
                 // They are found because they all share this guid.
@@ -428,8 +428,8 @@ namespace UIInvoice
                 }
             }
 
-            // auxEn follows the same rule as aux, but for sellers.
-            if (auxEn > 0)
+            // filasEnajenantes follows the same rule as filasAdquirientes, but for sellers.
+            if (filasEnajenantes > 0)
             {
                 dtEnajenantes = OpenDataTable("SELECT Sys_PK FROM DatosEnajenante WHERE sys_GUID=\"" + guid + "\"", tran.Connection, tran);
                 if (dtEnajenantes == null)
@@ -475,7 +475,7 @@ namespace UIInvoice
                 // back to the caller as the new operation key.
                 this.datosOperacionPK = Convert.ToInt64(sysDOperacion);
 
-                if (aux > 0)
+                if (filasAdquirientes > 0)
                 {
                     foreach(int element in pksAdquinentes)
                     {
@@ -489,7 +489,7 @@ namespace UIInvoice
                     cmd.ExecuteNonQuery();
                 }
 
-                if(auxEn > 0)
+                if(filasEnajenantes > 0)
                 {
                     foreach (int element in pksEnajenantes)
                     {

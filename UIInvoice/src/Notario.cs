@@ -392,7 +392,7 @@ namespace UIInvoice
                 cmd.ExecuteNonQuery();
                 cmd.Parameters.Clear();
 
-            List<int> pksAdquinentes = new List<int>();
+            List<int> pksAdquirientes = new List<int>();
             List<int> pksEnajenantes = new List<int>();
 
             // filasAdquirientes counts the grid rows inserted for buyers. When it is zero, exactly one buyer
@@ -410,7 +410,7 @@ namespace UIInvoice
                 }
                 foreach (DataRow row in dtAdquirientes.Rows)
                 {
-                    pksAdquinentes.Add(Convert.ToInt32(row["Sys_pk"]));
+                    pksAdquirientes.Add(Convert.ToInt32(row["Sys_pk"]));
                 }
             }
             else
@@ -477,7 +477,7 @@ namespace UIInvoice
 
                 if (filasAdquirientes > 0)
                 {
-                    foreach(int element in pksAdquinentes)
+                    foreach(int element in pksAdquirientes)
                     {
                         cmd.CommandText = "INSERT INTO OperacionAdquirientes(FK_Operacion, FK_Adquiriente) VALUES (" + Convert.ToInt64(sysDOperacion) + ", " + Convert.ToInt64(element) + ")";
                         cmd.ExecuteNonQuery();

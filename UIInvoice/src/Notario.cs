@@ -62,7 +62,7 @@ namespace UIInvoice
 
 
         DatosAdquiriente adquiriente;
-        DatosEnajenante de;
+        DatosEnajenante enajenante;
         bool loading = false;
         bool flagEdit = false;
 
@@ -81,7 +81,7 @@ namespace UIInvoice
             InitializeComponent();
 
             this.adquiriente = null;
-            this.de = null;
+            this.enajenante = null;
         }
 
         private void dtgProducto_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -140,19 +140,19 @@ namespace UIInvoice
         {
             // Editing works only after an Add in this session. A successful save clears flagEdit,
             // so after a save these buttons do nothing.
-            if (this.flagEdit && de != null)
+            if (this.flagEdit && enajenante != null)
             {
-                de.ShowDialog(this);
-                if (de.DialogResult == DialogResult.OK)
+                enajenante.ShowDialog(this);
+                if (enajenante.DialogResult == DialogResult.OK)
                 {
                     // The edited seller replaces what the save inserts, as Agregar sets it.
-                    nombreEnajenante = de.nombres;
-                    apePatEnajenante = de.apePat;
-                    apeMatEnajenante = string.IsNullOrEmpty(de.apeMat) ? " " : de.apeMat;
-                    RFCEnajenante = de.RFC;
-                    CURPEnajenante = de.CURP;
-                    enajenantes = de.flagEnajenantes ? de.enajenantes : null;
-                    this.txtEnajenante.Text = de.nombres + " " + de.apePat + " " + de.apeMat;
+                    nombreEnajenante = enajenante.nombres;
+                    apePatEnajenante = enajenante.apePat;
+                    apeMatEnajenante = string.IsNullOrEmpty(enajenante.apeMat) ? " " : enajenante.apeMat;
+                    RFCEnajenante = enajenante.RFC;
+                    CURPEnajenante = enajenante.CURP;
+                    enajenantes = enajenante.flagEnajenantes ? enajenante.enajenantes : null;
+                    this.txtEnajenante.Text = enajenante.nombres + " " + enajenante.apePat + " " + enajenante.apeMat;
                 }
             }
         }
@@ -211,24 +211,24 @@ namespace UIInvoice
         private void btnAgregarEnajenante_Click(object sender, EventArgs e)
         {
             this.flagEdit = true;
-            de = new DatosEnajenante();
-            de.ShowDialog(this);
-            if (!de.flagEnajenantes)
+            enajenante = new DatosEnajenante();
+            enajenante.ShowDialog(this);
+            if (!enajenante.flagEnajenantes)
             {
-                nombreEnajenante = de.nombres;
-                apePatEnajenante = de.apePat;
-                apeMatEnajenante = string.IsNullOrEmpty(de.apeMat) ? " " : de.apeMat;
-                RFCEnajenante = de.RFC;
-                CURPEnajenante = de.CURP;
+                nombreEnajenante = enajenante.nombres;
+                apePatEnajenante = enajenante.apePat;
+                apeMatEnajenante = string.IsNullOrEmpty(enajenante.apeMat) ? " " : enajenante.apeMat;
+                RFCEnajenante = enajenante.RFC;
+                CURPEnajenante = enajenante.CURP;
                 porcentajeEnajenante = 0.0;
-                this.txtEnajenante.Text = de.nombres + " " + de.apePat + " " + de.apeMat;
+                this.txtEnajenante.Text = enajenante.nombres + " " + enajenante.apePat + " " + enajenante.apeMat;
             }
-            else if (de.flagEnajenantes == true)
+            else if (enajenante.flagEnajenantes == true)
             {
-                foreach (DataGridViewRow row in de.enajenantes.Rows)
+                foreach (DataGridViewRow row in enajenante.enajenantes.Rows)
                 {
                     this.txtEnajenante.Text = this.txtEnajenante.Text + row.Cells[0].Value + " " + row.Cells[1].Value + " " + row.Cells[2].Value + ": ";
-                    enajenantes = de.enajenantes;
+                    enajenantes = enajenante.enajenantes;
                 }
             }
         }

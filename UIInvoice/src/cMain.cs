@@ -422,7 +422,7 @@ namespace UIInvoice
             frm.uimain = this; //% Se contine a si mismo para utilizar sus métodos
             // TipoDoc picks the document type and the numbering block; 1, 2 and 3 also set the
             // title below. Any other value leaves DocActual unset.
-            frm.Documento = (Int64)TipoDoc;
+            frm.Documento = TipoDoc;
             frm.numDec = DecNumero;
             frm.FormatCurrency = FormatoCurrency;
             // Convert.ToInt32 throws OverflowException for a TipoDoc outside the Int32 range.

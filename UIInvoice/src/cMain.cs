@@ -952,16 +952,16 @@ namespace UIInvoice
         /// </summary>
         public bool ciudadEnUso(long pkCiudad)
         {
-            EDOInvoice.Domicilio cliente = new EDOInvoice.Domicilio();
-            cliente.connection = this.connection;
-            if (cliente.load("ICiudad=" + pkCiudad))
+            EDOInvoice.Domicilio domicilio = new EDOInvoice.Domicilio();
+            domicilio.connection = this.connection;
+            if (domicilio.load("ICiudad=" + pkCiudad))
             {
-                cliente = null;
+                domicilio = null;
                 return true;
             }
             else
             {
-                cliente = null;
+                domicilio = null;
                 return false;
             }
         }

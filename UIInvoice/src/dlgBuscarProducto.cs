@@ -144,8 +144,7 @@ namespace UIInvoice
                 return;
             }
             // MultiSelect is off, so item 0 is the only selection.
-            long pk = Convert.ToInt64(lvwProducto.SelectedItems[0].Tag);
-            PKProducto = pk;
+            PKProducto = Convert.ToInt64(lvwProducto.SelectedItems[0].Tag);
             this.Hide();
         }
 
@@ -163,8 +162,7 @@ namespace UIInvoice
                 MessageBox.Show("Debe seleccionar un producto", "Buscar Producto", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            long pk = Convert.ToInt64(lvwProducto.SelectedItems[0].Tag);
-            PKProducto = pk;
+            PKProducto = Convert.ToInt64(lvwProducto.SelectedItems[0].Tag);
             this.Hide();
         }
 

@@ -1059,7 +1059,7 @@ namespace UIInvoice
         /// <returns></returns>
         public cMain.structAtributosAdicionales Editar_AtributosAdicionales(cMain.structAtributosAdicionales atributos)
         {
-            cMain.structAtributosAdicionales totOut;
+            cMain.structAtributosAdicionales resultado;
 
             UIInvoice.dlgAtributosAdicionales frm = new dlgAtributosAdicionales();
 
@@ -1068,19 +1068,19 @@ namespace UIInvoice
 
             if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                totOut = frm.getAtributos();
-                totOut.OK = true;
+                resultado = frm.getAtributos();
+                resultado.OK = true;
 
             }
             else
             {
-                totOut = new structAtributosAdicionales();
-                totOut.OK = false;
+                resultado = new structAtributosAdicionales();
+                resultado.OK = false;
             }
             frm.Close();
             frm = null;
 
-            return totOut;
+            return resultado;
 
         }
 

@@ -203,8 +203,8 @@ namespace UIInvoice
                         // value stays negative for the checks of Aceptar, then stores the value
                         // rounded to 2 decimals. Assigning Value raises this event again (under
                         // Mono even for an equal value), so only a changed value is assigned.
-                        string val = "-0123456789.";
-                        if (val.Contains(strVal[i].ToString()))
+                        string validos = "-0123456789.";
+                        if (validos.Contains(strVal[i].ToString()))
                             numClean += strVal[i].ToString();
                     }
                     double limpio = Math.Round(Convert.ToDouble(numClean), 2);

@@ -49,7 +49,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontTotAportAnioInmAnterior.Name = "MontTotAportAnioInmAnterior";
             this.MontTotAportAnioInmAnterior.Size = new System.Drawing.Size(137, 20);
             this.MontTotAportAnioInmAnterior.TabIndex = 1;
-            this.MontTotAportAnioInmAnterior.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontTotAportAnioInmAnterior.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // label1
             // 
@@ -76,7 +76,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontIntRealesDevengAniooInmAnt.Name = "MontIntRealesDevengAniooInmAnt";
             this.MontIntRealesDevengAniooInmAnt.Size = new System.Drawing.Size(180, 20);
             this.MontIntRealesDevengAniooInmAnt.TabIndex = 3;
-            this.MontIntRealesDevengAniooInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontIntRealesDevengAniooInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // label3
             // 
@@ -93,7 +93,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontTotExentRetiradoAnioInmAnt.Name = "MontTotExentRetiradoAnioInmAnt";
             this.MontTotExentRetiradoAnioInmAnt.Size = new System.Drawing.Size(100, 20);
             this.MontTotExentRetiradoAnioInmAnt.TabIndex = 8;
-            this.MontTotExentRetiradoAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontTotExentRetiradoAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // label4
             // 
@@ -110,7 +110,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontTotRetiradoAnioInmAntPer.Name = "MontTotRetiradoAnioInmAntPer";
             this.MontTotRetiradoAnioInmAntPer.Size = new System.Drawing.Size(100, 20);
             this.MontTotRetiradoAnioInmAntPer.TabIndex = 6;
-            this.MontTotRetiradoAnioInmAntPer.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontTotRetiradoAnioInmAntPer.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // HuboRetirosAnioInmAntPer
             // 
@@ -136,7 +136,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontTotExedenteAnioInmAnt.Name = "MontTotExedenteAnioInmAnt";
             this.MontTotExedenteAnioInmAnt.Size = new System.Drawing.Size(100, 20);
             this.MontTotExedenteAnioInmAnt.TabIndex = 10;
-            this.MontTotExedenteAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontTotExedenteAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // HuboRetirosAnioInmAnt
             // 
@@ -163,7 +163,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.MontTotRetiradoAnioInmAnt.Name = "MontTotRetiradoAnioInmAnt";
             this.MontTotRetiradoAnioInmAnt.Size = new System.Drawing.Size(100, 20);
             this.MontTotRetiradoAnioInmAnt.TabIndex = 15;
-            this.MontTotRetiradoAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox6_KeyPress);
+            this.MontTotRetiradoAnioInmAnt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.MontTotAportAnioInmAnterior_KeyPress);
             // 
             // btnAceptar
             // 

@@ -53,7 +53,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
             this.cargarDatos();
         }
 
-        private void textBox6_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
+        private void MontTotAportAnioInmAnterior_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             ObjMain.soloDecimales(sender, e);
         }

@@ -104,7 +104,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     {
                         // Only a stored value of "si", in any letter case, checks the box; any
                         // other value leaves it unchecked.
-                        this.CreditoDeInstFinanc.Checked = Convert.ToBoolean(this.Complemento.CreditoDeInstFinanc.ToLower() == "si" ? 1 : 0);
+                        this.CreditoDeInstFinanc.Checked = this.Complemento.CreditoDeInstFinanc.ToLower() == "si";
                         this.SaldoInsoluto.Text = this.Complemento.SaldoInsoluto.ToString();
                         this.MontTotIntNominalesDev.Text = this.Complemento.MontTotIntNominalesDev.ToString();
                         this.MontTotIntNominalesDevYPag.Text = this.Complemento.MontTotIntNominalesDevYPag.ToString();

@@ -99,7 +99,7 @@ Complemento.Beneficiario.DescripcionConcepto = results.Rows[0]["benef_Descripcio
 Complemento.NoBeneficiario.PaisDeResidParaEfecFisc = results.Rows[0]["nobenef_PaisDeResidParaEfecFisc"].ToString();
 Complemento.NoBeneficiario.ConceptoPago = results.Rows[0]["nobener_ConceptoPago"].ToString();
 Complemento.NoBeneficiario.DescripcionConcepto = results.Rows[0]["nobenef_DescripcionConcepto"].ToString();
-}if (this.Complemento != null) {this.EsBenefEfectDelCobro.Checked = System.Convert.ToBoolean((this.Complemento.EsBenefEfectDelCobro.ToLower() == "si" ? 1 : 0));
+}if (this.Complemento != null) {this.EsBenefEfectDelCobro.Checked = this.Complemento.EsBenefEfectDelCobro.ToLower() == "si";
 this.RFC.Text = this.Complemento.Beneficiario.RFC.ToString();
 this.CURP.Text = this.Complemento.Beneficiario.CURP.ToString();
 this.NomDenRazSocB.Text = this.Complemento.Beneficiario.NomDenRazSocB.ToString();

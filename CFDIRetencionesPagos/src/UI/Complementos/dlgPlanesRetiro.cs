@@ -121,14 +121,14 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     {
                         // Flags are stored as "SI"/"NO" text; any other stored value, in any case,
                         // unchecks the box.
-                        this.SistemaFinanc.Checked = Convert.ToBoolean(this.Complemento.SistemaFinanc.ToLower() == "si" ? true : false);
+                        this.SistemaFinanc.Checked = this.Complemento.SistemaFinanc.ToLower() == "si";
                         this.MontTotAportAnioInmAnterior.Text = this.Complemento.MontTotAportAnioInmAnterior.ToString();
                         this.MontIntRealesDevengAniooInmAnt.Text = this.Complemento.MontIntRealesDevengAniooInmAnt.ToString();
-                        this.HuboRetirosAnioInmAntPer.Checked = Convert.ToBoolean(this.Complemento.HuboRetirosAnioInmAntPer.ToLower() == "si" ? true : false);
+                        this.HuboRetirosAnioInmAntPer.Checked = this.Complemento.HuboRetirosAnioInmAntPer.ToLower() == "si";
                         this.MontTotRetiradoAnioInmAntPer.Text = this.Complemento.MontTotRetiradoAnioInmAntPer.ToString();
                         this.MontTotExentRetiradoAnioInmAnt.Text = this.Complemento.MontTotExentRetiradoAnioInmAnt.ToString();
                         this.MontTotExedenteAnioInmAnt.Text = this.Complemento.MontTotExedenteAnioInmAnt.ToString();
-                        this.HuboRetirosAnioInmAnt.Checked = Convert.ToBoolean(this.Complemento.HuboRetirosAnioInmAnt.ToLower() == "si" ? true : false);
+                        this.HuboRetirosAnioInmAnt.Checked = this.Complemento.HuboRetirosAnioInmAnt.ToLower() == "si";
                         this.MontTotRetiradoAnioInmAnt.Text = this.Complemento.MontTotRetiradoAnioInmAnt.ToString();
                     }
                 }

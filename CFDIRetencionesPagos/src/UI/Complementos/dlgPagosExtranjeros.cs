@@ -100,11 +100,11 @@ Complemento.NoBeneficiario.PaisDeResidParaEfecFisc = results.Rows[0]["nobenef_Pa
 Complemento.NoBeneficiario.ConceptoPago = results.Rows[0]["nobener_ConceptoPago"].ToString();
 Complemento.NoBeneficiario.DescripcionConcepto = results.Rows[0]["nobenef_DescripcionConcepto"].ToString();
 }if (this.Complemento != null) {this.EsBenefEfectDelCobro.Checked = this.Complemento.EsBenefEfectDelCobro.ToLower() == "si";
-this.RFC.Text = this.Complemento.Beneficiario.RFC.ToString();
-this.CURP.Text = this.Complemento.Beneficiario.CURP.ToString();
-this.NomDenRazSocB.Text = this.Complemento.Beneficiario.NomDenRazSocB.ToString();
-this.ConceptoPagoR.SelectedValue = this.Complemento.Beneficiario.ConceptoPago.ToString();
-this.DescripcionConceptoR.Text = this.Complemento.Beneficiario.DescripcionConcepto.ToString();
+this.RFC.Text = this.Complemento.Beneficiario.RFC;
+this.CURP.Text = this.Complemento.Beneficiario.CURP;
+this.NomDenRazSocB.Text = this.Complemento.Beneficiario.NomDenRazSocB;
+this.ConceptoPagoR.SelectedValue = this.Complemento.Beneficiario.ConceptoPago;
+this.DescripcionConceptoR.Text = this.Complemento.Beneficiario.DescripcionConcepto;
 this.PaisDeResidParaEfecFisc.SelectedValue = this.Complemento.NoBeneficiario.PaisDeResidParaEfecFisc;
 this.ConceptoPago.SelectedValue = this.Complemento.NoBeneficiario.ConceptoPago;
 this.DescripcionConcepto.Text = this.Complemento.NoBeneficiario.DescripcionConcepto;

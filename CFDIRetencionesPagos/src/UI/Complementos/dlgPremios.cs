@@ -80,7 +80,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     // defaults.
                     if (Complemento != null)
                     {
-                        EntidadFederativa.SelectedValue = Complemento.EntidadFederativa.ToString();
+                        EntidadFederativa.SelectedValue = Complemento.EntidadFederativa;
                         MontTotPago.Text = Complemento.MontTotPago.ToString();
                         MontTotPagoGrav.Text = Complemento.MontTotPagoGrav.ToString();
                         MontTotPagoExent.Text = Complemento.MontTotPagoExent.ToString();

@@ -11,20 +11,20 @@ namespace CFDIRetencionesPagos
         /// </summary>
         internal static void setValue(string Key, string Value)
         {
-            Microsoft.Win32.RegistryKey key1 = Registry.CurrentUser.OpenSubKey("Software", true);
-            if (!cRegistry.ExistKeyIn(key1, "Valretra"))
-                key1.CreateSubKey("Valretra").Close();
-            Microsoft.Win32.RegistryKey key2 = key1.OpenSubKey("Valretra", true);
-            if (!cRegistry.ExistKeyIn(key2, "FactuDesk"))
-                key2.CreateSubKey("FactuDesk").Close();
-            Microsoft.Win32.RegistryKey key3 = key2.OpenSubKey("FactuDesk", true);
-            if (!cRegistry.ExistKeyIn(key3, Key))
-                key3.CreateSubKey(Key).Close();
-            Microsoft.Win32.RegistryKey key4 = key3.OpenSubKey(Key, true);
+            Microsoft.Win32.RegistryKey softwareKey = Registry.CurrentUser.OpenSubKey("Software", true);
+            if (!cRegistry.ExistKeyIn(softwareKey, "Valretra"))
+                softwareKey.CreateSubKey("Valretra").Close();
+            Microsoft.Win32.RegistryKey makerKey = softwareKey.OpenSubKey("Valretra", true);
+            if (!cRegistry.ExistKeyIn(makerKey, "FactuDesk"))
+                makerKey.CreateSubKey("FactuDesk").Close();
+            Microsoft.Win32.RegistryKey productKey = makerKey.OpenSubKey("FactuDesk", true);
+            if (!cRegistry.ExistKeyIn(productKey, Key))
+                productKey.CreateSubKey(Key).Close();
+            Microsoft.Win32.RegistryKey settingKey = productKey.OpenSubKey(Key, true);
             // Key names the subkey and the value name is always "ConstanciaRP", so each setting
             // lives in its own subkey.
-            key4.SetValue("ConstanciaRP", (object)Value);
-            key4.Close(); key3.Close(); key2.Close(); key1.Close();
+            settingKey.SetValue("ConstanciaRP", (object)Value);
+            settingKey.Close(); productKey.Close(); makerKey.Close(); softwareKey.Close();
         }
 
         internal static string getvalue(string Key, string ErrorValue)
@@ -46,9 +46,9 @@ namespace CFDIRetencionesPagos
           Microsoft.Win32.RegistryKey RegistryKey,
           string subKeyName)
         {
-            foreach (string subKeyName1 in RegistryKey.GetSubKeyNames())
+            foreach (string existingName in RegistryKey.GetSubKeyNames())
             {
-                if (subKeyName1 == subKeyName)
+                if (existingName == subKeyName)
                     return true;
             }
             return false;

@@ -23,7 +23,7 @@ namespace CFDIRetencionesPagos
             Microsoft.Win32.RegistryKey settingKey = productKey.OpenSubKey(Key, true);
             // Key names the subkey and the value name is always "ConstanciaRP", so each setting
             // lives in its own subkey.
-            settingKey.SetValue("ConstanciaRP", (object)Value);
+            settingKey.SetValue("ConstanciaRP", Value);
             settingKey.Close(); productKey.Close(); makerKey.Close(); softwareKey.Close();
         }
 

@@ -65,10 +65,10 @@ namespace CFDIRetencionesPagos.BL
         #region Validacion de elementos XML
         private bool IsValid()
         {
-            foreach (KeyValuePair<string, string> oElement in Attributes)
+            foreach (KeyValuePair<string, string> oAttribute in Attributes)
             {
                 // A null or whitespace-only value does not make the element valid.
-                if (!String.IsNullOrEmpty((oElement.Value == null? "" : oElement.Value).Trim()))
+                if (!String.IsNullOrEmpty((oAttribute.Value == null? "" : oAttribute.Value).Trim()))
                     return true;
             }
             return false;

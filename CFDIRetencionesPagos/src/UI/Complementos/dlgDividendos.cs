@@ -194,7 +194,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     // receives the ", Col = @Col" pairs built below, so the statement is complete
                     // only after String.Format; with no changed fields the method returns early
                     // and this text is never run.
-                    String sBLQ = "UPDATE ut_crpc_Dividendos SET Sys_TimeStamp = " + DateTime.Now.ToString("#yyyy/MM/dd HH:mm:ss#") + "{0} WHERE Sys_PK = " + this.PKComplemento + ";";
+                    String sUpdate = "UPDATE ut_crpc_Dividendos SET Sys_TimeStamp = " + DateTime.Now.ToString("#yyyy/MM/dd HH:mm:ss#") + "{0} WHERE Sys_PK = " + this.PKComplemento + ";";
                     Dictionary<String, String> sCamVal = new Dictionary<String, String>();
 
                     // Each field is compared as text against the value stored now, and only
@@ -226,7 +226,7 @@ namespace CFDIRetencionesPagos.UI.Complementos
                         dbCmd.Parameters.Add(this.ObjMain.createParameter(Cam.Key, Cam.Value, OleDbType.VarChar, dbCmd));
                     }
 
-                    dbCmd.CommandText = String.Format(sBLQ, sCampos);
+                    dbCmd.CommandText = String.Format(sUpdate, sCampos);
                 }
 
                 // Exactly one row must be affected; zero or several roll the whole change back

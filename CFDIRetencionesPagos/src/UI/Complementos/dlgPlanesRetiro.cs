@@ -210,44 +210,44 @@ namespace CFDIRetencionesPagos.UI.Complementos
                     // flags compare as "SI"/"NO" text; amounts compare the stored value's ToString
                     // against the raw textbox text, so "100" against a stored "100.00" counts as a
                     // change and is rewritten.
-                    Dictionary<string, object> controls = new Dictionary<string, object>();
+                    Dictionary<string, object> changedColumns = new Dictionary<string, object>();
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "SistemaFinanc").ToString().Trim() != (this.SistemaFinanc.Checked == true ? "SI" : "NO"))
-                        controls.Add("SistemaFinanc", this.SistemaFinanc.Checked == true ? "SI" : "NO");
+                        changedColumns.Add("SistemaFinanc", this.SistemaFinanc.Checked == true ? "SI" : "NO");
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "HuboRetirosAnioInmAnt").ToString().Trim() != (this.HuboRetirosAnioInmAnt.Checked == true ? "SI" : "NO"))
-                        controls.Add("HuboRetirosAnioInmAnt", this.HuboRetirosAnioInmAnt.Checked == true ? "SI" : "NO");
+                        changedColumns.Add("HuboRetirosAnioInmAnt", this.HuboRetirosAnioInmAnt.Checked == true ? "SI" : "NO");
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "HuboRetirosAnioInmAntPer").ToString().Trim() != (this.HuboRetirosAnioInmAntPer.Checked == true ? "SI" : "NO"))
-                        controls.Add("HuboRetirosAnioInmAntPer", this.HuboRetirosAnioInmAntPer.Checked == true ? "SI" : "NO");
+                        changedColumns.Add("HuboRetirosAnioInmAntPer", this.HuboRetirosAnioInmAntPer.Checked == true ? "SI" : "NO");
 
 
                     // As on the insert path, an empty textbox (an unchecked section) is stored as 0.
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotAportAnioInmAnterior").ToString().Trim() != this.MontTotAportAnioInmAnterior.Text.Trim())
-                        controls.Add("MontTotAportAnioInmAnterior", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotAportAnioInmAnterior.Text) ? "0" : this.MontTotAportAnioInmAnterior.Text));
+                        changedColumns.Add("MontTotAportAnioInmAnterior", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotAportAnioInmAnterior.Text) ? "0" : this.MontTotAportAnioInmAnterior.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontIntRealesDevengAniooInmAnt").ToString().Trim() != this.MontIntRealesDevengAniooInmAnt.Text.Trim())
-                        controls.Add("MontIntRealesDevengAniooInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontIntRealesDevengAniooInmAnt.Text) ? "0" : this.MontIntRealesDevengAniooInmAnt.Text));
+                        changedColumns.Add("MontIntRealesDevengAniooInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontIntRealesDevengAniooInmAnt.Text) ? "0" : this.MontIntRealesDevengAniooInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotRetiradoAnioInmAntPer").ToString().Trim() != this.MontTotRetiradoAnioInmAntPer.Text.Trim())
-                        controls.Add("MontTotRetiradoAnioInmAntPer", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAntPer.Text) ? "0" : this.MontTotRetiradoAnioInmAntPer.Text));
+                        changedColumns.Add("MontTotRetiradoAnioInmAntPer", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAntPer.Text) ? "0" : this.MontTotRetiradoAnioInmAntPer.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotExentRetiradoAnioInmAnt").ToString().Trim() != this.MontTotExentRetiradoAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotExentRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExentRetiradoAnioInmAnt.Text) ? "0" : this.MontTotExentRetiradoAnioInmAnt.Text));
+                        changedColumns.Add("MontTotExentRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExentRetiradoAnioInmAnt.Text) ? "0" : this.MontTotExentRetiradoAnioInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotExedenteAnioInmAnt").ToString().Trim() != this.MontTotExedenteAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotExedenteAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExedenteAnioInmAnt.Text) ? "0" : this.MontTotExedenteAnioInmAnt.Text));
+                        changedColumns.Add("MontTotExedenteAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotExedenteAnioInmAnt.Text) ? "0" : this.MontTotExedenteAnioInmAnt.Text));
 
                     if (ObjMain.getValue("ut_crpc_PlanesRetiro", this.PKComplemento, "MontTotRetiradoAnioInmAnt").ToString().Trim() != this.MontTotRetiradoAnioInmAnt.Text.Trim())
-                        controls.Add("MontTotRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAnt.Text) ? "0" : this.MontTotRetiradoAnioInmAnt.Text));
+                        changedColumns.Add("MontTotRetiradoAnioInmAnt", Convert.ToDecimal(string.IsNullOrEmpty(this.MontTotRetiradoAnioInmAnt.Text) ? "0" : this.MontTotRetiradoAnioInmAnt.Text));
 
 
                     // Nothing changed: returning here skips the commit, and the finally block
                     // disposes the open transaction without any statement having run in it.
-                    if (controls.Count == 0)
+                    if (changedColumns.Count == 0)
                         return true;
 
                     string columns = "";
-                    foreach (var pair in controls)
+                    foreach (var pair in changedColumns)
                     {
                         columns += ", " + pair.Key + " = @" + pair.Key;
                         // The OleDb type follows the boxed value: decimals are sent as Currency,

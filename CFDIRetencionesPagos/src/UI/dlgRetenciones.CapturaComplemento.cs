@@ -22,19 +22,19 @@ namespace CFDIRetencionesPagos.UI
                 // Doubling single quotes keeps the value inside the SQL string literal in both
                 // lookups below.
                 string cveRetencion = Convert.ToString(lstTipoRetencion.SelectedValue).Replace("'", "''");
-                string viewComplemento = (string)(mainObject.getValue("SELECT TablaComplemento FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));
+                string tablaComplemento = (string)(mainObject.getValue("SELECT TablaComplemento FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));
                 // The stored flag is negated before conversion, so a stored -1 becomes 1 and
                 // yields true; a stored 0 stays false.
-                bool viewField = Convert.ToBoolean(mainObject.getValue("SELECT (Obligatorio * -1) AS Obligatorio FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));
+                bool obligatorio = Convert.ToBoolean(mainObject.getValue("SELECT (Obligatorio * -1) AS Obligatorio FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));
                 bool esExtranjero = extranjero.Checked;
 
                 // An unmatched or null table name falls to default, leaves dlg null and ends with
                 // false.
-                switch (viewComplemento) {
+                switch (tablaComplemento) {
                     case "ut_crpc_PagosExtranjeros":
                         // Foreign payments are the only case that can skip capture: when neither
                         // required nor marked foreign, it returns true without opening a form.
-                        if (viewField||esExtranjero) {
+                        if (obligatorio||esExtranjero) {
                             if (ShowMessage) MessageBox.Show(this, "Es necesario capturar datos adicionales para la constancia seleccionada.", "FactuDesk", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             dlg = new Complementos.dlgPagosExtranjeros(mainObject, Sys_PK);
                         }

@@ -22,7 +22,7 @@ namespace CFDIRetencionesPagos.UI
                 // Doubling single quotes keeps the value inside the SQL string literal in both
                 // lookups below.
                 string cveRetencion = Convert.ToString(lstTipoRetencion.SelectedValue).Replace("'", "''");
-                string tablaComplemento = (string)(mainObject.getValue("SELECT TablaComplemento FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));
+                string tablaComplemento = mainObject.getValue("SELECT TablaComplemento FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';");
                 // The stored flag is negated before conversion, so a stored -1 becomes 1 and
                 // yields true; a stored 0 stays false.
                 bool obligatorio = Convert.ToBoolean(mainObject.getValue("SELECT (Obligatorio * -1) AS Obligatorio FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + cveRetencion + "';"));

@@ -36,7 +36,7 @@ namespace CFDIRetencionesPagos.UI
             // This is declared dynamic so every dialog type can be assigned to it and its
             // Complemento property read without a shared base type. A missing member shows up only
             // at run time, and the catch below reports it through LastError.
-            dynamic Complemento = null;
+            dynamic dlg = null;
 
             try
             {
@@ -53,50 +53,50 @@ namespace CFDIRetencionesPagos.UI
                 bool Obligatorio = Convert.ToBoolean(mainObject.getValue("SELECT (Obligatorio * -1) AS Obligatorio FROM ut_crp_tr_Complemento WHERE CveRetencion = '" + CveRetencion + "';"));
 
                 // A table name that matches no case, including null when the catalog has no row
-                // for the key, leaves Complemento null, so there is no supplementary data.
+                // for the key, leaves dlg null, so there is no supplementary data.
                 switch (TablaComplemento)
                 {
                     case "ut_crpc_PagosExtranjeros":
                         // Foreign payments data is built only when the catalog marks it as
-                        // required or the foreign-receiver box is checked. Otherwise Complemento
+                        // required or the foreign-receiver box is checked. Otherwise dlg
                         // stays null and the method returns null.
                         if (Obligatorio || ComExt)
-                            Complemento = new Complementos.dlgPagosExtranjeros(this.mainObject, this.Sys_PK);
+                            dlg = new Complementos.dlgPagosExtranjeros(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_EnajenacionAcciones":
-                        Complemento = new Complementos.dlgEnajenacionAcciones(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgEnajenacionAcciones(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_Dividendos":
-                        Complemento = new Complementos.dlgDividendos(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgDividendos(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_Intereses":
-                        Complemento = new Complementos.dlgIntereses(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgIntereses(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_ArrendFideicom":
-                        Complemento = new Complementos.dlgArrendFideicom(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgArrendFideicom(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_Premios":
-                        Complemento = new Complementos.dlgPremios(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgPremios(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_FideicomNoEmp":
-                        Complemento = new Complementos.dlgFideicomNoEmp(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgFideicomNoEmp(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_PlanesRetiro":
-                        Complemento = new Complementos.dlgPlanesRetiro(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgPlanesRetiro(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_InteresesHipotec":
-                        Complemento = new Complementos.dlgInteresesHipotec(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgInteresesHipotec(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_OperConDerivados":
-                        Complemento = new Complementos.dlgOperConDerivados(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgOperConDerivados(this.mainObject, this.Sys_PK);
                         break;
                     case "ut_crpc_SectorFinanciero":
-                        Complemento = new Complementos.dlgSectorFinanciero(this.mainObject, this.Sys_PK);
+                        dlg = new Complementos.dlgSectorFinanciero(this.mainObject, this.Sys_PK);
                         break;
                 }
 
-                if (Complemento != null)
-                    return Complemento.Complemento;
+                if (dlg != null)
+                    return dlg.Complemento;
 
                 return null;
             }
@@ -112,8 +112,8 @@ namespace CFDIRetencionesPagos.UI
             {
                 // The dialog is disposed only after its Complemento value has been read for the
                 // return. The finally block runs on success and on error alike.
-                if (Complemento != null)
-                    Complemento.Dispose();
+                if (dlg != null)
+                    dlg.Dispose();
             }
         }
 

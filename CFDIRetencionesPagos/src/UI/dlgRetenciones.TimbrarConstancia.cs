@@ -126,13 +126,13 @@ namespace CFDIRetencionesPagos.UI
                 #region sellar retenciones y timbrarlas
                 mainObject.sellarRetenciones(comprobante, PathLlaveEncriptada, GUIDdelaLlave, true, this.CFDFilePath);
                 
-                string mensaje = "";
-                // Stamping happens only after sealing. On success, mensaje holds the path of the
+                string nombreFichero = "";
+                // Stamping happens only after sealing. On success, nombreFichero holds the path of the
                 // stamped XML file, which is loaded and stored below as CFDPath.
-                if (!mainObject.timbrarRetenciones(CFDFilePath, comprobante, PathLlaveEncriptada, GUIDdelaLlave, GUIDConstancia, out mensaje)) throw new Exception(mainObject.LastError);
+                if (!mainObject.timbrarRetenciones(CFDFilePath, comprobante, PathLlaveEncriptada, GUIDdelaLlave, GUIDConstancia, out nombreFichero)) throw new Exception(mainObject.LastError);
 
                 XmlDocument doc = new XmlDocument();
-                doc.Load(mensaje);
+                doc.Load(nombreFichero);
                 // The stamp attributes come from the stamped file, not from comprobante, because
                 // only the stamped document carries the TimbreFiscalDigital node.
                 XmlElement nodo = comprobante.getElement(doc.DocumentElement, "TimbreFiscalDigital", true);
@@ -143,13 +143,13 @@ namespace CFDIRetencionesPagos.UI
                 string selloSAT = nodo.Attributes["selloSAT"].Value;
                 // The original chain is rebuilt from the stamped file with the retenciones XSLT,
                 // so it matches the document that was actually stamped.
-                string _coadenaoriginal = mainObject.crearCadenaOriginal(mensaje, "http://www.sat.gob.mx/esquemas/retencionpago/1/retenciones.xslt");
+                string _coadenaoriginal = mainObject.crearCadenaOriginal(nombreFichero, "http://www.sat.gob.mx/esquemas/retencionpago/1/retenciones.xslt");
                 // Every text value is quoted with doubled single quotes so an apostrophe in a seal
                 // or path cannot end the SQL literal. HasTFD and HasCFD use -1 as true, and
                 // HasComplemento is -1 only when a complement was added.
                 string sSQL2 = "UPDATE ut_ConstanciaRP SET NumCert = '" + (comprobante.NumCert ?? "").Replace("'", "''") + "', HasTFD = -1, HasCFD = -1, " +
                     " HasComplemento = " + (complemento == null ? 0 : -1) +
-                    ", CadenaOriginal = '" + (_coadenaoriginal ?? "").Replace("'", "''") + "', CFDPath = '" + (mensaje ?? "").Replace("'", "''") + "' " +
+                    ", CadenaOriginal = '" + (_coadenaoriginal ?? "").Replace("'", "''") + "', CFDPath = '" + (nombreFichero ?? "").Replace("'", "''") + "' " +
                     "WHERE Sys_PK = " + this.Sys_PK + ";";
                 // Sys_TimeStamp, Sys_DTCreated and Sys_DTExported share the same local timestamp
                 // through placeholder {0}. Dates go between # delimiters as yyyy/MM/dd HH:mm:ss,

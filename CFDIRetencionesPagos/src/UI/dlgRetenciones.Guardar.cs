@@ -68,8 +68,7 @@ namespace CFDIRetencionesPagos.UI
                     string _formula = "";
                     foreach (KeyValuePair<string, string> campo in _campos)
                     {
-                        string f = _formula;
-                        _formula = f + campo.Key + "=" + campo.Value + ", ";
+                        _formula += campo.Key + "=" + campo.Value + ", ";
                     }
                     // This drops the trailing ", " and puts ", " in front, so the list follows the
                     // fixed assignments. For example, with Receptor and MesIni changed it gives ",

@@ -347,7 +347,7 @@ namespace CFDIRetencionesPagos.UI
             this.nuevaConstancia.Size = new System.Drawing.Size(125, 37);
             this.nuevaConstancia.Text = "Nueva constancia";
             this.nuevaConstancia.ToolTipText = "Generar una nueva constancia de retenciones y pagos.";
-            this.nuevaConstancia.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.nuevaConstancia.Click += new System.EventHandler(this.nuevaConstancia_Click);
             // 
             // modificarConstancia
             // 

@@ -23,7 +23,7 @@ namespace CFDIRetencionesPagos.UI
             this.mainObject = MainObject;
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void nuevaConstancia_Click(object sender, EventArgs e)
         {
             try
             {

@@ -409,8 +409,7 @@ namespace CFDIRetencionesPagos.UI
             }
             else
             {
-                int nPK = Convert.ToInt32(this.dgvRetyPagos.SelectedRows[0].Cells["Sys_PK"].Value);
-                return nPK;
+                return Convert.ToInt32(this.dgvRetyPagos.SelectedRows[0].Cells["Sys_PK"].Value);
             }
         }
 

@@ -121,12 +121,12 @@ namespace CFDIRetencionesPagos.UI
         /// A null or DBNull value gives "Invalid Value". Any number outside 1..12 falls through to
         /// "Enero", so 0 and 13 both display as "Enero".
         /// </summary>
-        private string getMonth(object p)
+        private string getMonth(object Month)
         {
-            if (p == null || p == DBNull.Value)
+            if (Month == null || Month == DBNull.Value)
                 return "Invalid Value";
 
-            switch (Convert.ToInt32(p))
+            switch (Convert.ToInt32(Month))
             {
                 case 1:
                     return "Enero";

@@ -91,7 +91,7 @@ namespace CFDIRetencionesPagos.UI
                     // it at zero or less and the certificate is not flagged.
                     if (dlg.PKComplemento > 0)
                     {
-                        // -1 is the stored true value, the same convention decoded on line 21.
+                        // -1 is the stored true value, the same convention the Obligatorio lookup above decodes.
                         mainObject.executeCommand("UPDATE ut_ConstanciaRP SET HasComplemento = -1 WHERE Sys_PK = " + Sys_PK + ";");
                         return true;
                     }

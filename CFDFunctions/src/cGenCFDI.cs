@@ -79,7 +79,7 @@ namespace CFDFunctions
             ArrayList alCfd = new ArrayList();
             string sCadenaOriginal, sSelloDigital;
 
-            string guidtemp, tmpxmlFileName = "";
+            string xmlGenerado, tmpxmlFileName = "";
             long docCFDuid;
 
             try
@@ -111,8 +111,8 @@ namespace CFDFunctions
                     // The first write goes out with an empty seal because the original string and
                     // the seal are computed from this unsealed file. The true flag is passed only
                     // on this first write.
-                    guidtemp = cCFD.getXML(xmlFileName, true);
-                    if (this.ogCFD.esInvalido(guidtemp, "Error al generar xml. " + cCFD.lastError, false, true))
+                    xmlGenerado = cCFD.getXML(xmlFileName, true);
+                    if (this.ogCFD.esInvalido(xmlGenerado, "Error al generar xml. " + cCFD.lastError, false, true))
                     {
                         this.ogCFD.DeleteFile(tmpxmlFileName);
                         this.ogCFD.DeleteFile(xmlFileName);
@@ -140,8 +140,8 @@ namespace CFDFunctions
                     cCFD.sello = sSelloDigital;
                     // The same file is rewritten with the seal in place. It is this sealed file
                     // that is saved and later sent for stamping.
-                    guidtemp = cCFD.getXML(xmlFileName, false);
-                    if (ogCFD.esInvalido(guidtemp, "Error al insertar sello en xml", false, true))
+                    xmlGenerado = cCFD.getXML(xmlFileName, false);
+                    if (ogCFD.esInvalido(xmlGenerado, "Error al insertar sello en xml", false, true))
                     {
                         ogCFD.DeleteFile(tmpxmlFileName);
                         ogCFD.DeleteFile(xmlFileName);

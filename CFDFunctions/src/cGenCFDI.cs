@@ -340,7 +340,7 @@ namespace CFDFunctions
             string procesoFallido = "Error al crear timbre fiscal digital. ";
             int res = 0;
             ut_CFD tmpdoc = null;
-            string guidoriginal, archivocbb;
+            string guidoriginal, archivoTimbrado;
             bool copiado;
             cTimbreFDInfo timbrefd;
             try
@@ -354,7 +354,7 @@ namespace CFDFunctions
                 }
 
                 guidoriginal = tmpdoc.sys_GUID;
-                archivocbb = this.main.PAC_edicom.timbrarCFDI(archivoxml, Emisor_rfc, Receptor_rfc, guidoriginal);
+                archivoTimbrado = this.main.PAC_edicom.timbrarCFDI(archivoxml, Emisor_rfc, Receptor_rfc, guidoriginal);
                 
                 // Status 0 and 6 are the only values that reach the storing code below. Status 4
                 // means the provider stamped the document but the file was not downloaded, so the
@@ -412,7 +412,7 @@ namespace CFDFunctions
                 // below, so the provider's output is not lost.
                 timbrefd = new cTimbreFDInfo();
                 string cadenaTimbre = "";
-                if (!timbrefd.loadInfoFromFile(archivocbb))
+                if (!timbrefd.loadInfoFromFile(archivoTimbrado))
                 {
                     Log("Error al cargar objeto geCFD.cTimbreFDInfo. El comprobante ha sido timbrado, pero no es posible crear la versión de impresión. " + timbrefd.lastError);
                     res = 2;
@@ -421,7 +421,7 @@ namespace CFDFunctions
 
                 // A failure building the stamp's original string is not fatal. The field is stored
                 // empty and the stamp data is still saved.
-                cadenaTimbre = proccess.createOriginalString(archivocbb, xslt_TFD);
+                cadenaTimbre = proccess.createOriginalString(archivoTimbrado, xslt_TFD);
                 if (ogCFD.esInvalido(cadenaTimbre, "Error al generar cadena original del timbre fiscal digital. " + proccess.lastError, false, true))
                 {
                     cadenaTimbre = "";
@@ -430,7 +430,7 @@ namespace CFDFunctions
                 {
                     // The stamped XML is copied to the CFDI folder before the database update, so
                     // the file exists even when the update fails and 2 is returned.
-                    copiado = guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
+                    copiado = guardarXMLCFDI(archivoTimbrado, tmpdoc.uf_IVenta);
 
                     string archivocbbjpg = proccess.getTempFileName();
                     // The two-dimensional barcode is built from the emitter RFC, receiver RFC,
@@ -466,7 +466,7 @@ namespace CFDFunctions
                 }
                 else
                 {
-                    copiado = guardarXMLCFDI(archivocbb, tmpdoc.uf_IVenta);
+                    copiado = guardarXMLCFDI(archivoTimbrado, tmpdoc.uf_IVenta);
                     res = 2;
                     Log("Se guardó únicamente el XML timbrado...Error al recuperar información del archivo.");
                 }
@@ -474,9 +474,9 @@ namespace CFDFunctions
                 // The provider's stamped file is a temporary file, deleted once guardarXMLCFDI has
                 // copied it in either branch above; when the copy failed it is kept where it is.
                 if (copiado)
-                    ogCFD.DeleteFile(archivocbb);
+                    ogCFD.DeleteFile(archivoTimbrado);
                 else
-                    Log("No se pudo guardar el XML timbrado en la carpeta del CFDI; se conserva en " + archivocbb);
+                    Log("No se pudo guardar el XML timbrado en la carpeta del CFDI; se conserva en " + archivoTimbrado);
 
                 return res;
             }

@@ -915,9 +915,9 @@ namespace CFDFunctions
                     rCFD.Receptor.Domicilio.noInterior = infoVenta.CliDomicilioFiscal.DirNoInt;
                     rCFD.Receptor.Domicilio.colonia = infoVenta.CliDomicilioFiscal.Colonia;
 
-                    string EpedidoEnLocalidad = getLocalidad(infoVenta.CliDomicilioFiscal.sys_PK);
-                    if (!string.IsNullOrEmpty(EpedidoEnLocalidad.Trim()))
-                        rCFD.Receptor.Domicilio.localidad = EpedidoEnLocalidad;
+                    string ReceptorLocalidad = getLocalidad(infoVenta.CliDomicilioFiscal.sys_PK);
+                    if (!string.IsNullOrEmpty(ReceptorLocalidad.Trim()))
+                        rCFD.Receptor.Domicilio.localidad = ReceptorLocalidad;
                     else
                         rCFD.Receptor.Domicilio.localidad = "";
 

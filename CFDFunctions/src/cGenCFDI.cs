@@ -1553,23 +1553,23 @@ namespace CFDFunctions
                         DatosAdquirientes.SetMyAttribute("CoproSocConyugalE", "No");
 
                         foreach(DataRow dr in datos_adquirientes.Rows){
-                            cMyElement tmpenajenante = new cMyElement();
-                            tmpenajenante.URI = "http://www.sat.gob.mx/notariospublicos";
-                            tmpenajenante.Prefix = "notariospublicos";
-                            tmpenajenante.Name = "DatosUnAdquiriente";
+                            cMyElement tmpadquiriente = new cMyElement();
+                            tmpadquiriente.URI = "http://www.sat.gob.mx/notariospublicos";
+                            tmpadquiriente.Prefix = "notariospublicos";
+                            tmpadquiriente.Name = "DatosUnAdquiriente";
 
                             if (!string.IsNullOrEmpty(dr["Nombre"].ToString().Trim()))
-                                tmpenajenante.SetMyAttribute("Nombre", dr["Nombre"].ToString());
+                                tmpadquiriente.SetMyAttribute("Nombre", dr["Nombre"].ToString());
                             if (!string.IsNullOrEmpty(dr["ApellidoPaterno"].ToString().Trim()))
-                                tmpenajenante.SetMyAttribute("ApellidoPaterno", dr["ApellidoPaterno"].ToString());
+                                tmpadquiriente.SetMyAttribute("ApellidoPaterno", dr["ApellidoPaterno"].ToString());
                             if (!string.IsNullOrEmpty(dr["ApellidoMaterno"].ToString().Trim()))
-                                tmpenajenante.SetMyAttribute("ApellidoMaterno", dr["ApellidoMaterno"].ToString());
+                                tmpadquiriente.SetMyAttribute("ApellidoMaterno", dr["ApellidoMaterno"].ToString());
                             if (!string.IsNullOrEmpty(dr["RFC"].ToString().Trim()))
-                                tmpenajenante.SetMyAttribute("RFC", dr["RFC"].ToString());
+                                tmpadquiriente.SetMyAttribute("RFC", dr["RFC"].ToString());
                             if (!string.IsNullOrEmpty(dr["CURP"].ToString().Trim()))
-                                tmpenajenante.SetMyAttribute("CURP", dr["CURP"].ToString());
+                                tmpadquiriente.SetMyAttribute("CURP", dr["CURP"].ToString());
 
-                            DatosAdquirientes.Elements.Add(tmpenajenante);
+                            DatosAdquirientes.Elements.Add(tmpadquiriente);
                         }
                     }
                     

@@ -101,7 +101,7 @@ namespace CFDFunctions
                     return 0;
                 }
 
-                string xslt_TFD = rutaXSLT_TDF();
+                string xslt_TFD = rutaXSLT_TFD();
 
                 // generarCFD also sets pkCertificadoUsado, which guardarCFD uses below. Keep this
                 // call before the save.
@@ -244,7 +244,7 @@ namespace CFDFunctions
             }
         }
 
-        private string rutaXSLT_TDF()
+        private string rutaXSLT_TFD()
         {
             return Path.Combine(this.main.rootResourcePath, @"CFDI\xslt\cadenaoriginal_TFD_1_0.xslt");
         }
@@ -311,7 +311,7 @@ namespace CFDFunctions
 
                 // The ut_CFD key is passed, not the sale key, because timbrar loads the record by
                 // Sys_PK.
-                res = this.timbrar(tmpdoc.sys_PK, cfd.Emisor.rfc, cfd.Receptor.rfc, cfd.total, archivoxml, rutaXSLT_TDF());
+                res = this.timbrar(tmpdoc.sys_PK, cfd.Emisor.rfc, cfd.Receptor.rfc, cfd.total, archivoxml, rutaXSLT_TFD());
                 if (res == 1)
                 {
                     main.showMsg("Comprobante CFDI generado correctamente", System.Windows.Forms.MessageBoxIcon.Asterisk);

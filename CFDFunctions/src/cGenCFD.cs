@@ -101,7 +101,7 @@ namespace CFDFunctions
             return entero(main.getVarStrValue(cVars.varXMLDecimalesMonto()), 2);
         }
 
-        public int NDescVolumen()
+        public int NDecsVolumen()
         {
             return entero(main.getVarStrValue(cVars.varXMLDecimalesVolumen()), 2);
         }

@@ -726,7 +726,7 @@ namespace CFDFunctions
                 if (ogCFD.usarFormatoNumerosXML())
                 {
                     rCFD.numDecimalesFormatoMontos = ogCFD.NDecsMonto();
-                    rCFD.numDecimalesFormatoVolumen = ogCFD.NDescVolumen();
+                    rCFD.numDecimalesFormatoVolumen = ogCFD.NDecsVolumen();
                 }
 
                 /*

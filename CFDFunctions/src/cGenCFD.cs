@@ -117,7 +117,7 @@ namespace CFDFunctions
             return main.stringFieldValue(infoVenta.Comprobante, "XMLFormaPago");
         }
 
-        public string sCondicionesDePago2(cInfoVenta infoVenta)
+        public string sCondicionesDePago(cInfoVenta infoVenta)
         {
             return main.stringFieldValue(infoVenta.Comprobante, "XMLCondicionesPago");
         }

@@ -740,7 +740,7 @@ namespace CFDFunctions
                 rCFD.formaDePago = this.ogCFD.sFormaDePago(infoVenta);
                 rCFD.noCertificado = noCertificado;
                 rCFD.certificado = pCertificado;
-                rCFD.condicionesDePago = this.ogCFD.sCondicionesDePago2(infoVenta);
+                rCFD.condicionesDePago = this.ogCFD.sCondicionesDePago(infoVenta);
                 rCFD.subTotal = this.ogCFD.roundValue(infoVenta.Comprobante.Subtotal);
                 rCFD.descuento = this.ogCFD.roundValue(infoVenta.Comprobante.Descuentos);
 

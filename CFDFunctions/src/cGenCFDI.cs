@@ -696,7 +696,7 @@ namespace CFDFunctions
 
                 // Fecha y hora
                 DateTime dtDate = infoVenta.Comprobante.FechaHora;
-                if (this.ogCFD.esInvalido((object)dtDate, "No se pudo cargar la fecha-hora de venta") == true)
+                if (this.ogCFD.esInvalido(dtDate, "No se pudo cargar la fecha-hora de venta") == true)
                 {
                     return null;
                 }
@@ -706,7 +706,7 @@ namespace CFDFunctions
 
                 // No. Certificado.
                 string noCertificado = this.ogCFD.stringValue(oData, "uf_noCertificado");
-                if (this.ogCFD.esInvalido((object)noCertificado, "El número de certificado de sello digital es inválido.", false, true))
+                if (this.ogCFD.esInvalido(noCertificado, "El número de certificado de sello digital es inválido.", false, true))
                 {
                     return null;
                 }
@@ -716,7 +716,7 @@ namespace CFDFunctions
                 // The stored value is a certificate file path. Its contents are embedded as
                 // base64, and a null result from an unreadable file stops generation.
                 pCertificado = certificadoBase64(pCertificado);
-                if (this.ogCFD.esInvalido((object)pCertificado, "No se pudo cargar el archivo de certificado de sello digital. Asegúrese que la ubicación es correcta.", false, true))
+                if (this.ogCFD.esInvalido(pCertificado, "No se pudo cargar el archivo de certificado de sello digital. Asegúrese que la ubicación es correcta.", false, true))
                 {
                     return null;
                 }
@@ -1182,8 +1182,8 @@ namespace CFDFunctions
                     //Nuevo IEPS.
                     oTraslado = new cTraslado();
                     oTraslado.impuesto = "IEPS";
-                    oTraslado.tasa = System.Convert.ToDouble(System.Math.Round((infoVenta.Comprobante.IEPS /
-                        (infoVenta.Comprobante.Subtotal - infoVenta.Comprobante.Descuentos)), 2) * 100);
+                    oTraslado.tasa = System.Math.Round((infoVenta.Comprobante.IEPS /
+                        (infoVenta.Comprobante.Subtotal - infoVenta.Comprobante.Descuentos)), 2) * 100;
                     oTraslado.importe = infoVenta.Comprobante.IEPS;
 
                     rCFD.Impuestos.Traslados.Add(oTraslado);
@@ -1731,7 +1731,7 @@ namespace CFDFunctions
                 if (showLog) this.main.showMsg(log + " El estatus del documento debe ser pagado o pendiente.", MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (!this.DocumentoAprobadoParaCFDI((long)infoVenta.Comprobante.sys_PK))
+            if (!this.DocumentoAprobadoParaCFDI(infoVenta.Comprobante.sys_PK))
             {
                 return false;
             }

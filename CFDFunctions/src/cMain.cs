@@ -217,7 +217,7 @@ namespace CFDFunctions
         /// <summary>Recibo de arrendamiento: un recibo (Documento 3) guardado con Sys_Info "ARRENDAMIENTO".</summary>
         public bool esReciboArrendamiento(EDOInvoice.Comprobante Comprobante)
         {
-            return Convert.ToInt32(Comprobante.Documento) == 3 && stringFieldValue(Comprobante, "Sys_Info").Trim().ToUpper() == "ARRENDAMIENTO";
+            return Comprobante.Documento == 3 && stringFieldValue(Comprobante, "Sys_Info").Trim().ToUpper() == "ARRENDAMIENTO";
         }
 
         private int ejecutar(string sql, OleDbTransaction trans, params object[] valores)

@@ -68,8 +68,7 @@ namespace CFDFunctions
             string privateKeyFileName = this.ogCFD.stringValue(oData, "uf_LLavePrivada");
             string pwd = this.ogCFD.stringValue(oData, "uf_Clave");
 
-            long retVal = generarFacturaElectronica(pkventa, xsltfile, privateKeyFileName, pwd);
-            return retVal;
+            return generarFacturaElectronica(pkventa, xsltfile, privateKeyFileName, pwd);
         }
 
         // Lógica del nuevo método para generar factura electrónica.
@@ -150,8 +149,7 @@ namespace CFDFunctions
 
                     // An empty file at this point means the sealed write produced nothing, so
                     // generation stops before any database work.
-                    string xmlFile = File.ReadAllText(xmlFileName);
-                    if (this.ogCFD.esInvalido(xmlFile, "", false, true))
+                    if (this.ogCFD.esInvalido(File.ReadAllText(xmlFileName), "", false, true))
                     {
                         Log("Error al leer archivo xml generado.");
                         this.ogCFD.DeleteFile(tmpxmlFileName);
@@ -259,14 +257,11 @@ namespace CFDFunctions
             {
                 string archivoxml;
                 int res = 0;
-                long PKComprobante;
 
                 cCFDI cfd = new cCFDI();
                 ut_CFD tmpdoc = new ut_CFD();
 
-                PKComprobante = pkVenta;
-
-                if (!(PKComprobante >= 1))
+                if (!(pkVenta >= 1))
                 {
                     Log("clave del documento inválida.");
                     return 0;
@@ -436,8 +431,7 @@ namespace CFDFunctions
                     // The two-dimensional barcode is built from the emitter RFC, receiver RFC,
                     // total and UUID. A failure only logs a message, and the following
                     // ReadAllBytes then reads whatever the temp path holds.
-                    bool rescbb = this.main.uiCBB.getImgCBB(Emisor_rfc, Receptor_rfc, total.ToString(), timbrefd.UUID, archivocbbjpg);
-                    if (!rescbb)
+                    if (!this.main.uiCBB.getImgCBB(Emisor_rfc, Receptor_rfc, total.ToString(), timbrefd.UUID, archivocbbjpg))
                     {
                         Log("No se pudo generar código de barrras bidimiensional");
                     }

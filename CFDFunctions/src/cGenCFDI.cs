@@ -75,7 +75,6 @@ namespace CFDFunctions
         private long generarFacturaElectronica(long pkventa, string xsltfile, string privateKeyFileName, string pwd)
         {
             cInfoVenta infoVenta = null;
-            ArrayList alCfd = new ArrayList();
             string sCadenaOriginal, sSelloDigital;
 
             string xmlGenerado, tmpxmlFileName = "";
@@ -632,7 +631,6 @@ namespace CFDFunctions
         /// </summary>
         private cCFDI generarCFD(cInfoVenta infoVenta)
         {
-            long PKVenta;
             cCFDI rCFD;
  
             DataTable oData = null;
@@ -647,7 +645,6 @@ namespace CFDFunctions
                 return null;
             }
 
-            PKVenta = (long)infoVenta.Comprobante.sys_PK;
             rCFD = null;
             rCFD = new cCFDI();
 
@@ -1435,9 +1432,6 @@ namespace CFDFunctions
                     //Fin DatosNotario
                     
                     cMyElement DatosEnajenante = new cMyElement();
-                    cMyElement UnEnajenante = new cMyElement();
-                    cMyElement DatosAdquiriente = new cMyElement();
-                    cMyElement UnAdquiriente = new cMyElement();
 
                     //Inicio DatosEnajenante
                     DatosEnajenante.Prefix = "notariospublicos";

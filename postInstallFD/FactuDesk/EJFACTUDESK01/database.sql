@@ -59,7 +59,7 @@ INSERT INTO Emisor (Sys_PK, RFC, NombreFiscal, NombreComercial, DomicilioFiscal,
 
 CREATE TABLE Comprobante (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_Info TEXT(255), Documento INTEGER, Block INTEGER, Folio INTEGER, FechaHora DATETIME, Cliente INTEGER, Subtotal DOUBLE, Descuentos DOUBLE, Impuesto1 DOUBLE, Impuesto2 DOUBLE, IEPS DOUBLE, ISH DOUBLE, RetencionISR DOUBLE, RetencionIVA DOUBLE, Notas LONGTEXT, Status INTEGER, XMLFormaPago TEXT(255), XMLMetodoPago TEXT(255), XMLCondicionesPago TEXT(255), XMLNumeroCuentaPago TEXT(255), NumeroCuentaPredial TEXT(255), TipoCambio DOUBLE, IDivisa INTEGER, FechaCancelacion DATETIME);
 
--- Invoicing (001 cGenCFDI, 008 UIInvoice, the 005 print templates; issue 4).
+-- Invoicing (CFDFunctions cGenCFDI, UIInvoice, the print templates of postInstallFD).
 CREATE TABLE Cliente (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, NombreFiscal TEXT(255), NombreComercial TEXT(255), RFC TEXT(20), CURP TEXT(20), Domicilio1 INTEGER, Codigo TEXT(20), eMail TEXT(100));
 CREATE TABLE Producto (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Codigo TEXT(50), Descripcion TEXT(255), Unidad TEXT(50), Precio DOUBLE, Impuesto1 DOUBLE, Impuesto2 DOUBLE);
 CREATE TABLE DComprobante (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, FKComprobante INTEGER, IProducto INTEGER, Cantidad DOUBLE, Unidad TEXT(50), Precio DOUBLE, Impuesto1 DOUBLE, RetencionISR DOUBLE, RetencionIVA DOUBLE, Notas LONGTEXT);
@@ -91,7 +91,7 @@ CREATE TABLE ut_FoliosCBB (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeSta
 -- uf_AcuseCancelacion the cancel acknowledgement, uf_Estado the state of a CFD in the monthly log.
 CREATE TABLE ut_CFD (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, uf_IVenta INTEGER, uf_Tipo INTEGER, uf_CFDFolio INTEGER, uf_CFDI_Info INTEGER, uf_CadenaOriginal LONGTEXT, uf_SelloDigital LONGTEXT, uf_FolioSAT TEXT(40), uf_NoCertificadoSAT TEXT(20), uf_FechaHoraCerSAT DATETIME, uf_SelloDigitalSAT LONGTEXT, uf_CadenaOriginalSAT LONGTEXT, uf_CBB BLOB, uf_CanceladoSAT INTEGER, uf_AcuseCancelacion LONGTEXT, uf_Estado INTEGER);
 
--- 002 Retenciones, complements (issue 9): one row per certificate (FK_Constancia_Complemento ->
+-- CFDIRetencionesPagos, complements: one row per certificate (FK_Constancia_Complemento ->
 -- ut_ConstanciaRP.Sys_PK) for each complement dialog; flags are 'SI'/'NO' text, Premios keeps the
 -- state key as a number.
 CREATE TABLE ut_crpc_ArrendFideicom (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_DTExported DATETIME, PagProvEfectPorFiduc CURRENCY, RendimFideicom CURRENCY, DeduccCorresp CURRENCY, MontTotRet CURRENCY, MontResFiscDistFibras CURRENCY, MontOtrosConceptDistr CURRENCY, DescrMontOtrosConceptDistr TEXT(255), FK_Constancia_Complemento INTEGER);
@@ -106,7 +106,7 @@ CREATE TABLE ut_crpc_FideicomNoEmp (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sy
 CREATE TABLE ut_crpc_OperConDerivados (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_DTExported DATETIME, MontGanAcum CURRENCY, MontPerdDed CURRENCY, FK_Constancia_Complemento INTEGER);
 CREATE TABLE ut_crpc_SectorFinanciero (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_DTExported DATETIME, IdFideicom TEXT(20), NomFideicom TEXT(100), DescripFideicom LONGTEXT, FK_Constancia_Complemento INTEGER);
 
--- CFDFunctions (001, issue 5): the company's settings that CFDFunctions.cVars names (Configuracion.Nombre);
+-- CFDFunctions: the company's settings that CFDFunctions.cVars names (Configuracion.Nombre);
 -- %RECURSOS% stands for the resource folder (%APPDATA%\FactuDesk). PAC.* is the company's account with
 -- the PAC (the stand-in service of stubs/Services accepts this one).
 INSERT INTO Configuracion (Sys_GUID, Nombre, Valor) VALUES ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A61', 'Adic.XSLT_CFDI', '%RECURSOS%\CFDI\xslt\cadenaoriginal_3_2.xslt'),
@@ -121,7 +121,7 @@ INSERT INTO Configuracion (Sys_GUID, Nombre, Valor) VALUES ('9F3A1C2E5B7D4E6F8A0
   ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A6A', 'PAC.Sucursal', '1'),
   ('9F3A1C2E5B7D4E6F8A0B1C2D3E4F5A6B', 'PAC.Password', 'pruebas01');
 
--- 002 Retenciones, the certificates (issue 8). ut_ConstanciaRP is a certificate (Block -> BlockDocumentos,
+-- CFDIRetencionesPagos, the certificates. ut_ConstanciaRP is a certificate (Block -> BlockDocumentos,
 -- Receptor -> Cliente; Sys_Deleted -1 hides it), ut_DConstanciaRP its withheld taxes, and
 -- ut_crpc_TimbreFiscalDigital the stamp of a stamped one (FK_Constancia_Complemento -> ut_ConstanciaRP).
 CREATE TABLE ut_ConstanciaRP (Sys_PK INTEGER PRIMARY KEY AUTOINCREMENT, Sys_TimeStamp DATETIME, Sys_GUID TEXT(32), Sys_DTCreated DATETIME, Sys_DTExported DATETIME, Sys_Deleted YESNO DEFAULT 0, Block INTEGER, Folio INTEGER, FechaEmision DATETIME, Receptor INTEGER, ReceptorExtrajnero YESNO DEFAULT 0, CveRetencion TEXT(2), DescRetencion TEXT(255), montoTotOperacion CURRENCY, montoTotGravado CURRENCY, montoTotExent CURRENCY, montoTotRet CURRENCY, MesIni INTEGER, MesFin INTEGER, Ejercicio INTEGER, NumCert TEXT(20), HasTFD YESNO DEFAULT 0, HasCFD YESNO DEFAULT 0, HasComplemento YESNO DEFAULT 0, CadenaOriginal LONGTEXT, CFDPath TEXT(255));

@@ -239,7 +239,7 @@ namespace postInstallFD
                     // skipped unless a database.dge lies directly in that root. Only the text
                     // before the first '|' is used as the folder name; anything after it is
                     // ignored.
-                    sSPath = Path.Combine(rootResourcePath, s.Replace("\n", "").Split('|')[0].ToString());
+                    sSPath = Path.Combine(rootResourcePath, s.Replace("\n", "").Split('|')[0]);
                     sSPathDBD = sSPath + "\\database.dge";
                     sSPathTempGbl = Path.Combine(rootResourcePath, "Templates");
                     sSPathTemp = Path.Combine(sSPath, "Templates");

@@ -48,7 +48,7 @@ namespace postInstallFD
             // database work.
             pb.Value = 10;
             Application.DoEvents();
-            String pathBD, sPathSrc, sPathcbb, sPathTemp, sPathTempD;
+            String pathBD, sPathSrc, sPathTempGbl, sPathTemp, sPathTempD;
             // ment: checar si el archivo appcfg existe
             Boolean fi = File.Exists(Path.Combine(rootResourcePath, "appcfg.sys"));
             // The bundled appcfg.sys is copied only when none exists, so companies already
@@ -69,7 +69,7 @@ namespace postInstallFD
             // This is the shared Templates folder under the data root, not the per-company one.
             // updateSystem later reads its short-named files (r.*, n.*, f.*) and copies them into
             // every company.
-            sPathcbb = Path.Combine(rootResourcePath, "Templates");
+            sPathTempGbl = Path.Combine(rootResourcePath, "Templates");
             sPathSrc = Path.Combine(copyFolder, "EJFACTUDESK01");
             // The folders are created before any file copy because File.Copy does not create
             // missing directories. A failure is logged and flagged, and the copies into that
@@ -115,7 +115,7 @@ namespace postInstallFD
             // This short name must stay equal to the source name used for Recibo.Notarios.cfdi.tdf
             // in updateSystem. If they drift apart, that update copy finds no source, logs an
             // error and leaves the company file unchanged.
-            sPathTempD = Path.Combine(sPathcbb, "r.Notarios.cfdi.tdf");
+            sPathTempD = Path.Combine(sPathTempGbl, "r.Notarios.cfdi.tdf");
             copyFile(sPathTemp, sPathTempD);
             // notarios con imp locales
             sPathTemp = Path.Combine(Path.Combine(sPathSrc, "Templates"), "Recibo.Notarios.ImpLocales.cfdi.tdf");
@@ -124,7 +124,7 @@ namespace postInstallFD
             // The shared copy of the notary template with local taxes is named
             // r.Notarios.OImpuestos.cfdi.tdf. updateSystem reads exactly this name to refresh
             // Recibo.Notarios.ImpLocales.cfdi.tdf in every company.
-            sPathTempD = Path.Combine(sPathcbb, "r.Notarios.OImpuestos.cfdi.tdf");
+            sPathTempD = Path.Combine(sPathTempGbl, "r.Notarios.OImpuestos.cfdi.tdf");
             copyFile(sPathTemp, sPathTempD);
 
             pb.Value = 50;

@@ -228,11 +228,11 @@ namespace postInstallFD
                 String[] ssFDs = sAppCfg.Split('\r');
                 String sSPath, sSPathDBD, sSPathTempGbl, sSPathTemp;
                 OleDbConnection cnn = null;
-                Boolean fcbb = false;
+                Boolean fActualizarTemplates = false;
 
-                // fcbb is set to true before the loop and never changed, so the template-file
+                // fActualizarTemplates is set to true before the loop and never changed, so the template-file
                 // block and addTemplates always run for every company that has a database.
-                fcbb = true;
+                fActualizarTemplates = true;
                 foreach (String s in ssFDs)
                 {  // ment: obtener los  FD instalados en la PC
                     // An empty entry makes Path.Combine return the data root itself. It is then
@@ -249,7 +249,7 @@ namespace postInstallFD
                     if (File.Exists(sSPathDBD))
                     {   // existe la carpeta del FD
                         // ment: actualizar template
-                        if (fcbb)
+                        if (fActualizarTemplates)
                         {
                             // These calls use replaceAndBK = true. Each existing company template
                             // is first backed up with a date suffix and then overwritten from the
@@ -295,7 +295,7 @@ namespace postInstallFD
                             // queries read columns and tables added there, such as
                             // Comprobante.FK_Operacion, DatosOperacion and Emisor.NumeroNotaria.
                             updateDataBase(cnn);
-                            if (fcbb)
+                            if (fActualizarTemplates)
                             {
                                 addTemplates(cnn);
                             }

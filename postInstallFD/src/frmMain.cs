@@ -50,12 +50,12 @@ namespace postInstallFD
             Application.DoEvents();
             String pathBD, sPathSrc, sPathTempGbl, sPathTemp, sPathTempD;
             // ment: checar si el archivo appcfg existe
-            Boolean fi = File.Exists(Path.Combine(rootResourcePath, "appcfg.sys"));
+            Boolean existeAppCfg = File.Exists(Path.Combine(rootResourcePath, "appcfg.sys"));
             // The bundled appcfg.sys is copied only when none exists, so companies already
             // registered on this machine are kept. The data folder is created first, since on a
             // first install it does not exist yet. If this copy fails, the ReadAllText in
             // fillAppCfg throws; that exception is caught and logged there, and the run continues.
-            if (!fi)
+            if (!existeAppCfg)
             {  // existe?
                 makeFolder(rootResourcePath);
                 copyFile(Path.Combine(copyFolder, "appcfg.sys"), Path.Combine(rootResourcePath, "appcfg.sys"));

@@ -490,7 +490,6 @@ namespace postInstallFD
         {
             bool exito;
             Plantilla p;
-            DPlantilla dp;
             try
             {
                 p = new Plantilla();

@@ -300,8 +300,8 @@ namespace RetencionesTimbrado
                 {
                     // The stamp's schema location is appended to the root's list; the empty catch
                     // lets rendering continue when either attribute is missing.
-                    XmlAttribute xslTFD = xd.DocumentElement.Attributes["xsi:schemaLocation"];
-                    xslTFD.Value = xslTFD.Value + " " + TFD.Attributes["xsi:schemaLocation"].Value;
+                    XmlAttribute schemaLocation = xd.DocumentElement.Attributes["xsi:schemaLocation"];
+                    schemaLocation.Value = schemaLocation.Value + " " + TFD.Attributes["xsi:schemaLocation"].Value;
                 }
                 catch (Exception)
                 {

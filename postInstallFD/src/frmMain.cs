@@ -223,7 +223,7 @@ namespace postInstallFD
             {
                 String sAppCfg = File.ReadAllText(Path.Combine(rootResourcePath, "appcfg.sys"));
                 // This splits on '\r' only, so every part after the first still starts with '\n'.
-                // Line 174 strips it. Blank lines and the text before the first entry become empty
+                // The loop's Replace strips it. Blank lines and the text before the first entry become empty
                 // names.
                 String[] ssFDs = sAppCfg.Split('\r');
                 String sSPath, sSPathDBD, sSPathTempGbl, sSPathTemp;
@@ -279,8 +279,7 @@ namespace postInstallFD
                             copyFile(Path.Combine(sSPathTempGbl, "r.Otros.Impuestos.cfdi.tdf"), Path.Combine(sSPathTemp, "Recibo Otros Impuestos.cfdi.tdf"), true);
 
                             // The shared sources for the two notary templates are the files
-                            // frmMain_Load placed in the shared Templates folder at lines 96 and
-                            // 102.
+                            // frmMain_Load placed in the shared Templates folder (sPathTempD).
                             copyFile(Path.Combine(sSPathTempGbl, "r.Notarios.cfdi.tdf"), Path.Combine(sSPathTemp, "Recibo.Notarios.cfdi.tdf"), true);
                             copyFile(Path.Combine(sSPathTempGbl, "r.Notarios.OImpuestos.cfdi.tdf"), Path.Combine(sSPathTemp, "Recibo.Notarios.ImpLocales.cfdi.tdf"), true);
                         }

@@ -142,7 +142,7 @@ namespace UIInvoice
             this.btnCancelar.TabIndex = 16;
             this.btnCancelar.Text = "Cancelar";
             this.btnCancelar.UseVisualStyleBackColor = true;
-            this.btnCancelar.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnCancelar.Click += new System.EventHandler(this.btnCancelar_Click);
             // 
             // btnGuardar
             // 
@@ -285,7 +285,7 @@ namespace UIInvoice
             this.lblAdquiriente.Size = new System.Drawing.Size(75, 13);
             this.lblAdquiriente.TabIndex = 80;
             this.lblAdquiriente.Text = "Adquiriente:";
-            this.lblAdquiriente.Click += new System.EventHandler(this.label12_Click);
+            this.lblAdquiriente.Click += new System.EventHandler(this.lblAdquiriente_Click);
             // 
             // lblEnajenante
             // 

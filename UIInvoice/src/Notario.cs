@@ -94,14 +94,14 @@ namespace UIInvoice
             Divisa = new cMain();
         }
 
-        private void label12_Click(object sender, EventArgs e)
+        private void lblAdquiriente_Click(object sender, EventArgs e)
         {
 
         }
 
        
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnCancelar_Click(object sender, EventArgs e)
         {
             this.Dispose();
         }

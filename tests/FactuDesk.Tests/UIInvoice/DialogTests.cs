@@ -328,7 +328,7 @@ namespace FactuDesk.Tests
                 Capturar(n);
                 Click(n, "btnGuardar_Click");
                 open = !n.IsDisposed && n.DialogResult == DialogResult.None;
-                Click(n, "button1_Click_1");
+                Click(n, "btnCancelar_Click");
             });
             DialogResult r = new Notario { connection = cnn }.ShowDialog();
 

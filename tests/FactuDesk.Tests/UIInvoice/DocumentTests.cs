@@ -184,7 +184,7 @@ namespace FactuDesk.Tests
             On<UIInvoice.dlgRecibo>(f =>
             {
                 Fill(f);
-                On<UIInvoice.Notario>(n => Click(n, "button1_Click_1"));    // Cancelar first
+                On<UIInvoice.Notario>(n => Click(n, "btnCancelar_Click"));    // Cancelar first
                 Click(f, "btnNotario_Click");
                 enabled = f.Enabled;
                 On(guardar);

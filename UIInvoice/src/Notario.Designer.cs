@@ -45,7 +45,7 @@ namespace UIInvoice
             this.Column3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.btnQuitarFila = new System.Windows.Forms.Button();
-            this.bntNuevoConcepto = new System.Windows.Forms.Button();
+            this.btnNuevoConcepto = new System.Windows.Forms.Button();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dtgProducto)).BeginInit();
@@ -65,7 +65,7 @@ namespace UIInvoice
             this.panel1.Controls.Add(this.panel2);
             this.panel1.Controls.Add(this.dtgProducto);
             this.panel1.Controls.Add(this.btnQuitarFila);
-            this.panel1.Controls.Add(this.bntNuevoConcepto);
+            this.panel1.Controls.Add(this.btnNuevoConcepto);
             this.panel1.Location = new System.Drawing.Point(-4, -1);
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(754, 402);
@@ -350,18 +350,18 @@ namespace UIInvoice
             this.btnQuitarFila.UseVisualStyleBackColor = true;
             this.btnQuitarFila.Click += new System.EventHandler(this.btnQuitarFila_Click);
             // 
-            // bntNuevoConcepto
+            // btnNuevoConcepto
             // 
-            this.bntNuevoConcepto.Image = ((System.Drawing.Image)(resources.GetObject("bntNuevoConcepto.Image")));
-            this.bntNuevoConcepto.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.bntNuevoConcepto.Location = new System.Drawing.Point(486, 156);
-            this.bntNuevoConcepto.Name = "bntNuevoConcepto";
-            this.bntNuevoConcepto.Size = new System.Drawing.Size(127, 25);
-            this.bntNuevoConcepto.TabIndex = 11;
-            this.bntNuevoConcepto.Text = "Nuevo concepto (F2)";
-            this.bntNuevoConcepto.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.bntNuevoConcepto.UseVisualStyleBackColor = true;
-            this.bntNuevoConcepto.Click += new System.EventHandler(this.bntNuevoConcepto_Click);
+            this.btnNuevoConcepto.Image = ((System.Drawing.Image)(resources.GetObject("btnNuevoConcepto.Image")));
+            this.btnNuevoConcepto.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnNuevoConcepto.Location = new System.Drawing.Point(486, 156);
+            this.btnNuevoConcepto.Name = "btnNuevoConcepto";
+            this.btnNuevoConcepto.Size = new System.Drawing.Size(127, 25);
+            this.btnNuevoConcepto.TabIndex = 11;
+            this.btnNuevoConcepto.Text = "Nuevo concepto (F2)";
+            this.btnNuevoConcepto.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnNuevoConcepto.UseVisualStyleBackColor = true;
+            this.btnNuevoConcepto.Click += new System.EventHandler(this.btnNuevoConcepto_Click);
             // 
             // Notario
             // 
@@ -388,7 +388,7 @@ namespace UIInvoice
 
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button btnQuitarFila;
-        private System.Windows.Forms.Button bntNuevoConcepto;
+        private System.Windows.Forms.Button btnNuevoConcepto;
         private System.Windows.Forms.DataGridView dtgProducto;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label lblAdquiriente;

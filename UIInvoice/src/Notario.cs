@@ -572,7 +572,7 @@ namespace UIInvoice
 
         }
 
-        private void bntNuevoConcepto_Click(object sender, EventArgs e)
+        private void btnNuevoConcepto_Click(object sender, EventArgs e)
         {
 
             // Only one property can be added. A second click does nothing until the row is

@@ -254,7 +254,7 @@ namespace FactuDesk.Tests
         private static void Capturar(Notario n)
         {
             Set(n, "txtInstNotarial", "123");
-            Click(n, "bntNuevoConcepto_Click");
+            Click(n, "btnNuevoConcepto_Click");
             Click(n, "btnAgregarEnajenante_Click");
             Click(n, "btnAgregarAdquiriente_Click");
         }
